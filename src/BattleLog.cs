@@ -1,0 +1,33 @@
+public enum BATTLELOG
+{
+    BATTLELOG_RELEASE = 0,
+    BATTLELOG_EFFECTAPPLY,
+    BATTLELOG_BEENDESTROY,
+    BATTLELOG_SETATTACK,
+    BATTLELOG_SETDEFENDE,
+    BATTLELOG_DAMAGEHERO,
+    BATTLELOG_VICTORY,
+    BATTLELOG_DEFEATE,
+    BATTLELOG_DRAWN,
+    BATTLELOG_TURNSTART,
+    BATTLELOG_DRAWSTART,
+    BATTLELOG_RELEASESTART,
+    BATTLELOG_ATTACKSTART,
+    BATTLELOG_DEFENSESTART,
+    BATTLELOG_BATTLESTART,
+    BATTLELOG_TURNOFF,
+	BATTLELOG_HIDE ,
+    BATTLELOG_MAX,
+};
+
+public struct BattleLog
+{
+    public int _index;         //배틀로그 인덱스
+#if KOREA
+    public string _text;      //배틀로그 멘트
+#elif ENGLISH
+    public string _text;
+#else
+    public string _text;
+#endif
+}

@@ -1,0 +1,4 @@
+/// <summary>
+/// Parameterless callback used for completion notices.
+/// </summary>
+public delegate void CallBackFun();

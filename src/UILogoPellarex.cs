@@ -1,0 +1,65 @@
+using UnityEngine;
+using System.Collections;
+using System.Collections.Generic;
+
+public class UILogoPellarex : MonoBehaviour 
+{
+	private TweenAlpha twa;
+	//finish_더블 방지
+	private int _finish_count = 0; 
+	void Awake () 
+	{
+		// 오브젝트 설정
+		SettingObject();
+	}
+	void Start () {
+	}
+	
+	// Update is called once per frame
+	void Update () {
+	}
+
+	// Tween Logo
+	public void TweenLogoEnd()
+	{
+		// First call follows fade-in and starts the fade-out; the second follows fade-out and
+		// advances the stage.
+		if(_finish_count == 0)
+		{
+			StartCoroutine(delayLogo());
+			_finish_count = 1;
+		}	
+		else if(_finish_count == 1)
+		{
+			StageLogo cur_stage = (StageLogo)(FirstGame._stage.GetCurComponent());
+			StartCoroutine(cur_stage.LogoNext());
+		}
+	}
+	
+	/*
+	 * 오브젝트 찾는 매서드
+	 */
+	public void SettingObject()
+	{
+		// 여기에서 컴포넌트 찾기
+		Transform[] tr_List 	= GetComponentsInChildren<Transform>();
+		
+		// logo
+		foreach(Transform tr in tr_List)
+		{
+			// If several children are named "logo2", the last one found wins.
+			if(tr.gameObject.name == "logo2") 
+			{
+				twa = tr.gameObject.GetComponent<TweenAlpha>();
+			}
+		}
+	}
+	IEnumerator delayLogo()
+	{
+		yield return new WaitForSeconds(1.5f);
+		// Fade-out runs at 0.7 seconds whatever duration the fade-in used.
+		twa.duration = 0.7f;
+		twa.PlayReverse();
+	}
+
+}

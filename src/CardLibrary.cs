@@ -219,7 +219,7 @@ public class CardLibrary : MonoBehaviour
 		{
 			if (!this._card_lib.TryGetValue(this._shuffle_List[this._shuffle_count], out gameObject))
 			{
-				base.print("library card not found");
+				print("library card not found");
 				return result;
 			}
 			this._hand_card[this._hand_count] = this._shuffle_List[this._shuffle_count];
@@ -231,7 +231,7 @@ public class CardLibrary : MonoBehaviour
 			// below.
 			if (!this._card_lib.TryGetValue(uniq, out gameObject))
 			{
-				base.print("library card not found");
+				print("library card not found");
 				return result;
 			}
 			if (uniq != 0)
@@ -596,7 +596,7 @@ public class CardLibrary : MonoBehaviour
 		GameObject result = null;
 		if (!this._card_lib.TryGetValue(uniq, out result))
 		{
-			base.print(string.Concat(new object[]
+			print(string.Concat(new object[]
 			{
 				"library card not found    ",
 				uniq,
@@ -616,7 +616,7 @@ public class CardLibrary : MonoBehaviour
 		GameObject gameObject = null;
 		if (!this._card_lib.TryGetValue(uniq, out gameObject))
 		{
-			base.print(string.Concat(new object[]
+			print(string.Concat(new object[]
 			{
 				"library card component not found    ",
 				uniq,

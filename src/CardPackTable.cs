@@ -4,54 +4,6 @@ using System.Collections.Generic;
 using System.IO;
 
 /// <summary>
-/// One row of the card pack sheet, with fields in the same order as the sheet's columns 0 to 8.
-/// </summary>
-public struct CardPack {
-	public int _index;
-	public string _name_en;
-	public string _name_kr;
-	public string _icon;
-	public string _sell_inshop;
-	public int stone_price;
-	public int gem_price;
-	public int _dropnumber;
-	public string _descript;
-}
-
-/// <summary>
-/// One row of the item pack sheet, with fields in the same order as the sheet's columns 0 to 19.
-/// </summary>
-public struct ItemPack{
-	public int _index;
-	public string _en_name;
-	public string _kr_name;
-	public  string _filename;
-	
-	public int _timetype;
-	public int _time;
-	public int _type;
-	
-	public int sell_inshop;
-	
-	public int stone_price;
-	public int gem_price;
-	
-	public int discountrate;
-	
-	public int component_item1;
-	public int component_item2;
-	public int component_item3;
-	public int component_card1;
-	public int component_card2;
-	public int component_card3;
-	public int component_stone;
-	
-	public string desc;
-	
-	public string iconfile;
-}
-
-/// <summary>
 /// Holds the card pack and item pack sheets keyed by their index column. Each lookup returns a
 /// fixed default when the index is absent.
 /// </summary>

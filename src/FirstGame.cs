@@ -16,6 +16,7 @@ public class FirstGame : MonoBehaviour {
 	
 	
 	public static bool _load_All_Complete;
+	public static string _downpath { get { return Application.persistentDataPath + "/PatchBundle/"; } }
 	
 	// Use this for initialization
 	void Awake () 

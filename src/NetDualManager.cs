@@ -2329,8 +2329,8 @@ public class NetDualManager : MonoBehaviour
         }
         else if (releasecard.GetComponent<ActiveSkill>().GetActiveName() == "AddPassive")
         {
-            int uniq = releasecard.GetComponent<Card>().Unique;
-            releasecard.GetComponent<ActiveSkill>()._comp_AddPassive.ExecuteAbility(selectcard, uniq, libType, doLib, effect);
+            int passive_uniq = releasecard.GetComponent<Card>().Unique;
+            releasecard.GetComponent<ActiveSkill>()._comp_AddPassive.ExecuteAbility(selectcard, passive_uniq, libType, doLib, effect);
         }
         else if (releasecard.GetComponent<ActiveSkill>().GetActiveName() == "AtkUpEquip")
         {

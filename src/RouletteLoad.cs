@@ -5,21 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
-/// <summary>
-/// One row of the roulette table, keyed by _index in Roulette._roulette_info.
-/// </summary>
-[Serializable]
-public struct RouletteItem
-{
-	public int _index;
-
-	public string _icon;
-
-	public int _value;
-
-	public string _name;
-}
-
 public class Roulette : MonoBehaviour
 {
 	public Dictionary<int, RouletteItem> _roulette_info = new Dictionary<int, RouletteItem>();

@@ -5,17 +5,6 @@ using System.IO;
 using UnityEngine;
 using System;
 
-/// <summary>
-/// One row of the sound table, keyed by index in SoundTable._soundList.
-/// </summary>
-public struct SoundInfo
-{
-    public int index;
-    public int type;
-    public string filename;
-    public int loop;
-}
-
 public class SoundTable : MonoBehaviour
 {
     public Dictionary<int, SoundInfo> _soundList = new Dictionary<int, SoundInfo>();

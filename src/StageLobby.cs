@@ -221,7 +221,7 @@ public class StageLobby : MonoBehaviour {
 				// shown whenever it exists, whatever its terms.
 				int com_ind = UnityEngine.Random.Range(com_index, com_max);
 				
-				LeadContentsItem contents = null;
+				LeadContentsItem contents = new LeadContentsItem();
 				if (Registry._leadcontents._leadcontents_info.TryGetValue(com_ind, out contents)) {
 					OutGame._ui.VisibleUI("UIStronger", false);
 					OutGame._ui.GetStrongerUI().SettingUI(contents);

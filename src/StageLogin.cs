@@ -90,6 +90,11 @@ public class StageLogin : MonoBehaviour
         ServerRecv();
     }
 
+    public void SetDownStatus(float prog)
+    {
+        FirstGame._ui.GetLogin().GetComponent<UILogin>().SetUpdateLabel(prog);
+    }
+
     public void AssetBundleDownload()
     {
         StartCoroutine(FirstGame._update.CheckAppStoreVersion());

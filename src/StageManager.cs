@@ -4,6 +4,7 @@ public class StageManager : MonoBehaviour {
 	
 	System.String _curStgName;
 	Component _cur_Comp;
+	public LogFile _logFile = new LogFile("StageManager");
 	
 	void Start ()
 	{

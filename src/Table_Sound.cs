@@ -25,6 +25,7 @@ public enum SOUNDTYPE
     SOUND_MATCH,                // 대전, 매칭
     SOUND_BUTTON,               // 버튼, 그외 모든 사운드
     SOUND_MAX,                  // 최대 갯수
+    SE_ATK_ABST = SOUND_HERODAMAGE,
 }
 
 public struct SoundInfo

@@ -85,5 +85,15 @@ public enum UITextIndex
     /// <summary>
     /// MAX is 65, one past REWARD_TEXT (64), and equals the number of texts.
     /// </summary>
-    MAX
+    MAX,
+    // Texts of UINext's turn banner, appended after the first table (rows 65 to 71).
+    TURN_SHUFFLE = MAX,
+    TURN_CORECHARGE,
+    TURN_COREPLACE,
+    TURN_WINCHECK,
+    TURN_POP,
+    TURN_MAGIC,
+    TURN_ATTACKANDDIE,
+    NEXT_NEXTBTN = BUTTON_NEXT,
+    TURN_TURNREADY = TURNCOUNT,
 }

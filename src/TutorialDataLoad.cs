@@ -5,22 +5,6 @@ using System.IO;
 using UnityEngine;
 using System.Collections;
 
-/// <summary>
-/// One tutorial deck row; _cardlist holds boxed ints taken from a comma-separated cell.
-/// </summary>
-public struct TutorialItem
-{
-	public int     _index;
-
-	public string   _name;
-
-	public int     _hp;
-
-	public int     _shield;
-
-	public ArrayList _cardlist;
-}
-
 public class TutorialData : MonoBehaviour
 {
 	public Dictionary<int, TutorialItem> _tuto_info = new Dictionary<int, TutorialItem>();

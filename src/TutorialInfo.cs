@@ -5,41 +5,6 @@ using System.IO;
 using UnityEngine;
 using System.Collections;
 
-/// <summary>
-/// Values 0 to 8 follow declaration order and eMsgBox is 99. Column 2 of a message row is cast to
-/// this type without a range check.
-/// </summary>
-public enum TutorialType
-{
-    eTitle,
-    eLeftDialog,
-    eRightDialog,
-    eOffense,
-    eDefense,
-    eOffenseStart,
-    eDefenseStart,
-    eOffenseEnd,
-    eDefenseEnd,
-    eMsgBox = 99,
-};
-
-public struct TutorialMsgInfo
-{
-    public int         _index;
-
-    public string       _title;
-
-    public string       _msg;
-
-    public TutorialType _type;
-
-    public int         _msgboxpos;
-
-    public DarkMask.OFF_DEF _offense;
-
-    public int         _card_index;
-}
-
 public class TutorialInfo : MonoBehaviour
 {
     public Dictionary<int, TutorialInfoData> _tuto_info = new Dictionary<int, TutorialInfoData>();
@@ -107,7 +72,7 @@ public class TutorialInfo : MonoBehaviour
                 // the load partway through.
                 info._type = (TutorialType)(int.Parse(str[2]));
                 int.TryParse(str[3], out info._msgboxpos);
-                info._offense = (DarkMask.OFF_DEF)(int.Parse(str[4]));
+                info._offense = (OFF_DEF)(int.Parse(str[4]));
                 int.TryParse(str[5], out info._card_index);
                 // The title is read last, so any row with fewer than seven non-empty cells throws
                 // here.
@@ -153,7 +118,7 @@ public class TutorialInfo : MonoBehaviour
             // load.
             info._type = (TutorialType)(int.Parse(str[2]));
             int.TryParse(str[3], out info._msgboxpos);
-            info._offense = (DarkMask.OFF_DEF)(int.Parse(str[4]));
+            info._offense = (OFF_DEF)(int.Parse(str[4]));
             int.TryParse(str[5], out info._card_index);
             info._title = str[6];
             this._tuto_msg_info.Add(info);

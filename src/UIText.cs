@@ -5,26 +5,6 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 
-/// <summary>
-/// One interface string, keyed by _index in UIText._uitext_info.
-/// </summary>
-public struct UITextString
-{
-	public int _index;
-
-	public string _text;
-}
-
-/// <summary>
-/// One battle-log line, with the same layout as UITextString but kept in a separate table.
-/// </summary>
-public struct BattleLog
-{
-    public int _index;
-
-    public string _text;
-}
-
 public class UIText : MonoBehaviour
 {
 	public Dictionary<int, UITextString> _uitext_info = new Dictionary<int, UITextString>();

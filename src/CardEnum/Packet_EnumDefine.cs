@@ -2,7 +2,10 @@ public enum LIBTYPE
 {
     LIBTYPE_PLAYER = 0,
     LIBTYPE_OPP,
-    LIBTYPEMAX
+    LIBTYPEMAX,
+    LIBTYPE_MINE = LIBTYPE_PLAYER,
+    LIBTYPE_USER = LIBTYPE_PLAYER,
+    LIBTYPE_AVATAR = LIBTYPE_PLAYER,
 }
 
 public enum OFF_DEF
@@ -65,7 +68,8 @@ namespace CardEnum
         Enchantment,       //인챈트 카드
         Equipment,         //장비 카드
         Mana,              //마나 카드
-        Max
+        Max,
+        NONE = Total,
     }
 
     enum CARD_GRAD

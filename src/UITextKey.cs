@@ -1,0 +1,8 @@
+/// <summary>
+/// UIText rows of the enchant window's labels, the rows UITextIndex names STONE and RESULT_GRADE.
+/// </summary>
+public enum UITextKey
+{
+	UT_Stone = (int)UITextIndex.STONE,
+	UT_Grade = (int)UITextIndex.RESULT_GRADE,
+}

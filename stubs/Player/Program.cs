@@ -1,0 +1,45 @@
+// Stand-in for the Unity player: the program that starts the game. Commands come one a line from
+// standard input (see README); the frames run paced to the wall clock between them.
+using System;
+using System.Collections.Concurrent;
+using System.Threading;
+
+namespace PlayerHost
+{
+	public static class Program
+	{
+		public static int Main(string[] args)
+		{
+			var player = new GamePlayer();
+			var lines = new BlockingCollection<string>();
+			var reader = new Thread(() =>
+			{
+				string line;
+				while ((line = Console.ReadLine()) != null)
+					lines.Add(line);
+				lines.CompleteAdding();
+			}) { IsBackground = true };
+			player.Start();
+			reader.Start();
+			while (!player.Quit)
+			{
+				if (lines.TryTake(out string line))
+				{
+					try
+					{
+						Console.Write(player.Execute(line));
+					}
+					catch (ArgumentException e)
+					{
+						Console.WriteLine(e.Message);
+					}
+				}
+				else if (lines.IsCompleted)
+					break;
+				else
+					player.Step();
+			}
+			return 0;
+		}
+	}
+}

@@ -1,0 +1,194 @@
+// Stand-in for UnityEngine.MonoBehaviour: coroutines, Invoke, print, and the yield instructions.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+	public class YieldInstruction { }
+
+	public sealed class WaitForSeconds : YieldInstruction
+	{
+		internal float m_Seconds;
+		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
+	}
+
+	public sealed class WaitForEndOfFrame : YieldInstruction { }
+	public sealed class WaitForFixedUpdate : YieldInstruction { }
+
+	public sealed class Coroutine : YieldInstruction
+	{
+		internal MonoBehaviour m_owner;
+		internal readonly Stack<IEnumerator> m_stack = new Stack<IEnumerator>();
+		internal bool m_done;
+		internal object m_wait;        // WWW, AsyncOperation or Coroutine waited on
+		internal float m_until;        // WaitForSeconds
+		internal int m_frame;          // not resumed before this frame
+		internal Coroutine() { }
+	}
+
+	public class AsyncOperation : YieldInstruction
+	{
+		internal bool m_done;
+		internal float m_progress;
+		public bool isDone { get { return m_done; } }
+		public float progress { get { return m_progress; } }
+		public int priority { get; set; }
+		public bool allowSceneActivation { get; set; } = true;
+	}
+
+	public class MonoBehaviour : Behaviour
+	{
+		public bool useGUILayout = true;
+
+		public static void print(object message) { Debug.Log(message); }
+
+		public Coroutine StartCoroutine(IEnumerator routine)
+		{
+			return Engine.StartCoroutine(this, routine);
+		}
+
+		// Starting by name finds a method returning IEnumerator (none of the game's coroutines start this way).
+		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+		public Coroutine StartCoroutine(string methodName, object value)
+		{
+			MethodInfo m = Messages.FindMethod(GetType(), methodName, value != null ? 1 : 0);
+			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
+			IEnumerator e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new object[] { value } : null);
+			return StartCoroutine(e);
+		}
+
+		// A no-op, as in Unity for the game's coroutines: they are all started from an IEnumerator, and
+		// stopping by name only stops coroutines started by name (battle.md §5.2).
+		public void StopCoroutine(string methodName) { }
+
+		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
+		public void StopCoroutine(Coroutine routine) { if (routine != null && routine.m_owner == this) routine.m_done = true; }
+
+		public void StopAllCoroutines() { Engine.StopAllCoroutines(this); }
+
+		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
+		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
+		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
+		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
+		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
+		public bool IsInvoking() { return Engine.IsInvoking(this, null); }
+	}
+
+	// SendMessage/BroadcastMessage and the lookup of message methods by name (cached per type).
+	internal static class Messages
+	{
+		static readonly Dictionary<Type, Dictionary<string, MethodInfo[]>> s_cache = new Dictionary<Type, Dictionary<string, MethodInfo[]>>();
+		static readonly object s_lock = new object();
+
+		// The methods of that name, private or public, declared on the type or its bases (nearest first).
+		public static MethodInfo[] Methods(Type type, string name)
+		{
+			lock (s_lock)
+			{
+				Dictionary<string, MethodInfo[]> byName;
+				if (!s_cache.TryGetValue(type, out byName)) { byName = new Dictionary<string, MethodInfo[]>(); s_cache[type] = byName; }
+				MethodInfo[] ms;
+				if (byName.TryGetValue(name, out ms)) return ms;
+				List<MethodInfo> list = new List<MethodInfo>();
+				for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
+					foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+						if (m.Name == name && !m.IsGenericMethodDefinition && m.GetParameters().Length <= 1 && !list.Exists(x => x.GetBaseDefinition() == m.GetBaseDefinition())) list.Add(m);
+				ms = list.ToArray();
+				byName[name] = ms;
+				return ms;
+			}
+		}
+
+		public static MethodInfo FindMethod(Type type, string name, int paramCount)
+		{
+			foreach (MethodInfo m in Methods(type, name))
+				if (m.GetParameters().Length == paramCount) return m;
+			return null;
+		}
+
+		// Picks the method a message with (or without) an argument goes to.
+		static MethodInfo Pick(Type type, string name, object value, bool hasValue)
+		{
+			MethodInfo[] ms = Methods(type, name);
+			if (ms.Length == 0) return null;
+			if (hasValue && value != null)
+				foreach (MethodInfo m in ms)
+				{
+					ParameterInfo[] ps = m.GetParameters();
+					if (ps.Length == 1 && ps[0].ParameterType.IsInstanceOfType(value)) return m;
+				}
+			if (hasValue && value == null)
+				foreach (MethodInfo m in ms)
+				{
+					ParameterInfo[] ps = m.GetParameters();
+					if (ps.Length == 1 && !ps[0].ParameterType.IsValueType) return m;
+				}
+			foreach (MethodInfo m in ms)
+				if (m.GetParameters().Length == 0) return m;
+			foreach (MethodInfo m in ms)
+				if (m.GetParameters().Length == 1) return m;
+			return null;
+		}
+
+		// Calls the method on every component of the object that has it; true when one had it.
+		// As in Unity, an inactive object gets no messages (disabled scripts do).
+		public static bool Deliver(GameObject go, string name, object value, bool hasValue)
+		{
+			bool any = false;
+			if (go.m_destroyed || !go.activeInHierarchy) return false;
+			foreach (Component c in go.m_components.ToArray())
+			{
+				if (c.m_destroyed || !(c is MonoBehaviour)) continue;
+				MethodInfo m = Pick(c.GetType(), name, value, hasValue);
+				if (m == null) continue;
+				any = true;
+				object[] args = null;
+				ParameterInfo[] ps = m.GetParameters();
+				if (ps.Length == 1)
+				{
+					object v = value;
+					if (v != null && !ps[0].ParameterType.IsInstanceOfType(v))
+					{
+						try { v = ps[0].ParameterType.IsEnum ? Enum.ToObject(ps[0].ParameterType, v) : Convert.ChangeType(v, ps[0].ParameterType); }
+						catch (Exception) { Debug.LogError("SendMessage " + name + " has a wrong parameter type (" + c.GetType().Name + ")"); continue; }
+					}
+					if (v == null && ps[0].ParameterType.IsValueType) v = Activator.CreateInstance(ps[0].ParameterType);
+					args = new object[] { v };
+				}
+				Engine.Call(c, m, args);
+			}
+			return any;
+		}
+
+		public static void Send(GameObject go, string name, object value, bool hasValue, SendMessageOptions options)
+		{
+			bool any = Deliver(go, name, value, hasValue);
+			if (!any && options == SendMessageOptions.RequireReceiver) NoReceiver(go, name);
+		}
+
+		public static void Broadcast(GameObject go, string name, object value, bool hasValue, SendMessageOptions options)
+		{
+			List<GameObject> all = new List<GameObject>();
+			Collect(go, all, true);
+			bool any = false;
+			foreach (GameObject g in all)
+				if (!g.m_destroyed) any |= Deliver(g, name, value, hasValue);
+			if (!any && options == SendMessageOptions.RequireReceiver) NoReceiver(go, name);
+		}
+
+		static void Collect(GameObject go, List<GameObject> list, bool root)
+		{
+			if (go.m_destroyed || !(root || go.m_activeSelf)) return;
+			if (root && go.m_inScene && !go.activeInHierarchy) return;
+			list.Add(go);
+			foreach (Transform ch in go.transform.m_children) Collect(ch.gameObject, list, false);
+		}
+
+		public static void NoReceiver(GameObject go, string name)
+		{
+			Debug.LogError("SendMessage " + name + " has no receiver! (object " + go.name + ")");
+		}
+	}
+}

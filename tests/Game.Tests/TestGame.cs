@@ -1,0 +1,31 @@
+using PlayerHost;
+using UnityEngine;
+using Xunit;
+
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>Starts the game as the Player does, stepping the engine as fast as it can.</summary>
+public static class TestGame
+{
+	public static GamePlayer Start()
+	{
+		Engine.Reset();
+		Engine.Quiet = true;
+		var player = new GamePlayer { RealTime = false };
+		player.Start();
+		return player;
+	}
+
+	/// <summary>Steps frames until the condition holds; fails the test after the given game time.</summary>
+	public static void Until(System.Func<bool> done, float seconds, string what)
+	{
+		Assert.True(Engine.RunUntil(done, seconds), "timed out waiting for " + what + "\n" + string.Join("\n", Engine.Exceptions));
+	}
+
+	public static UILabel Label(string name)
+	{
+		GameObject go = GamePlayer.Find(name);
+		Assert.NotNull(go);
+		return go.GetComponent<UILabel>();
+	}
+}

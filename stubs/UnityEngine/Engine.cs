@@ -49,6 +49,7 @@ namespace UnityEngine
 		internal static double s_fixedTime;
 		internal static float s_deltaTime = FrameTime;
 		internal static int s_frame;
+		internal static double s_levelLoadTime;
 		internal static float s_timeScale = 1f;
 		internal static bool s_inFixed;
 
@@ -87,6 +88,7 @@ namespace UnityEngine
 			s_fixedTime = 0;
 			s_deltaTime = FrameTime;
 			s_frame = 0;
+			s_levelLoadTime = 0;
 			s_timeScale = 1f;
 			lock (Exceptions) Exceptions.Clear();
 			Resources.ClearCache();
@@ -343,6 +345,7 @@ namespace UnityEngine
 					if (!go.m_keepOnLoad) DestroyNow(go);
 				s_behaviours.RemoveAll(b => b.m_destroyed);
 				Application.s_loadedLevelName = level;
+				s_levelLoadTime = s_time;
 				Action build;
 				if (SceneBuilders.TryGetValue(level, out build))
 				{
@@ -610,22 +613,20 @@ namespace UnityEngine
 
 		static Type Search(string name)
 		{
+			Type best = null;
+			foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
 			{
-				Type best = null;
-				foreach (Assembly asm in AppDomain.CurrentDomain.GetAssemblies())
+				if (asm.IsDynamic) continue;
+				Type[] types;
+				try { types = asm.GetTypes(); }
+				catch (ReflectionTypeLoadException ex) { types = ex.Types; }
+				foreach (Type ty in types)
 				{
-					if (asm.IsDynamic) continue;
-					Type[] types;
-					try { types = asm.GetTypes(); }
-					catch (ReflectionTypeLoadException ex) { types = ex.Types; }
-					foreach (Type ty in types)
-					{
-						if (ty == null || ty.Name != name) continue;
-						if (best == null || (typeof(Object).IsAssignableFrom(ty) && !typeof(Object).IsAssignableFrom(best))) best = ty;
-					}
+					if (ty == null || ty.Name != name) continue;
+					if (best == null || (typeof(Object).IsAssignableFrom(ty) && !typeof(Object).IsAssignableFrom(best))) best = ty;
 				}
-				return best;
 			}
+			return best;
 		}
 	}
 
@@ -637,7 +638,7 @@ namespace UnityEngine
 		public static float fixedTime { get { return (float)Engine.s_fixedTime; } }
 		public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
 		public static float unscaledTime { get { return (float)Engine.s_time; } }
-		public static float timeSinceLevelLoad { get { return (float)Engine.s_time; } }
+		public static float timeSinceLevelLoad { get { return (float)(Engine.s_time - Engine.s_levelLoadTime); } }
 		// engine time: the stand-in has no other clock
 		public static float realtimeSinceStartup { get { return (float)Engine.s_time; } }
 		public static int frameCount { get { return Engine.s_frame; } }

@@ -9,7 +9,7 @@ using NmProtocol.Plugin;
 public class EventWebView: MonoBehaviour
 {
     private NmWebView   _nmWebView = null;
-    private string      _urlInfo = "http://203.0.113.10/event/nightwatche.json";
+    private string      _urlInfo = Registry.WebUrl() + "/event/nightwatche.json";
     private string      _eventUrl = string.Empty;
 
     public bool IsLoaded

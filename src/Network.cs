@@ -1,10 +1,83 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net.Sockets;
+using System.Text;
+using System.Threading;
+using GlobalProtocol;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
 using UnityEngine;
+
+/*
+ * Protocol: TCP to Registry._server_Host, one JSON object a line: "packet_id" and the fields below.
+ * Lobby requests go to _server_LobbyPort (one connection from Connect() on), battle requests (40xx) to
+ * _server_BattlePort (from ConnectBattleServer() to ShutdownInGame()). A UserCard is
+ * {card_id, card_unique}; a list may be shorter than the game's array (Network pads it with empty
+ * cards). nick_name fields are strings. Every request is answered at once by its reply (id + 1).
+ *
+ * request id  fields                                   reply id  fields                                    -> RecvQueue setter
+ * 1001 version  ver_m ver_n ver_l market               1002  result url                                   SetVersionCheck
+ * 1003 login    token market                           1004  result uid                                   Registry._uid, SetLoginResult
+ * 3001 lobby login  uid market                         3002  LoginResponseLC fields + result avatar nick_name
+ *                                                            event_info[{type index apply_value}]          Registry._event_info/_event_list_count,
+ *                                                                                                          SetPlayerBaseInfo, SetLobbyLoginResult
+ * 3003 user cards   -                                  3004  card_data[UserCard <=200]                    SetUserCard, SetUserCardResult
+ * 3005 user decks   -                                  3006  use_deck deck_count decks[3][UserCard <=44]  SetUserDeck, SetUserDeckResult
+ * 3007 avatars      -                                  3008  avatar_data[30 0/1] herodata[30 {hero_level hero_exp}]  SetAvatarResult
+ * 3009 mail box     -                                  3010  count mail[UserMail fields]                  SetMailResponse
+ * 3011 top rank     -                                  3012  rank_data[10 {nick_name battle_score}] myrank resettimer  SetRankResult
+ * 3013 campaign start  stage is_tutorial               3014  stage result is_tutorial                     SetCampaignStartResponse
+ * 3015 campaign end    win_lose is_tutorial            3016  result stage is_tutorial                     SetCampaignEndResponse
+ * 3017 buy card pack   pack_index                      3018  result gold cash card_count cards[<=15]      BuyPack_Result
+ * 3019 buy item        item_index nick_name            3020  BuyItemResponseLC fields                     BuyItem_Result (sendBuyItemIndex set at send)
+ * 3021 buy avatar      avatar_index price_type         3022  result gold cash                             SetAvatarBuyResult
+ * 3023 use avatar      avatar_index                    3024  result                                       SetAvatarSelectResult
+ * 3025 deck modify     deck_index deck[UserCard]       3026  result                                       SetDeckSaveResult
+ * 3027 sell card       card_id card_unique             3028  result gold                                  SetSellResult
+ * 3029 merge card      cards[3] price_type             3030  result card{UserCard} gold                   SetEnchantResult
+ * 3031 buy cash        type index                      3032  BuyCashResponseLC fields                     SetBuyCash
+ * 3033 charge gem      market gem_index payment_id order_id  3034  CarhgeGemResponsLC fields           SetChargeGem
+ * 3035 stamina         -                               3036  UserStaminaResponseLC fields                 SetStaminaResult
+ * 3037 charge stamina  count                           3038  UserChargeStaminaResponseLC fields           ChargeStaminaResult
+ * 3039 spin roulette   -                               3040  result res_index                             SetDailyEventResponse
+ * 3041 mail open       mail_index nick_name            3042  result nick_name                             SetMailOpenResult
+ * 3043 battle record   -                               3044  count record[RecordInfo fields, nick as string]  SetBattleRecord
+ * 3045 match           match_type record_index         3046  result hero[2] (result 0: enemy{BattleReadyUserInfo} rank level money)
+ *                                                                                                          SetEnemyInfo (when enemy), SetMatchResult
+ * 3047 match cancel    -                               3048  result                                       SetMatchCancelResult
+ * 3049 match accept    accept                          3050  room map                                     SetAcceptRoomIndex
+ * 3051 deck use        deck_index                      3052  result                                       SetDeckSelectResult
+ *      (push)                                          3053  deck[UserCard]                               SetEnemyDeckChange
+ *      (push)                                          3055  text_index nick_name card_index              SetNoticeNotify
+ * 3057 use gold        type gold                       3058  UseGoldResponseLC                            NetGame: push; InGame: SetUseGold
+ * Battle (NetGame: pushed to NetGame._recvq as the GlobalProtocol class; InGame: the setter named)
+ * 4001 battle connect  uid room                        4002  result                                       SetBattleConnectResult
+ * 4003 battle load     -                               4004  BattleLoadingCompleteResponseBC (+ result)   SetBattleLoadResult
+ * 4005 battle over     -                               4006  BattleOverResponseBC                         SetBattleOverResult
+ * 4007 deck ok         hand_card[5] library_count      4008  DeckOkResponseBC                             SetDeckOKResponse
+ * 4009 player info     hp mana card_count shield       4010  PlayerInfoResponseBC                         SetPlayInfoResponse
+ * 4011 turn pass       turn                            4012  TurnPassResponseBC                           SetTurnPassResponse
+ * 4013 draw card       card_index card_unique          4014  DrawCardResponseBC                           SetDrawResponse
+ * 4015 drop card       card_index card_unique          4016  DropCardResponseBC                           SetDropResponse
+ * 4017 release card    card_index card_unique          4018  ReleaseCardResponseBC                        SetReleaseResponse
+ * 4019 ability target  ability_index release_card_index release_card_uniq libType targetcard_count targetcard[7]
+ *                                                      4020  AbilityTargetResponseBC                      SetAbillityTargetResponse
+ * 4021 set attack      attack_card_index attack_card_unique is_attack
+ *                                                      4022  SetAttackResponseBC (target_* = is_attack)   SetAttackResponse
+ * 4023 set defense     defense_card_index defense_card_unique target_card_index target_card_unique
+ *                                                      4024  SetDefenseResponseBC                         SetDefenseResponse
+ *      (push)                                          4025  OpponentOutNotifyBC                          SetNotifyOutComplete(true)
+ * 4026 battle end      uid die_count                   4027  BattleEndResponseBC                          SetBattleEndResponse
+ * 4028 all attack      uid attackuniq[7]               4029  AllAttackResponseBC                          SetAllAttackResponse
+ * 4030 redraw          -                               4031  RedrawCardResponseBC                         -
+ */
 
 /// <summary>
 /// The game's connection to the lobby and battle servers (Registry._server_*): each Send* sends one
 /// request, and the replies reach the game through the scene's RecvQueue setters and NetRecvQueue.
-/// Declared here with the members the game calls; the bodies are written by issue 5 (connection,
-/// login and lobby requests) and issue 7 (matching and battle members).
+/// The connections are static, so they outlive scene changes; the Network component of the scene
+/// alive hands the received replies on in its Update.
 /// </summary>
 public class Network : MonoBehaviour {
 
@@ -13,249 +86,775 @@ public class Network : MonoBehaviour {
 	/// </summary>
 	public short sendBuyItemIndex;
 
+	/// <summary>
+	/// One TCP connection: lines are written by the game and read on a thread into the inbox.
+	/// </summary>
+	class Link
+	{
+		public TcpClient client;
+		public StreamWriter writer;
+		public bool open;
+	}
+
+	static Link s_lobby;
+	static Link s_battle;
+	static readonly Queue<JObject> s_inbox = new Queue<JObject>();
+	// Requests sent since the last reply: Update waits a little for the reply so that it is handed on
+	// in the next frame, whatever the frame rate.
+	static int s_waiting;
+	static string s_token;
+
+	static readonly JsonSerializer s_json = JsonSerializer.Create(new JsonSerializerSettings { Converters = { new CharsConverter() } });
+
+	/// <summary>
+	/// The nicknames are strings on the wire and char arrays in the game's structs.
+	/// </summary>
+	class CharsConverter : JsonConverter
+	{
+		public override bool CanConvert(Type objectType)
+		{
+			return objectType == typeof(char[]);
+		}
+
+		public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
+		{
+			return reader.TokenType == JsonToken.Null ? null : reader.Value.ToString().ToCharArray();
+		}
+
+		public override void WriteJson(JsonWriter writer, object value, JsonSerializer serializer)
+		{
+			writer.WriteValue(new string((char[])value).TrimEnd('\0'));
+		}
+	}
+
+	static readonly Dictionary<int, Type> s_battleReplies = new Dictionary<int, Type> {
+		{ 3058, typeof(UseGoldResponseLC) }, { 4002, typeof(PacketHeader) },
+		{ 4004, typeof(BattleLoadingCompleteResponseBC) }, { 4006, typeof(BattleOverResponseBC) },
+		{ 4008, typeof(DeckOkResponseBC) }, { 4010, typeof(PlayerInfoResponseBC) },
+		{ 4012, typeof(TurnPassResponseBC) }, { 4014, typeof(DrawCardResponseBC) },
+		{ 4016, typeof(DropCardResponseBC) }, { 4018, typeof(ReleaseCardResponseBC) },
+		{ 4020, typeof(AbilityTargetResponseBC) }, { 4022, typeof(SetAttackResponseBC) },
+		{ 4024, typeof(SetDefenseResponseBC) }, { 4025, typeof(OpponentOutNotifyBC) },
+		{ 4027, typeof(BattleEndResponseBC) }, { 4029, typeof(AllAttackResponseBC) },
+		{ 4031, typeof(RedrawCardResponseBC) },
+	};
+
+	void Update()
+	{
+		List<JObject> replies = new List<JObject>();
+		lock (s_inbox)
+		{
+			if (s_waiting > 0 && s_inbox.Count == 0)
+			{
+				Monitor.Wait(s_inbox, 2000);
+			}
+			s_waiting = 0;
+			while (s_inbox.Count > 0)
+			{
+				replies.Add(s_inbox.Dequeue());
+			}
+		}
+		foreach (JObject reply in replies)
+		{
+			try
+			{
+				HandOn(reply);
+			}
+			catch (Exception e)
+			{
+				Debug.LogException(e);
+			}
+		}
+	}
+
+	static Link Open(int port)
+	{
+		Link link = new Link();
+		try
+		{
+			link.client = new TcpClient(Registry._server_Host, port);
+		}
+		catch (SocketException e)
+		{
+			Debug.Log("connect " + Registry._server_Host + ":" + port + " failed: " + e.Message);
+			return null;
+		}
+		link.client.NoDelay = true;
+		link.writer = new StreamWriter(link.client.GetStream(), new UTF8Encoding(false));
+		link.writer.AutoFlush = true;
+		link.open = true;
+		Thread reader = new Thread(() => Receive(link));
+		reader.IsBackground = true;
+		reader.Start();
+		return link;
+	}
+
+	static void Receive(Link link)
+	{
+		try
+		{
+			StreamReader reader = new StreamReader(link.client.GetStream(), Encoding.UTF8);
+			string line;
+			while ((line = reader.ReadLine()) != null)
+			{
+				JObject reply = JObject.Parse(line);
+				lock (s_inbox)
+				{
+					s_inbox.Enqueue(reply);
+					s_waiting = 0;
+					Monitor.PulseAll(s_inbox);
+				}
+			}
+		}
+		catch (IOException) { }
+		catch (ObjectDisposedException) { }
+		link.open = false;
+	}
+
+	static void Close(Link link)
+	{
+		if (link != null)
+		{
+			link.open = false;
+			link.client.Close();
+		}
+	}
+
+	static void Send(Link link, int id, JObject fields)
+	{
+		if (link == null || !link.open)
+		{
+			Debug.Log("packet " + id + " not sent: no connection");
+			return;
+		}
+		fields["packet_id"] = id;
+		lock (s_inbox)
+		{
+			s_waiting++;
+		}
+		try
+		{
+			link.writer.WriteLine(fields.ToString(Formatting.None));
+		}
+		catch (IOException)
+		{
+			link.open = false;
+		}
+	}
+
+	static void Lobby(int id, JObject fields)
+	{
+		Send(s_lobby, id, fields);
+	}
+
+	static void Battle(int id, JObject fields)
+	{
+		Send(s_battle, id, fields);
+	}
+
+	static JToken Cards(UserCard[] cards)
+	{
+		return cards == null ? new JArray() : JArray.FromObject(cards, s_json);
+	}
+
+	static T Read<T>(JToken token)
+	{
+		return token == null || token.Type == JTokenType.Null ? default(T) : token.ToObject<T>(s_json);
+	}
+
+	static UserCard[] CardList(JToken token, int size)
+	{
+		UserCard[] cards = new UserCard[size];
+		UserCard[] got = Read<UserCard[]>(token) ?? new UserCard[0];
+		Array.Copy(got, cards, Math.Min(got.Length, size));
+		return cards;
+	}
+
+	static string Text(JToken token)
+	{
+		return token == null || token.Type == JTokenType.Null ? null : (string)token;
+	}
+
+	/// <summary>
+	/// The queue of the scene the game is in (Registry._scene is set before each level load).
+	/// </summary>
+	static RecvQueue SceneQueue()
+	{
+		switch (Registry._scene)
+		{
+		case GameScene._Scene_First:
+			return FirstGame._recvq;
+		case GameScene._Scene_OutGame:
+			return OutGame._recvq;
+		case GameScene._Scene_InGame:
+			return InGame._recvq;
+		}
+		return null;
+	}
+
+	static void HandOn(JObject m)
+	{
+		int id = (int)m["packet_id"];
+		Type type;
+		if (Registry._scene == GameScene._Scene_NetGame)
+		{
+			if (s_battleReplies.TryGetValue(id, out type) && NetGame._recvq != null)
+			{
+				NetGame._recvq.Push((PacketHeader)m.ToObject(type, s_json));
+			}
+			return;
+		}
+		RecvQueue q = SceneQueue();
+		if (q == null)
+		{
+			return;
+		}
+		int result = (int?)m["result"] ?? 0;
+		switch (id)
+		{
+		case 1002:
+			q.SetVersionCheck(result, Text(m["url"]));
+			break;
+		case 1004:
+			Registry._uid = (int)m["uid"];
+			q.SetLoginResult();
+			break;
+		case 3002:
+			{
+				PriceEventInfo[] events = Read<PriceEventInfo[]>(m["event_info"]) ?? new PriceEventInfo[0];
+				Registry._event_info = events;
+				Registry._event_list_count = events.Length;
+				q.SetPlayerBaseInfo(m.ToObject<LoginResponseLC>(s_json));
+				q.SetLobbyLoginResult(result, (int)m["avatar"], Text(m["nick_name"]));
+			}
+			break;
+		case 3004:
+			{
+				AllUserCard all;
+				all.card_data = CardList(m["card_data"], 200);
+				q.SetUserCard(all);
+				q.SetUserCardResult();
+			}
+			break;
+		case 3006:
+			{
+				UserDeck[] decks = new UserDeck[3];
+				JArray list = (JArray)m["decks"];
+				for (int i = 0; i < 3; i++)
+				{
+					decks[i].card_data = CardList(list != null && i < list.Count ? list[i] : null, 44);
+				}
+				q.SetUserDeck(decks[0], decks[1], decks[2]);
+				q.SetUserDeckResult((int)m["use_deck"], (int)m["deck_count"]);
+			}
+			break;
+		case 3008:
+			{
+				AvatarInfo avatars;
+				avatars.avatar_data = new byte[30];
+				avatars.herodata = new HeroData[30];
+				byte[] have = Read<byte[]>(m["avatar_data"]) ?? new byte[0];
+				HeroData[] heroes = Read<HeroData[]>(m["herodata"]) ?? new HeroData[0];
+				Array.Copy(have, avatars.avatar_data, Math.Min(have.Length, 30));
+				Array.Copy(heroes, avatars.herodata, Math.Min(heroes.Length, 30));
+				q.SetAvatarResult(avatars);
+			}
+			break;
+		case 3010:
+			{
+				UserMail[] mail = new UserMail[50];
+				UserMail[] got = Read<UserMail[]>(m["mail"]) ?? new UserMail[0];
+				Array.Copy(got, mail, Math.Min(got.Length, 50));
+				q.SetMailResponse(mail, (int?)m["count"] ?? got.Length);
+			}
+			break;
+		case 3012:
+			{
+				TopRanker top;
+				top.rank_data = new RankInfo[10];
+				RankInfo[] got = Read<RankInfo[]>(m["rank_data"]) ?? new RankInfo[0];
+				Array.Copy(got, top.rank_data, Math.Min(got.Length, 10));
+				for (int i = 0; i < 10; i++)
+				{
+					if (top.rank_data[i].nick_name == null)
+					{
+						top.rank_data[i].nick_name = new char[0];
+					}
+				}
+				q.SetRankResult(top, (int)m["myrank"], (long)m["resettimer"]);
+			}
+			break;
+		case 3014:
+			q.SetCampaignStartResponse((int)m["stage"], result, (byte)(int)m["is_tutorial"]);
+			break;
+		case 3016:
+			q.SetCampaignEndResponse(result, (int)m["stage"], (byte)(int)m["is_tutorial"]);
+			break;
+		case 3018:
+			{
+				CardPack15 pack;
+				pack.card_data = CardList(m["cards"], 15);
+				q.BuyPack_Result(result, (int?)m["gold"] ?? 0, (int?)m["cash"] ?? 0, (int?)m["card_count"] ?? 0, pack);
+			}
+			break;
+		case 3020:
+			{
+				BuyItemResponseLC item = m.ToObject<BuyItemResponseLC>(s_json);
+				if (item.nick_name == null)
+				{
+					item.nick_name = new char[0];
+				}
+				item.result_card = CardList(m["result_card"], Math.Max(15, (int)item.out_card_count));
+				q.BuyItem_Result(item);
+			}
+			break;
+		case 3022:
+			q.SetAvatarBuyResult(result, (int?)m["gold"] ?? 0, (int?)m["cash"] ?? 0);
+			break;
+		case 3024:
+			q.SetAvatarSelectResult(result);
+			break;
+		case 3026:
+			q.SetDeckSaveResult(result);
+			break;
+		case 3028:
+			q.SetSellResult(result, (int?)m["gold"] ?? 0);
+			break;
+		case 3030:
+			q.SetEnchantResult(result, Read<UserCard>(m["card"]), (int?)m["gold"] ?? 0);
+			break;
+		case 3032:
+			q.SetBuyCash(m.ToObject<BuyCashResponseLC>(s_json));
+			break;
+		case 3034:
+			q.SetChargeGem(m.ToObject<CarhgeGemResponsLC>(s_json));
+			break;
+		case 3036:
+			q.SetStaminaResult(m.ToObject<UserStaminaResponseLC>(s_json));
+			break;
+		case 3038:
+			q.ChargeStaminaResult(m.ToObject<UserChargeStaminaResponseLC>(s_json));
+			break;
+		case 3040:
+			q.SetDailyEventResponse(result, (int)m["res_index"]);
+			break;
+		case 3042:
+			q.SetMailOpenResult(result, Text(m["nick_name"]));
+			break;
+		case 3044:
+			{
+				RecordInfo[] records = new RecordInfo[10];
+				RecordInfo[] got = Read<RecordInfo[]>(m["record"]) ?? new RecordInfo[0];
+				Array.Copy(got, records, Math.Min(got.Length, 10));
+				q.SetBattleRecord(records, (int?)m["count"] ?? got.Length);
+			}
+			break;
+		case 3046:
+			if (m["enemy"] != null && m["enemy"].Type != JTokenType.Null)
+			{
+				BattleReadyUserInfo enemy = Read<BattleReadyUserInfo>(m["enemy"]);
+				enemy.deck = CardList(m["enemy"]["deck"], 44);
+				enemy.hero = CardList(m["enemy"]["hero"], 2);
+				q.SetEnemyInfo(enemy, (int?)m["rank"] ?? 0, (int?)m["level"] ?? 0, (int?)m["money"] ?? 0);
+			}
+			q.SetMatchResult(result, CardList(m["hero"], 2));
+			break;
+		case 3048:
+			q.SetMatchCancelResult(result);
+			break;
+		case 3050:
+			q.SetAcceptRoomIndex((int)m["room"], (int?)m["map"] ?? 0);
+			break;
+		case 3052:
+			q.SetDeckSelectResult(result);
+			break;
+		case 3053:
+			{
+				UserDeck deck;
+				deck.card_data = CardList(m["deck"], 44);
+				q.SetEnemyDeckChange(deck);
+			}
+			break;
+		case 3055:
+			q.SetNoticeNotify((int)m["text_index"], Text(m["nick_name"]), (int?)m["card_index"] ?? 0);
+			break;
+		case 3058:
+			q.SetUseGold((int)m["use_result"], (int)m["result_gold"]);
+			break;
+		default:
+			if (s_battleReplies.TryGetValue(id, out type))
+			{
+				InGameReply(q, id, result, (PacketHeader)m.ToObject(type, s_json));
+			}
+			else
+			{
+				Debug.Log("packet " + id + " has no receiver");
+			}
+			break;
+		}
+	}
+
+	/// <summary>
+	/// The battle replies outside the net battle go to the scene queue's battle setters.
+	/// </summary>
+	static void InGameReply(RecvQueue q, int id, int result, PacketHeader p)
+	{
+		switch (id)
+		{
+		case 4002:
+			q.SetBattleConnectResult(result);
+			break;
+		case 4004:
+			q.SetBattleLoadResult(result);
+			break;
+		case 4006:
+			q.SetBattleOverResult(((BattleOverResponseBC)p).over_result);
+			break;
+		case 4008:
+			{
+				DeckOkResponseBC d = (DeckOkResponseBC)p;
+				q.SetDeckOKResponse(d.uid, d.hand_card, d.library_count, d.guest_uid, d.guest_hand_card, d.guest_library_count);
+			}
+			break;
+		case 4010:
+			{
+				PlayerInfoResponseBC i = (PlayerInfoResponseBC)p;
+				q.SetPlayInfoResponse(i.uid, i.hp, i.mana, i.card_count, i.shield);
+			}
+			break;
+		case 4012:
+			q.SetTurnPassResponse(((TurnPassResponseBC)p).uid, ((TurnPassResponseBC)p).turn);
+			break;
+		case 4014:
+			{
+				DrawCardResponseBC c = (DrawCardResponseBC)p;
+				q.SetDrawResponse(c.uid, c.card_index, c.card_unique);
+			}
+			break;
+		case 4016:
+			{
+				DropCardResponseBC c = (DropCardResponseBC)p;
+				q.SetDropResponse(c.uid, c.card_index, c.card_unique);
+			}
+			break;
+		case 4018:
+			{
+				ReleaseCardResponseBC c = (ReleaseCardResponseBC)p;
+				q.SetReleaseResponse(c.uid, c.card_index, c.card_unique);
+			}
+			break;
+		case 4020:
+			{
+				AbilityTargetResponseBC a = (AbilityTargetResponseBC)p;
+				UserCard[] targets = new UserCard[7];
+				if (a.targetcard != null)
+				{
+					Array.Copy(a.targetcard, targets, Math.Min(a.targetcard.Length, 7));
+				}
+				q.SetAbillityTargetResponse(a.uid, a.ability_index, a.release_card_index, a.release_card_uniq, a.libType, a.targetcard_count, targets);
+			}
+			break;
+		case 4022:
+			{
+				SetAttackResponseBC a = (SetAttackResponseBC)p;
+				q.SetAttackResponse(a.uid, a.attack_card_index, a.attack_card_unique, a.target_card_index, a.target_card_unique);
+			}
+			break;
+		case 4024:
+			{
+				SetDefenseResponseBC d = (SetDefenseResponseBC)p;
+				q.SetDefenseResponse(d.uid, d.defense_card_index, d.defense_card_unique, d.target_card_index, d.target_card_unique);
+			}
+			break;
+		case 4025:
+			q.SetNotifyOutComplete(true);
+			break;
+		case 4027:
+			{
+				BattleEndResponseBC e = (BattleEndResponseBC)p;
+				q.SetBattleEndResponse(e.winner_uid, e.reward_point, e.reward_gold, e.reward_exp, e.is_one_day_event);
+			}
+			break;
+		case 4029:
+			{
+				AllAttackResponseBC a = (AllAttackResponseBC)p;
+				int[] uniques = new int[7];
+				if (a.attackuniq != null)
+				{
+					Array.Copy(a.attackuniq, uniques, Math.Min(a.attackuniq.Length, 7));
+				}
+				q.SetAllAttackResponse(a.uid, uniques);
+			}
+			break;
+		}
+	}
+
 	public void Connect()
 	{
-		// Written by issue 5.
+		Close(s_lobby);
+		s_lobby = Open(Registry._server_LobbyPort);
+		if (s_lobby != null)
+		{
+			((StageLogin)FirstGame._stage.GetCurComponent())._server_Connect = true;
+		}
 	}
 
 	public bool ConnectLobbyServer()
 	{
-		// Written by issue 5.
-		return false;
+		// The login and the lobby share the connection made by Connect.
+		return s_lobby != null && s_lobby.open;
 	}
 
 	public void SendVersionCheck(int verM, int verN, int verL, Market_ID market)
 	{
-		// Written by issue 5.
+		Lobby(1001, new JObject { ["ver_m"] = verM, ["ver_n"] = verN, ["ver_l"] = verL, ["market"] = (int)market });
 	}
 
 	public void SendLogin(string token, Market_ID market)
 	{
-		// Written by issue 5.
+		s_token = token;
+		Lobby(1003, new JObject { ["token"] = token, ["market"] = (int)market });
 	}
 
 	public void SendLobbyLogin(int uid, Market_ID market)
 	{
-		// Written by issue 5.
+		Lobby(3001, new JObject { ["uid"] = uid, ["market"] = (int)market });
 	}
 
 	public void SendUserCard()
 	{
-		// Written by issue 5.
+		Lobby(3003, new JObject());
 	}
 
 	public void SendUserDeck()
 	{
-		// Written by issue 5.
+		Lobby(3005, new JObject());
 	}
 
 	public void SendAvatarRequest()
 	{
-		// Written by issue 5.
+		Lobby(3007, new JObject());
 	}
 
 	public void SendSetMailBoxRequest()
 	{
-		// Written by issue 5.
+		Lobby(3009, new JObject());
 	}
 
 	public void SendTopRank()
 	{
-		// Written by issue 5.
+		Lobby(3011, new JObject());
 	}
 
 	public void SendSetMailBoxOpenRequst(int mailIndex, string nickname)
 	{
-		// Written by issue 5.
+		Lobby(3041, new JObject { ["mail_index"] = mailIndex, ["nick_name"] = nickname });
 	}
 
 	public void SendAvatarUseRequest(int avatarIndex)
 	{
-		// Written by issue 5.
+		Lobby(3023, new JObject { ["avatar_index"] = avatarIndex });
 	}
 
 	public void SendBuyAvatarRequest(int avatarIndex, int priceType)
 	{
-		// Written by issue 5.
+		Lobby(3021, new JObject { ["avatar_index"] = avatarIndex, ["price_type"] = priceType });
 	}
 
 	public void SendBuyCardPackRequest(int packIndex)
 	{
-		// Written by issue 5.
+		Lobby(3017, new JObject { ["pack_index"] = packIndex });
 	}
 
 	public void SendItemBuyReqest(int itemIndex, string nickname = null)
 	{
-		// Written by issue 5.
+		sendBuyItemIndex = (short)itemIndex;
+		Lobby(3019, new JObject { ["item_index"] = itemIndex, ["nick_name"] = nickname });
 	}
 
 	public void SendBuyCashRequest(byte gemStoneType, short index)
 	{
-		// Written by issue 5.
+		Lobby(3031, new JObject { ["type"] = gemStoneType, ["index"] = index });
 	}
 
 	public void SendChargeGemRequest(Market_ID market, int gemIndex, int paymentId, string orderId)
 	{
-		// Written by issue 5.
+		Lobby(3033, new JObject { ["market"] = (int)market, ["gem_index"] = gemIndex, ["payment_id"] = paymentId, ["order_id"] = orderId });
 	}
 
 	public void SendDeckModifyRequest(int deckIndex, UserDeck deck)
 	{
-		// Written by issue 5.
+		Lobby(3025, new JObject { ["deck_index"] = deckIndex, ["deck"] = Cards(deck.card_data) });
 	}
 
 	public void SendDeckUseRequest(int deckIndex)
 	{
-		// Written by issue 5.
+		Lobby(3051, new JObject { ["deck_index"] = deckIndex });
 	}
 
 	public void SendMergeCard(CardPack3 cards, int priceType)
 	{
-		// Written by issue 5.
+		Lobby(3029, new JObject { ["cards"] = Cards(cards.card_data), ["price_type"] = priceType });
 	}
 
 	public void SendSellCard(int cardIndex, int cardUnique)
 	{
-		// Written by issue 5.
+		Lobby(3027, new JObject { ["card_id"] = cardIndex, ["card_unique"] = cardUnique });
 	}
 
 	public void SendSpinRouletteRequest()
 	{
-		// Written by issue 5.
+		Lobby(3039, new JObject());
 	}
 
 	public void SendUserStaminaRequest()
 	{
-		// Written by issue 5.
+		Lobby(3035, new JObject());
 	}
 
 	public void SendUserChargeStaminaRequest(short count)
 	{
-		// Written by issue 5.
+		Lobby(3037, new JObject { ["count"] = count });
 	}
 
 	public void SendBattleRecordRequest()
 	{
-		// Written by issue 5.
+		Lobby(3043, new JObject());
 	}
 
 	public void SendMatchRequest(int matchType, int recordIndex)
 	{
-		// Written by issue 7.
+		Lobby(3045, new JObject { ["match_type"] = matchType, ["record_index"] = recordIndex });
 	}
 
 	public void SendMatchAccept(int accept)
 	{
-		// Written by issue 7.
+		Lobby(3049, new JObject { ["accept"] = accept });
 	}
 
 	public void SendMatchCancelRequest()
 	{
-		// Written by issue 7.
+		Lobby(3047, new JObject());
 	}
 
 	public void SendCampaignStart(int stage, int tutorial)
 	{
-		// Written by issue 7.
+		Lobby(3013, new JObject { ["stage"] = stage, ["is_tutorial"] = tutorial });
 	}
 
 	public void SendCampaignEndResult(int winLose, int value)
 	{
-		// Written by issue 7.
+		Lobby(3015, new JObject { ["win_lose"] = winLose, ["is_tutorial"] = value });
 	}
 
 	public void ConnectBattleServer()
 	{
-		// Written by issue 7.
+		Close(s_battle);
+		s_battle = Open(Registry._server_BattlePort);
+		if (s_battle != null)
+		{
+			((StageMatch)OutGame._stage.GetCurComponent())._battle_server_connect = true;
+		}
 	}
 
 	public void IsReconnect()
 	{
-		// Written by issue 7.
+		// After the pay activity the lobby connection may have dropped: connect again and log the
+		// account in again, so that the charge request that follows reaches it.
+		if (s_lobby == null || !s_lobby.open)
+		{
+			Close(s_lobby);
+			s_lobby = Open(Registry._server_LobbyPort);
+			SendLogin(s_token, Registry._MARKET_ID);
+			SendLobbyLogin(Registry._uid, Registry._MARKET_ID);
+		}
 	}
 
 	public void ShutdownInGame()
 	{
-		// Written by issue 7.
+		Close(s_battle);
+		s_battle = null;
 	}
 
 	public void SendBattleConnectRequest(int uid, int roomIndex)
 	{
-		// Written by issue 7.
+		Battle(4001, new JObject { ["uid"] = uid, ["room"] = roomIndex });
 	}
 
 	public void SendBattleLoad()
 	{
-		// Written by issue 7.
+		Battle(4003, new JObject());
 	}
 
 	public void SendDeckOKRequest(CardPack5 hand, int count)
 	{
-		// Written by issue 7.
+		Battle(4007, new JObject { ["hand_card"] = Cards(hand.card_data), ["library_count"] = count });
 	}
 
 	public void SendUseRedrawRequest(int type, int gold)
 	{
-		// Written by issue 7.
+		Lobby(3057, new JObject { ["type"] = type, ["gold"] = gold });
 	}
 
 	public void SendRedrawCardRequest()
 	{
-		// Written by issue 7.
+		Battle(4030, new JObject());
 	}
 
 	public void SendTurnPassRequest(TURNPHASE phase)
 	{
-		// Written by issue 7.
+		Battle(4011, new JObject { ["turn"] = (int)phase });
 	}
 
 	public void SendDrawCardRequest(int cardIndex, int cardUnique)
 	{
-		// Written by issue 7.
+		Battle(4013, new JObject { ["card_index"] = cardIndex, ["card_unique"] = cardUnique });
 	}
 
 	public void SendDropCardRequest(int cardIndex, int cardUnique)
 	{
-		// Written by issue 7.
+		Battle(4015, new JObject { ["card_index"] = cardIndex, ["card_unique"] = cardUnique });
 	}
 
 	public void SendReleaseCardRequest(int cardIndex, int cardUnique)
 	{
-		// Written by issue 7.
+		Battle(4017, new JObject { ["card_index"] = cardIndex, ["card_unique"] = cardUnique });
 	}
 
 	public void SendAbilityTargetRequest(int abilityIndex, int releaseCardIndex, int releaseCardUnique, int libType, int count, UserCard[] targets)
 	{
-		// Written by issue 7.
+		Battle(4019, new JObject { ["ability_index"] = abilityIndex, ["release_card_index"] = releaseCardIndex, ["release_card_uniq"] = releaseCardUnique,
+			["libType"] = libType, ["targetcard_count"] = count, ["targetcard"] = Cards(targets) });
 	}
 
 	public void SendSetAttackRequest(int cardIndex, int cardUnique, int type)
 	{
-		// Written by issue 7.
+		Battle(4021, new JObject { ["attack_card_index"] = cardIndex, ["attack_card_unique"] = cardUnique, ["is_attack"] = type });
 	}
 
 	public void SendAllAttackRequest(int uid, int[] attackUniques)
 	{
-		// Written by issue 7.
+		Battle(4028, new JObject { ["uid"] = uid, ["attackuniq"] = new JArray(attackUniques ?? new int[0]) });
 	}
 
 	public void SendSetDefenseRequest(int cardIndex, int cardUnique, int targetIndex, int targetUnique)
 	{
-		// Written by issue 7.
+		Battle(4023, new JObject { ["defense_card_index"] = cardIndex, ["defense_card_unique"] = cardUnique,
+			["target_card_index"] = targetIndex, ["target_card_unique"] = targetUnique });
 	}
 
 	public void SendPlayerInfoRequst(int hp, int mana, int count, int shield)
 	{
-		// Written by issue 7.
+		Battle(4009, new JObject { ["hp"] = hp, ["mana"] = mana, ["card_count"] = count, ["shield"] = shield });
 	}
 
 	public void SendSetBattleEndRequest(int uid, int dieCardCount)
 	{
-		// Written by issue 7.
+		Battle(4026, new JObject { ["uid"] = uid, ["die_count"] = dieCardCount });
 	}
 
 	public void SendBattleOver()
 	{
-		// Written by issue 7.
+		Battle(4005, new JObject());
 	}
 }

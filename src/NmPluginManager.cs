@@ -9,7 +9,7 @@ using Newtonsoft.Json;
 /// </summary>
 public sealed class NmPluginManager : NmSingleton<NmPluginManager> 
 {
-	private const string _pnUrl = "http://203.0.113.10/pushserver/reg_device_key";
+	private static string _pnUrl { get { return Registry.WebUrl() + "/pushserver/reg_device_key"; } }
 
 	void Start()
 	{

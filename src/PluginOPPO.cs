@@ -8,8 +8,8 @@ public class PluginOPPO : NmSingleton<PluginOPPO>
     const string oppoAppKey = "YOUR_OPPO_APP_KEY";
     const string oppoAppSecret = "YOUR_OPPO_APP_SECRET";
     const string _oppoMarketName = "oppo";
-    const string _oppoIapUrl = "http://203.0.113.10/payserver/buy_init";
-    const string _oppoIapUrl2 = "http://203.0.113.10/payserver/oppopay";
+    static string _oppoIapUrl { get { return Registry.WebUrl() + "/payserver/buy_init"; } }
+    static string _oppoIapUrl2 { get { return Registry.WebUrl() + "/payserver/oppopay"; } }
 
     #region callbacks
     public delegate void DidOnNearMeLoginOKDelegate(string msg);

@@ -13,9 +13,9 @@ public class PluginUC : NmSingleton<PluginUC>
     private int _itemID = 0;
     private int _paymentID = 0;
     private int _payCash = 5;
-    private const string _ucIapUrl = "http://203.0.113.10/payserver/buy_init" ;
-    private const string _ucIapUrl2 = "http://203.0.113.10/payserver/ucpay" ;
-    private const string _ucIapUrl3 = "http://203.0.113.10/payserver/uc_userid" ;
+    private static string _ucIapUrl { get { return Registry.WebUrl() + "/payserver/buy_init"; } }
+    private static string _ucIapUrl2 { get { return Registry.WebUrl() + "/payserver/ucpay"; } }
+    private static string _ucIapUrl3 { get { return Registry.WebUrl() + "/payserver/uc_userid"; } }
     private string _orderID = string.Empty ;
     private string _buyname = string.Empty ;
 

@@ -11,8 +11,8 @@ public class PluginXiaomi : NmSingleton<PluginXiaomi>
 	private const string _xiaomiAppKey = "YOUR_XIAOMI_APP_KEY";
 
     private const string _xiaomiMarketName = "xiaomi";
-    private const string _xiaomiIapUrl = "http://203.0.113.10/payserver/buy_init" ;
-    private const string _xiaomiIapUrl2 = "http://203.0.113.10/payserver/buy_gem" ;
+    private static string _xiaomiIapUrl { get { return Registry.WebUrl() + "/payserver/buy_init"; } }
+    private static string _xiaomiIapUrl2 { get { return Registry.WebUrl() + "/payserver/buy_gem"; } }
 
     private int _itemID = 0;
 	private int _paymentID = 0;

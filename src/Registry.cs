@@ -11,6 +11,7 @@ public static class Registry {
 	public static int _server_LobbyPort = 7001;			// lobby server (login, shop, decks, mail, match)
 	public static int _server_BattlePort = 7002;		// battle server (net battle)
 	public static int _server_WebPort = 7080;			// web server (pay, event page, push)
+	public static string WebUrl() { return "http://" + _server_Host + ":" + _server_WebPort; }	// the web addresses start with it
 
 	/* Build */
 	public static int _Ver_M = 1;						// version shown and checked as M.N.L

@@ -26,6 +26,8 @@ public class UICamera : MonoBehaviour
 	public static MouseOrTouch currentTouch;
 	public static int currentTouchID = -1;
 	public static GameObject hoveredObject;
+	/// <summary>Also receives every event sent to an object.</summary>
+	public static GameObject genericEventHandler;
 
 	static MouseOrTouch mMouse = new MouseOrTouch();
 	static int mLastFrame = -1;
@@ -37,7 +39,9 @@ public class UICamera : MonoBehaviour
 
 	public static void Notify(GameObject go, string funcName, object obj)
 	{
-		if (NGUITools.GetActive(go)) go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+		if (!NGUITools.GetActive(go)) return;
+		go.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
+		if (genericEventHandler != null && genericEventHandler != go) genericEventHandler.SendMessage(funcName, obj, SendMessageOptions.DontRequireReceiver);
 	}
 
 	/// <summary>

@@ -14,9 +14,15 @@ namespace PlayerHost
 		/// <summary>Pace frames to the wall clock (the Player); tests step as fast as they can.</summary>
 		public bool RealTime = true;
 		public bool Quit { get; private set; }
+		/// <summary>"HOST:LOBBY:BATTLE:WEB" of a running game server; null: start the server stand-in.</summary>
+		public string Server;
+		/// <summary>Start the server stand-in inside this process (the tests) rather than in its own.</summary>
+		public bool ServerInProcess;
 
 		public void Start()
 		{
+			AndroidStandIn.AndroidStandIns.Register();
+			ServerStart.Start(Server, ServerInProcess);
 			Scenes.Register();
 			Application.LoadLevel(Scenes.First);
 			Step();
@@ -51,7 +57,16 @@ namespace PlayerHost
 			switch (words[0])
 			{
 			case "click":
-				UICamera.Click(Need(words, 1));
+				GameObject clicked = Need(words, 1);
+				if (Path(clicked).StartsWith("UI/"))
+					UICamera.Click(clicked);
+				else
+				{
+					// a tap on a world object (a battle card): the finger goes down and up on it
+					Engine.PointerDown(clicked);
+					Wait(0.1f);
+					Engine.PointerUp();
+				}
 				Wait(0.1f);
 				break;
 			case "press":
@@ -116,6 +131,9 @@ namespace PlayerHost
 		/// <summary>The active object NAME (or whose path ends in NAME); UI objects come first.</summary>
 		public static GameObject Find(string name)
 		{
+			GameObject card = BattleCards.Find(name);
+			if (card != null)
+				return card;
 			GameObject best = null;
 			foreach (GameObject go in ActiveObjects())
 			{
@@ -160,7 +178,7 @@ namespace PlayerHost
 			return path;
 		}
 
-		/// <summary>Each visible widget under /UI with its label text or sprite name.</summary>
+		/// <summary>Each visible widget under /UI with its label text or sprite name, then the battle cards.</summary>
 		public static List<string> ScreenLines()
 		{
 			var lines = new List<string>();
@@ -179,6 +197,7 @@ namespace PlayerHost
 				else if (go.GetComponent<UIButtonMessage>() != null)
 					lines.Add(path + " (button)");
 			}
+			lines.AddRange(BattleCards.Lines());
 			return lines;
 		}
 	}

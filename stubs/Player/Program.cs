@@ -11,6 +11,10 @@ namespace PlayerHost
 		public static int Main(string[] args)
 		{
 			var player = new GamePlayer();
+			// --server HOST:LOBBY:BATTLE:WEB: play against a running game server instead of starting the stand-in
+			int at = Array.IndexOf(args, "--server");
+			if (at >= 0 && at + 1 < args.Length)
+				player.Server = args[at + 1];
 			var lines = new BlockingCollection<string>();
 			var reader = new Thread(() =>
 			{

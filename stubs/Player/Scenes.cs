@@ -41,6 +41,8 @@ namespace PlayerHost
 			},
 			["TutorialScene"] = new[] {
 				"Back_Black_Tutorial", "UI|UIRoot|TutorialUI", "UI/UICamera|Camera|UICamera",
+				"UI/UIPlayer=UI/3/Prefabs/UIPlayer", "UI/UIEnemy=UI/3/Prefabs/UIEnemy", "UI/UINext=UI/3/Prefabs/UINext",
+				"UI/UITutorial=UI/Tutorial/UITutorial",
 				"Tutorial/Stage|TutorialStage", "Tutorial/Vnet|Network",
 				"TutorialSystem/TutorialDual/Tutorial_Player|TutorialLib",
 				"TutorialSystem/TutorialDual/Tutorial_Opp|TutorialLib", "TutorialSystem/TutorialDual|TutorialDual",
@@ -66,12 +68,30 @@ namespace PlayerHost
 			foreach (string line in list)
 			{
 				string[] parts = line.Split('|');
-				GameObject go = Make(parts[0], made, roots);
+				GameObject go = parts[0].Contains('=') ? Place(parts[0], made, roots) : Make(parts[0], made, roots);
 				for (int i = 1; i < parts.Length; i++)
 					go.AddComponent(parts[i]);
 			}
 			foreach (GameObject root in roots)
 				root.SetActive(true);
+		}
+
+		/// <summary>"path=prefab": a view of the scene made from a Resources prefab (the plain form).</summary>
+		static GameObject Place(string line, Dictionary<string, GameObject> made, List<GameObject> roots)
+		{
+			string[] pair = line.Split('=');
+			var template = (GameObject)Resources.Load(pair[1]);
+			bool active = template.activeSelf;
+			// cloned inactive, so that it wakes with the rest of the scene
+			template.SetActive(false);
+			var go = (GameObject)Object.Instantiate(template);
+			template.SetActive(active);
+			int cut = pair[0].LastIndexOf('/');
+			go.name = pair[0].Substring(cut + 1);
+			go.transform.parent = Make(pair[0].Substring(0, cut), made, roots).transform;
+			go.SetActive(active);
+			made[pair[0]] = go;
+			return go;
 		}
 
 		static GameObject Make(string path, Dictionary<string, GameObject> made, List<GameObject> roots)

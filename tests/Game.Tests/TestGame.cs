@@ -11,7 +11,7 @@ public static class TestGame
 	{
 		Engine.Reset();
 		Engine.Quiet = true;
-		var player = new GamePlayer { RealTime = false };
+		var player = new GamePlayer { RealTime = false, ServerInProcess = true };
 		player.Start();
 		return player;
 	}

@@ -1,0 +1,57 @@
+// Stand-in for the game's campaign server side: the stage started, the end of a stage (the account's single
+// stage goes up on a first clear, whose money reward comes by mail) and the paid redraw of a battle's hand.
+using System.Collections.Generic;
+using System.Linq;
+using Newtonsoft.Json.Linq;
+
+namespace GameServerStandIn
+{
+	public partial class GameServer
+	{
+		/// <summary>The campaign stage each account is playing, from its campaign start on.</summary>
+		readonly Dictionary<Account, int> campaignStages = new Dictionary<Account, int>();
+
+		/// <summary>Called by the campaign start (3013): remembers the stage the account plays.</summary>
+		void CampaignStarted(Session s, int stage)
+		{
+			if (s.Account != null)
+				lock (campaignStages) campaignStages[s.Account] = stage;
+		}
+
+		[Packet(3015)]
+		void CampaignEnd(Session s, JObject req)
+		{
+			Account a = s.Account;
+			int winLose = (int)req["win_lose"];
+			int stage;
+			lock (campaignStages)
+				if (!campaignStages.TryGetValue(a, out stage))
+					stage = a.SingleStage;
+			// a win on the stage reached opens the next one; its first-clear money comes as a mail
+			if (winLose == 0 && stage == a.SingleStage)
+			{
+				var row = Sheet("CampaignTable").FirstOrDefault(r => r["index"] == stage.ToString());
+				if (row != null && int.Parse(row["result_money"]) > 0)
+					SendMail(a, 1, 2, 100, int.Parse(row["result_money"]), Now());
+				if (Sheet("CampaignTable").Any(r => r["index"] == (stage + 1).ToString()))
+					a.SingleStage = stage + 1;
+			}
+			Log("campaign: " + a.Uid + " stage " + stage + (winLose == 0 ? " won" : " lost") + ", single stage " + a.SingleStage);
+			s.Send(3016, new { result = winLose == 0 ? 0 : 1, stage = a.SingleStage, is_tutorial = (int)req["is_tutorial"] });
+		}
+
+		[Packet(3057)]
+		void UseGold(Session s, JObject req)
+		{
+			Account a = s.Account;
+			int gold = (int)req["gold"];
+			int result = 1;
+			if (a.Gold - gold >= 0)
+			{
+				a.Gold -= gold;
+				result = 0;
+			}
+			s.Send(3058, new { use_result = result, result_gold = a.Gold });
+		}
+	}
+}

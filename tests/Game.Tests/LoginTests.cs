@@ -1,0 +1,55 @@
+using System.Linq;
+using GameServerStandIn;
+using PlayerHost;
+using UnityEngine;
+using Xunit;
+
+public class LoginTests
+{
+	static Account SignInAndStart(GamePlayer player)
+	{
+		TestGame.Until(() => GamePlayer.Find("GameStartBtn") != null, 60, "the start button after the sign-in");
+		player.Execute("click GameStartBtn");
+		TestGame.Until(() => ServerStart.InProcess.Accounts.Count > 0, 60, "the login");
+		return ServerStart.InProcess.Accounts.Values.First();
+	}
+
+	[Fact]
+	public void TheLoginChainEndsOnTheLobbyHomeWithTheAccount()
+	{
+		GamePlayer player = TestGame.Start();
+		ServerStart.InProcess.NewAccountsPastTutorial = true;
+		Account account = SignInAndStart(player);
+		TestGame.Until(() => GamePlayer.Find("UIHome_Panel") != null, 60, "the lobby home");
+		player.Wait(3);
+		Assert.Equal(account.Uid, Registry._uid);
+		Assert.Equal(account.Nickname, TestGame.Label("Name_Label").text);
+		Assert.Equal(string.Format("{0:n0}", account.Gold), TestGame.Label("Gold_Label").text);
+		Assert.Equal(string.Format("{0:n0}", account.Cash), TestGame.Label("Cash_Label").text);
+		Assert.StartsWith(account.Stamina + "/", TestGame.Label("Activity_Label").text);
+		Assert.Equal(account.Cards.Count, Registry._playerInfo._card_Count);
+		Assert.Equal(GameScene._Scene_OutGame, Registry._scene);
+		Assert.Null(GamePlayer.Find("TutorialScene"));
+	}
+
+	[Fact]
+	public void ANewAccountIsSentOnToTheTutorial()
+	{
+		GamePlayer player = TestGame.Start();
+		SignInAndStart(player);
+		TestGame.Until(() => GamePlayer.Find("TutorialScene") != null, 90, "the tutorial scene");
+	}
+
+	[Fact]
+	public void AnotherClientVersionShowsTheVersionPopup()
+	{
+		GamePlayer player = TestGame.Start();
+		ServerStart.InProcess.ClientVersion = "9.9.9";
+		TestGame.Until(() => GamePlayer.Find("GameStartBtn") != null, 60, "the start button after the sign-in");
+		player.Execute("click GameStartBtn");
+		TestGame.Until(() => GamePlayer.Find("UIPopup_Panel") != null, 60, "the version popup");
+		player.Wait(1);
+		Assert.Equal(Registry._popString.GetPopupString(POPUP_KEY.ER_VERSION), TestGame.Label("PopupLabel").text);
+		Assert.Equal(0, Registry._uid);
+	}
+}

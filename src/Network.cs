@@ -14,7 +14,8 @@ using UnityEngine;
  * Lobby requests go to _server_LobbyPort (one connection from Connect() on), battle requests (40xx) to
  * _server_BattlePort (from ConnectBattleServer() to ShutdownInGame()). A UserCard is
  * {card_id, card_unique}; a list may be shorter than the game's array (Network pads it with empty
- * cards). nick_name fields are strings. Every request is answered at once by its reply (id + 1).
+ * cards); a CardPack5 (4008 hand_card, guest_hand_card) is {card_data[5]}. Nicknames are strings.
+ * Every request is answered at once by its reply (id + 1): Update waits up to 2 s for it.
  *
  * request id  fields                                   reply id  fields                                    -> RecvQueue setter
  * 1001 version  ver_m ver_n ver_l market               1002  result url                                   SetVersionCheck
@@ -591,7 +592,14 @@ public class Network : MonoBehaviour {
 
 	public void Connect()
 	{
+		// A new login: the old connections and what they left unread go.
 		Close(s_lobby);
+		Close(s_battle);
+		s_battle = null;
+		lock (s_inbox)
+		{
+			s_inbox.Clear();
+		}
 		s_lobby = Open(Registry._server_LobbyPort);
 		if (s_lobby != null)
 		{

@@ -165,6 +165,11 @@ public class TutorialStage : MonoBehaviour {
 		_waiting = true;
 		_waitTurn = dual.Turn_Count;
 		_offense = info._offense;
+		// A turn ends where the turn change has handed the turn to the other side.
+		if (phase == TURNPHASE.TP_CHANGE)
+		{
+			_offense = (info._offense == OFF_DEF.PLAYER) ? OFF_DEF.OPPONENT : OFF_DEF.PLAYER;
+		}
 		dual._phase_wait = phase;
 		dual._callBackFun = ShowStep;
 		NextStop = true;
@@ -183,7 +188,8 @@ public class TutorialStage : MonoBehaviour {
 		case TutorialType.ENEMY_RELEASE_CARD_EXPLAIN:
 			return TURNPHASE.TP_RELEASE;
 		case TutorialType.ENEMY_TURN_END:
-			return TURNPHASE.TP_END;
+		case TutorialType.ENEMY_TURN_END_MY_DRAW:
+			return TURNPHASE.TP_CHANGE;
 		case TutorialType.ATTACK_EXPLAIN:
 			return TURNPHASE.TP_ATTCK;
 		case TutorialType.DEFENSE:
@@ -347,7 +353,9 @@ public class TutorialStage : MonoBehaviour {
 	{
 		TutorialScene._t_manager._t_dm.NextState();
 		NextButtonView(false);
-		if (_waitNext)
+		// An attack or a block the player passes on ends its step too.
+		TutorialType type = Messages[_step]._type;
+		if (_waitNext || type == TutorialType.ATTACK || type == TutorialType.DEFENSE)
 		{
 			_waitNext = false;
 			TutorialScene._t_ui_stage.HideMsgPopup();

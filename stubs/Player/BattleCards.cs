@@ -38,6 +38,14 @@ namespace PlayerHost
 				opp = new Side { hand = o.GetHandCard, handCount = o.GetHandCount, field = o.GetFieldCard, fieldCount = o.GetFieldCount, card = o.GetCardObject };
 				return true;
 			}
+			if (Registry._scene == GameScene._Scene_Tutorial && TutorialScene._t_manager != null && TutorialScene._t_manager._t_dm != null
+				&& TutorialScene._t_manager._t_dm._lib_Player != null && TutorialScene._t_manager._t_dm._lib_Opp != null)
+			{
+				TutorialLib p = TutorialScene._t_manager._t_dm._lib_Player, o = TutorialScene._t_manager._t_dm._lib_Opp;
+				player = new Side { hand = p.GetHandCard, handCount = p.GetHandCount, field = p.GetFieldCard, fieldCount = p.GetFieldCount, card = p.GetCardObject };
+				opp = new Side { hand = o.GetHandCard, handCount = o.GetHandCount, field = o.GetFieldCard, fieldCount = o.GetFieldCount, card = o.GetCardObject };
+				return true;
+			}
 			return false;
 		}
 

@@ -18,11 +18,13 @@ namespace PlayerHost
 		public string Server;
 		/// <summary>Start the server stand-in inside this process (the tests) rather than in its own.</summary>
 		public bool ServerInProcess;
+		/// <summary>New accounts of the started server stand-in begin past the tutorial.</summary>
+		public bool PastTutorial;
 
 		public void Start()
 		{
 			AndroidStandIn.AndroidStandIns.Register();
-			ServerStart.Start(Server, ServerInProcess);
+			ServerStart.Start(Server, ServerInProcess, PastTutorial);
 			Scenes.Register();
 			Application.LoadLevel(Scenes.First);
 			Step();

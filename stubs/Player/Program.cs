@@ -15,6 +15,8 @@ namespace PlayerHost
 			int at = Array.IndexOf(args, "--server");
 			if (at >= 0 && at + 1 < args.Length)
 				player.Server = args[at + 1];
+			// --past-tutorial: the started server stand-in makes new accounts past the tutorial
+			player.PastTutorial = Array.IndexOf(args, "--past-tutorial") >= 0;
 			var lines = new BlockingCollection<string>();
 			var reader = new Thread(() =>
 			{

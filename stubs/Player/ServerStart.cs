@@ -15,7 +15,7 @@ namespace PlayerHost
 
 		/// <summary>address "HOST:LOBBY:BATTLE:WEB" of a running server; else the stand-in starts on
 		/// free loopback ports, inside this process or in its own.</summary>
-		public static void Start(string address, bool inProcess)
+		public static void Start(string address, bool inProcess, bool pastTutorial)
 		{
 			if (address != null)
 			{
@@ -26,12 +26,12 @@ namespace PlayerHost
 			{
 				if (InProcess != null)
 					InProcess.Stop();
-				InProcess = new GameServer();
+				InProcess = new GameServer { NewAccountsPastTutorial = pastTutorial };
 				InProcess.Start();
 				Set(InProcess.Host, InProcess.LobbyPort, InProcess.BattlePort, InProcess.WebPort);
 			}
 			else if (s_process == null)
-				StartProcess();
+				StartProcess(pastTutorial);
 		}
 
 		static void Set(string host, int lobby, int battle, int web)
@@ -43,10 +43,10 @@ namespace PlayerHost
 		}
 
 		// The stand-in's program beside the Player's, on ports 0 (free ones); its first line names them.
-		static void StartProcess()
+		static void StartProcess(bool pastTutorial)
 		{
 			string exe = Path.Combine(AppContext.BaseDirectory, OperatingSystem.IsWindows() ? "GameServer.exe" : "GameServer");
-			var info = new ProcessStartInfo(exe, "0 0 0") { RedirectStandardOutput = true, UseShellExecute = false };
+			var info = new ProcessStartInfo(exe, pastTutorial ? "0 0 0 --past-tutorial" : "0 0 0") { RedirectStandardOutput = true, UseShellExecute = false };
 			s_process = Process.Start(info);
 			AppDomain.CurrentDomain.ProcessExit += delegate { if (!s_process.HasExited) s_process.Kill(); };
 			var ports = new Regex(@"lobby (\d+), battle (\d+), web (\d+) on (\S+)");

@@ -6,12 +6,17 @@ using Xunit;
 
 public class LoginTests
 {
-	static Account SignInAndStart(GamePlayer player)
+	internal static Account SignInAndStart(GamePlayer player)
 	{
 		TestGame.Until(() => GamePlayer.Find("GameStartBtn") != null, 60, "the start button after the sign-in");
 		player.Execute("click GameStartBtn");
 		TestGame.Until(() => ServerStart.InProcess.Accounts.Count > 0, 60, "the login");
-		return ServerStart.InProcess.Accounts.Values.First();
+		Account account = ServerStart.InProcess.Accounts.Values.First();
+		TestGame.Until(() => GamePlayer.Find("UIHome_Panel") != null || GamePlayer.Find("TutorialScene") != null, 60, "the lobby home");
+		// the first lobby visit tells the story first (the intro flag stays in the saved settings)
+		if (GamePlayer.Find("SkipButton") != null)
+			player.Execute("click SkipButton");
+		return account;
 	}
 
 	[Fact]
@@ -20,8 +25,8 @@ public class LoginTests
 		GamePlayer player = TestGame.Start();
 		ServerStart.InProcess.NewAccountsPastTutorial = true;
 		Account account = SignInAndStart(player);
-		TestGame.Until(() => GamePlayer.Find("UIHome_Panel") != null, 60, "the lobby home");
 		player.Wait(3);
+		Assert.NotNull(GamePlayer.Find("UIHome_Panel"));
 		Assert.Equal(account.Uid, Registry._uid);
 		Assert.Equal(account.Nickname, TestGame.Label("Name_Label").text);
 		Assert.Equal(string.Format("{0:n0}", account.Gold), TestGame.Label("Gold_Label").text);

@@ -11,6 +11,8 @@ public static class TestGame
 	{
 		Engine.Reset();
 		Engine.Quiet = true;
+		// each test starts on a new device: no saved settings from another test
+		Engine.DataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N"));
 		var player = new GamePlayer { RealTime = false, ServerInProcess = true };
 		player.Start();
 		return player;

@@ -2490,10 +2490,10 @@ public class TutorialDual : MonoBehaviour {
             // The defender's death is checked before the attacker's. If both die, the defender's
             // death effect plays first and DieEffectEnd then checks the attacker.
             die_def_check = Check_Defense_Die();
-		    if(die_def_check ==  true)  {  SetBPState(BATTLEPHASE.BP_DEF_DIE);             return; }
+		    if(die_def_check ==  true)  {  SetBPState(BATTLEPHASE.BP_DEF_DIE); _battle_process = true; return; }
 		 
 		    die_attack_check = Check_Attack_Die();
-		    if(die_attack_check == true) {  SetBPState(BATTLEPHASE.BP_ATT_DIE);             return; }
+		    if(die_attack_check == true) {  SetBPState(BATTLEPHASE.BP_ATT_DIE); _battle_process = true; return; }
             
 		    // With no deaths, only the defender is cleared. BP_CALCUL then takes the attacker's
 		    // next blocker.
@@ -2512,7 +2512,7 @@ public class TutorialDual : MonoBehaviour {
 	    
 	    bool die_attack_check = false;
 		    die_attack_check = Check_Attack_Die();
-		    if(die_attack_check == true) {  SetBPState(BATTLEPHASE.BP_ATT_DIE);             return; }
+		    if(die_attack_check == true) {  SetBPState(BATTLEPHASE.BP_ATT_DIE); _battle_process = true; return; }
             
 		    InitCalcul();
 		    

@@ -54,9 +54,6 @@ public class TutorialStage : MonoBehaviour {
 
 		Registry._tutoinfodata.InitTutorialMsg(_stage);
 		TutorialManager manager = TutorialScene._t_manager;
-		manager._game_ReleaseCount = 0;
-		manager._game_DestroyCount = 0;
-		manager._spent_Mana = 0;
 		manager.LoadCardObject(_stage);
 		manager._t_dm.ShuppleLibrary();
 
@@ -114,7 +111,7 @@ public class TutorialStage : MonoBehaviour {
 		}
 	}
 
-	public void SettingUIPlayerEnemy()
+	private void SettingUIPlayerEnemy()
 	{
 		NextTurnTextView();
 		NextButtonView(false);
@@ -122,7 +119,7 @@ public class TutorialStage : MonoBehaviour {
 		TutorialScene._t_ui.BattleEnemy.SetPlayerIconCampaign(Registry._battle_Map_Index, Registry._tutoinfodata.GetEnemyIconName(_stage));
 	}
 
-	public void NextTurnTextView()
+	private void NextTurnTextView()
 	{
 		_next.TurnTextFirstView();
 	}
@@ -181,19 +178,14 @@ public class TutorialStage : MonoBehaviour {
 		{
 		case TutorialType.DRAW_CARD:
 		case TutorialType.MY_TURN_START_EXPLAIN:
+		case TutorialType.CARD_TOUCH:
 			return TURNPHASE.TP_RELEASE;
 		case TutorialType.ENEMY_TURN_START:
 			return TURNPHASE.TP_START;
-		case TutorialType.ENEMY_RELEASE_CARD:
-		case TutorialType.ENEMY_RELEASE_CARD_EXPLAIN:
-			return TURNPHASE.TP_RELEASE;
 		case TutorialType.ENEMY_TURN_END:
-		case TutorialType.ENEMY_TURN_END_MY_DRAW:
 			return TURNPHASE.TP_CHANGE;
 		case TutorialType.ATTACK_EXPLAIN:
 			return TURNPHASE.TP_ATTCK;
-		case TutorialType.DEFENSE:
-			return TURNPHASE.TP_DEFENSE;
 		case TutorialType.BATTLE_STEP:
 			return TURNPHASE.TP_BATTLE;
 		}
@@ -210,7 +202,7 @@ public class TutorialStage : MonoBehaviour {
 		{
 		case TutorialType.RELEASE_CARD:
 			ShowMessage(info, false);
-			dual._lib_Player.fieldCardStopIndex = info._card_index;
+			StartCoroutine(StopOnField(info._card_index));
 			ui.ShowFingerSlide(dual.GetReleaseCardFingerPos(info._card_index));
 			Play();
 			break;
@@ -227,47 +219,52 @@ public class TutorialStage : MonoBehaviour {
 			ui.ShowFingerSlide(dual.GetFieldActivePos(false), true);
 			Play();
 			break;
-		case TutorialType.DEFENSE:
+		case TutorialType.CARD_TOUCH:
+			// A tap on that card opens its view (TutorialDual.HandToView), which goes on.
 			ShowMessage(info, false);
-			dual._defenseCallBackFun = NextTutorialStep;
-			ui.ShowFingerSlide(dual.GetFieldActivePos(false), false, false, true);
+			dual._view_card_index = info._card_index;
+			ui.ShowFingerTouch(dual.GetReleaseCardFingerPos(info._card_index), true);
+			Play();
+			break;
+		case TutorialType.CARD_VIEW_CLOSE:
+			ShowMessage(info, false);
+			if (_cardviewObject != null)
+			{
+				UIInGameCardView view = _cardviewObject.GetComponentInChildren<UIInGameCardView>();
+				view.CloseBtnHighLight();
+				ui.ShowArrowWorld(view.GetCloseBtnPos());
+			}
 			Play();
 			break;
 		case TutorialType.PLAY:
 			// The rest of the battle is played freely; the last row shows at its end.
-			ui.HideMsgPopup();
+			ShowMessage(info, false);
 			Play();
-			break;
-		case TutorialType.FIRST_SETTING:
-		case TutorialType.DRAW_CARD:
-		case TutorialType.CARD_HIGHLIGHT:
-		case TutorialType.CARD_HIGHLIGHT_CONVERSATION:
-			ShowMessage(info, true);
-			if (info._card_index != 0)
-			{
-				dual.HightLightPlayerCard(info._card_index);
-			}
-			break;
-		case TutorialType.OPP_CARD_HIGHLIGHT:
-			ShowMessage(info, true);
-			dual.HightLightOppCard(info._card_index);
-			break;
-		case TutorialType.SHOW_PLAYER_UI:
-			ShowMessage(info, true);
-			ui.ShowPlayerUI(true);
-			break;
-		case TutorialType.PLAYER_UI_HIGHLIGHT:
-			ShowMessage(info, true);
-			ui.PlayerHighLight(info._card_index);
-			break;
-		case TutorialType.PLAYER_UI_TWO_HIGHLIGHT:
-			ShowMessage(info, true);
-			ui.PlayerTwoHighLight();
+			StartCoroutine(HideMessage(2f));
 			break;
 		default:
 			ShowMessage(info, true);
 			break;
 		}
+	}
+
+	private IEnumerator HideMessage(float seconds)
+	{
+		yield return new WaitForSeconds(seconds);
+		if (!_conversation)
+		{
+			TutorialScene._t_ui_stage.HideMsgPopup();
+		}
+	}
+
+	/// <summary>
+	/// The library clears its stop index after the call that may have led here (a card landing for
+	/// the step before), so the next card's index is set a frame later.
+	/// </summary>
+	private IEnumerator StopOnField(int cardIndex)
+	{
+		yield return null;
+		TutorialScene._t_manager._t_dm._lib_Player.fieldCardStopIndex = cardIndex;
 	}
 
 	/// <summary>
@@ -295,12 +292,8 @@ public class TutorialStage : MonoBehaviour {
 
 	private void HideHints()
 	{
-		UITutorialStage ui = TutorialScene._t_ui_stage;
-		ui.HideArrow();
-		ui.HideFinger();
-		ui.ReturnHighLight();
-		ui.ReturnPlayerUIHighLight();
-		ui.HideUI();
+		TutorialScene._t_ui_stage.HideArrow();
+		TutorialScene._t_ui_stage.HideFinger();
 	}
 
 	private void ClickConversation()
@@ -353,9 +346,8 @@ public class TutorialStage : MonoBehaviour {
 	{
 		TutorialScene._t_manager._t_dm.NextState();
 		NextButtonView(false);
-		// An attack or a block the player passes on ends its step too.
-		TutorialType type = Messages[_step]._type;
-		if (_waitNext || type == TutorialType.ATTACK || type == TutorialType.DEFENSE)
+		// An attack the player passes on ends its step too.
+		if (_waitNext || (!_waiting && Messages[_step]._type == TutorialType.ATTACK))
 		{
 			_waitNext = false;
 			TutorialScene._t_ui_stage.HideMsgPopup();
@@ -566,6 +558,10 @@ public class TutorialStage : MonoBehaviour {
 		HideView(ref _cardviewObject);
 		_cardview = false;
 		TutorialScene._t_manager._t_dm.CloseCardView();
+		if (!_waiting && Messages[_step]._type == TutorialType.CARD_VIEW_CLOSE)
+		{
+			NextTutorialStep();
+		}
 	}
 
 	public void CardViewRelease(int cardIndex, int unique)
@@ -650,7 +646,7 @@ public class TutorialStage : MonoBehaviour {
 		ShowMessage(Messages[_step], true);
 	}
 
-	public void BattleEnd(int resulttype)
+	private void BattleEnd(int resulttype)
 	{
 		TutorialManager manager = TutorialScene._t_manager;
 		_next.gameObject.SetActive(false);

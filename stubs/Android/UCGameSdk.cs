@@ -33,6 +33,12 @@ namespace AndroidStandIn
 				sid = string.Empty;
 				Callback("Logout", 0, "\"logout ok\"");
 				break;
+			case "showFloatButton":
+				UCFloatButton.Show(this, (bool)args[2]);
+				break;
+			case "destroyFloatButton":
+				UCFloatButton.Show(this, false);
+				break;
 			case "enterUserCenter":
 				Callback("UserCenter", 0, "\"user center closed\"");
 				break;
@@ -43,8 +49,7 @@ namespace AndroidStandIn
 					Callback("Pay", -500, "null");
 				break;
 			}
-			// setLogLevel, setOrientation, setLoginUISwitch, createFloatButton, showFloatButton,
-			// destroyFloatButton, notifyZone, setGameUserLoginResult...: accepted, no answer
+			// setLogLevel, setOrientation, setLoginUISwitch, createFloatButton, notifyZone, setGameUserLoginResult...: accepted, no answer
 			return null;
 		}
 

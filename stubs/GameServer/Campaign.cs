@@ -1,5 +1,5 @@
-// Stand-in for the game's campaign server side: the stage started, the end of a stage (the account's single
-// stage goes up on a first clear, whose money reward comes by mail) and the paid redraw of a battle's hand.
+// Stand-in for the game's campaign server side: the stage started, a stage's end, the paid redraw.
+// The account's single stage goes up on a first clear, whose money reward comes by mail.
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -21,6 +21,11 @@ namespace GameServerStandIn
 		[Packet(3015)]
 		void CampaignEnd(Session s, JObject req)
 		{
+			if ((int)req["is_tutorial"] == 1)
+			{
+				TutorialEnd(s, req);
+				return;
+			}
 			Account a = s.Account;
 			int winLose = (int)req["win_lose"];
 			int stage;

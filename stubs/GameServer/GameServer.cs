@@ -77,6 +77,8 @@ namespace GameServerStandIn
 		HttpListener http;
 		/// <summary>Every request is answered under this lock, one at a time.</summary>
 		public readonly object Gate = new object();
+		/// <summary>The open connections (lobby and battle), under Gate.</summary>
+		public readonly List<Session> Sessions = new List<Session>();
 
 		public GameServer()
 		{
@@ -137,6 +139,7 @@ namespace GameServerStandIn
 
 		void Serve(Session session, TcpClient client)
 		{
+			lock (Gate) Sessions.Add(session);
 			try
 			{
 				var reader = new StreamReader(client.GetStream(), Encoding.UTF8);
@@ -171,6 +174,7 @@ namespace GameServerStandIn
 
 		void Closed(Session session)
 		{
+			Sessions.Remove(session);
 			if (SessionClosed != null) SessionClosed(session);
 		}
 

@@ -76,7 +76,7 @@ namespace GameServerStandIn
 			int uid = 1001 + Accounts.Count;
 			var a = new Account {
 				Login = login, Uid = uid, Nickname = "玩家" + uid, Gold = 1000, Cash = 50, Stamina = 10,
-				CardPossession = 100, LoginCombo = 1, TutorialStage = NewAccountsPastTutorial ? 2 : 0,
+				CardPossession = 100, LoginCombo = 1, RouletteCount = 1, TutorialStage = NewAccountsPastTutorial ? 2 : 0,
 				DeckCount = 1, NextUnique = uid * 1000 + 1, NextMail = 1,
 			};
 			a.Avatars[0] = 1;
@@ -175,7 +175,7 @@ namespace GameServerStandIn
 			var all = Rankers.Select(r => new { nick_name = r.Key, battle_score = r.Value, uid = 0 })
 				.Concat(Accounts.Values.Select(a => new { nick_name = a.Nickname, battle_score = a.BattleScore, uid = a.Uid }))
 				.OrderByDescending(r => r.battle_score).ToList();
-			int myrank = all.FindIndex(r => r.uid == s.Account.Uid) + 1;
+			int myrank = all.FindIndex(r => r.uid == s.Account.Uid);	// zero-based: the game shows it + 1
 			s.Send(3012, new {
 				rank_data = all.Take(10).Select(r => new { r.nick_name, r.battle_score }),
 				myrank, resettimer = Now() + 7 * 24 * 3600,

@@ -286,8 +286,14 @@ public class UIDragDropItem : MonoBehaviour
 		if (mGrid != null) mGrid.repositionNow = true;
 	}
 
+	/// <summary>
+	/// The item follows the pointer: the screen delta, through the camera that shows the UI, in its parent's space.
+	/// </summary>
 	protected virtual void OnDragDropMove(Vector3 delta)
 	{
+		Camera cam = Camera.main;
+		if (cam != null && mTrans.parent != null)
+			delta = mTrans.parent.InverseTransformPoint(cam.ScreenToWorldPoint(delta)) - mTrans.parent.InverseTransformPoint(cam.ScreenToWorldPoint(Vector3.zero));
 		mTrans.localPosition = mTrans.localPosition + delta;
 	}
 

@@ -61,7 +61,10 @@ namespace PlayerHost
 			case "click":
 				GameObject clicked = Need(words, 1);
 				if (Path(clicked).StartsWith("UI/"))
+				{
 					UICamera.Click(clicked);
+					//Engine.EndInput();
+				}
 				else
 				{
 					// a tap on a world object (a battle card): the finger goes down and up on it
@@ -136,16 +139,20 @@ namespace PlayerHost
 			GameObject card = BattleCards.Find(name);
 			if (card != null)
 				return card;
-			GameObject best = null;
-			foreach (GameObject go in ActiveObjects())
-			{
-				string path = Path(go);
-				if (go.name != name && !path.EndsWith("/" + name))
-					continue;
-				if (best == null || (path.StartsWith("UI/") && !Path(best).StartsWith("UI/")))
-					best = go;
-			}
-			return best;
+			// NAME#N: the Nth of the objects NAME (the items of a list share their prefab's name, shown without "(Clone)")
+			int nth, hash = name.LastIndexOf('#');
+			if (hash > 0 && int.TryParse(name.Substring(hash + 1), out nth))
+				name = name.Substring(0, hash);
+			else
+				nth = 1;
+			List<GameObject> found = ActiveObjects().Where(go => Named(go, name)).OrderBy(go => Path(go).StartsWith("UI/") ? 0 : 1).ToList();
+			return nth >= 1 && nth <= found.Count ? found[nth - 1] : null;
+		}
+
+		static bool Named(GameObject go, string name)
+		{
+			string path = Path(go);
+			return go.name == name || path.EndsWith("/" + name) || ("/" + path).Replace("(Clone)", "").EndsWith("/" + name);
 		}
 
 		static void Type(GameObject field, string text)

@@ -157,6 +157,10 @@ namespace UnityEngine
 			Input.EndFrame();
 		}
 
+		// A host's input between frames (the Player's click) stands for input read in the last frame's Update:
+		// the destroys and the level load it asks for take effect now, at that frame's end, before the next frame.
+		public static void EndInput() { EndOfFrame(); }
+
 		// ---- the pointer (one finger / mouse)
 
 		public static void PointerDown(GameObject over) { Input.Queue(Input.EventKind.Down, over, Vector2.zero); }

@@ -1,26 +1,192 @@
+using System.IO;
 using System.Linq;
 using GameServerStandIn;
 using PlayerHost;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
+/// <summary>The rest of the lobby: mail, rank, my info, roulette, options, notices, help, the UC float button.</summary>
 public class LobbyTests
 {
-	readonly ITestOutputHelper output;
-	public LobbyTests(ITestOutputHelper output) { this.output = output; }
+	/// <summary>Signs in a new account past the tutorial and waits for the home, set up once the event
+	/// page has loaded.</summary>
+	internal static Account Lobby(out GamePlayer player)
+	{
+		player = TestGame.Start();
+		ServerStart.InProcess.NewAccountsPastTutorial = true;
+		Account account = LoginTests.SignInAndStart(player);
+		TestGame.Until(() => GamePlayer.Find("HeroName_Label") != null && TestGame.Label("HeroName_Label").text != "", 60, "the lobby home");
+		return account;
+	}
+
+	static bool Shown(string name)
+	{
+		return GamePlayer.Find(name) != null;
+	}
 
 	[Fact]
-	public void Scratch()
+	public void AcceptingAMailAppliesItsGiftAndDropsIt()
+	{
+		GamePlayer player;
+		Account account = Lobby(out player);
+		player.Execute("click Mail_Button");
+		Assert.Equal(3, GamePlayer.ActiveObjects().Count(go => go.name == "MailBoxItem(Clone)"));
+		Assert.Equal("礼物 : 500 金币", TestGame.Label("Gift_Label").text);
+		player.Execute("click Accept_Button");
+		TestGame.Until(() => TestGame.Label("Gold_Label").text == "1,500", 10, "the gold of the mail");
+		Assert.Equal(1500, account.Gold);
+		Assert.Equal(2, account.Mails.Count);
+		Assert.Equal(2, GamePlayer.ActiveObjects().Count(go => go.name == "MailBoxItem(Clone)"));
+		player.Execute("click MailClose_Button");
+		Assert.False(Shown("UIMailBox_List_Panel"));
+	}
+
+	[Fact]
+	public void AMailWhoseGiftCannotBeTakenIsRefused()
+	{
+		GamePlayer player;
+		Account account = Lobby(out player);
+		account.CardPossession = account.Cards.Count;
+		account.Mails.Clear();
+		ServerStart.InProcess.SendMail(account, 1, 5, GameServer.MailCardPack, 1, GameServer.Now());
+		player.Execute("click Mail_Button");	// the home's mail list is the login's: refresh it
+		player.Execute("click MailClose_Button");
+		Engine.Post(() => OutGame._net.SendSetMailBoxRequest());
+		TestGame.Until(() => Registry._playerInfo._userMail_Count == 1, 10, "the mail refresh");
+		player.Execute("click Mail_Button");
+		player.Execute("click Accept_Button");
+		TestGame.Until(() => Shown("UIPopup_Panel"), 10, "the refusal");
+		Assert.Equal(Registry._popString.GetPopupString(POPUP_KEY.ER_ACCEPT_CARDMAIL), TestGame.Label("PopupLabel").text);
+		Assert.Single(account.Mails);
+	}
+
+	[Fact]
+	public void TheRankBoardShowsTheTopRankersAndMyRank()
+	{
+		GamePlayer player;
+		Lobby(out player);
+		player.Execute("click Btn_Rank");
+		TestGame.Until(() => Shown("TopRank0_Label") && TestGame.Label("TopRank0_Label").text != "", 10, "the rank list");
+		Assert.Equal("1. 龙之心  2400", TestGame.Label("TopRank0_Label").text);
+		Assert.Equal("10", TestGame.Label("MyRank_Label").text);
+		Assert.Equal("0 / 0 / 0", TestGame.Label("MyRecord_Label").text);
+	}
+
+	[Fact]
+	public void MyInfoListsTheRecordsAndALostDefenceOffersRevenge()
+	{
+		GamePlayer player;
+		Account account = Lobby(out player);
+		ServerStart.InProcess.AddRecord(account, 0, 1, "龙之心", 25);
+		player.Execute("click Icon_Avatar");
+		TestGame.Until(() => Shown("UIMyInfo_List_Panel"), 10, "my info");
+		Assert.Equal(3, GamePlayer.ActiveObjects().Count(go => go.name == "MyInfoItem(Clone)"));
+		Assert.Equal("龙之心", TestGame.Label("MyInfoLabel").text);
+		Assert.Single(GamePlayer.ActiveObjects(), go => go.name == "BTN_Plunder");
+		player.Execute("click BTN_Plunder");
+		Assert.True(Shown("UISearching_Size"));
+		Assert.False(Shown("UIMyInfo_List_Panel"));
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
+	public void TheDailyRouletteStopsOnTheServersSlotAndMailsTheReward()
+	{
+		GamePlayer player;
+		Account account = Lobby(out player);
+		Assert.True(Shown("UIDaily_Panel"));
+		player.Execute("click But_Spin");
+		TestGame.Until(() => Shown("RewardPopup"), 60, "the wheel to stop");
+		Assert.Equal(0, account.RouletteCount);
+		Assert.Equal(4, account.Mails.Count);
+		player.Execute("click RewardOK_Button");
+		Assert.False(Shown("UIDaily_Panel"));
+		TestGame.Until(() => Registry._playerInfo._userMail_Count == 4, 10, "the mail refresh");
+	}
+
+	[Fact]
+	public void TheOptionsSwitchTheMusicAndKeepIt()
+	{
+		GamePlayer player;
+		Lobby(out player);
+		player.Execute("click Option_Button");
+		Assert.Equal("版本 1.0.0", TestGame.Label("Version_Label").text);
+		player.Execute("click Toggle_BGM");
+		Assert.Equal("0", Registry._info_bgm);
+		Assert.Equal("0", File.ReadAllLines(Path.Combine(Engine.DataPath, "LoginInfo.txt"))[0]);
+		player.Execute("click Toggle_BGM");
+		Assert.Equal("1", Registry._info_bgm);
+		player.Execute("click Credit_Tab");
+		Assert.True(Shown("Credit_Label"));
+		Assert.False(Shown("Toggle_BGM"));
+		player.Execute("click OptionClose_Button");
+		Assert.False(Shown("UIOption_Panel"));
+	}
+
+	[Fact]
+	public void TheEventPageOpensFromTheHomeAndTheServersNoticeRunsOnTheTicker()
+	{
+		GamePlayer player;
+		Lobby(out player);
+		player.Execute("click EventNotice_Button");
+		Assert.Single(Engine.RootObjects, go => go.GetComponent<EventWebView>() != null && !go.GetComponent<EventWebView>().IsVisiblity);
+		TestGame.Until(() => Engine.RootObjects.Any(go => go.GetComponent<EventWebView>() != null && go.GetComponent<EventWebView>().IsVisiblity), 10, "the event page");
+		ServerStart.InProcess.Notice(0, "龙之心", 1001);
+		TestGame.Until(() => Shown("Notice_Label") && TestGame.Label("Notice_Label").text != "", 10, "the notice");
+		Assert.Equal("获得了卡牌【民兵】！", TestGame.Label("Notice_Label").text);
+		Assert.Equal("龙之心", TestGame.Label("NickName_Label").text);
+	}
+
+	[Fact]
+	public void TheFirstLoginPlaysTheIntroAndTheHelpOverlaysShowOnce()
+	{
+		File.Delete(Path.Combine(Engine.DataPath, "LoginInfo.txt"));
+		GamePlayer player = TestGame.Start();
+		ServerStart.InProcess.NewAccountsPastTutorial = true;
+		LoginTests.SignInAndStart(player);
+		TestGame.Until(() => Shown("UIInsertCut_Panel"), 60, "the intro");
+		Assert.Equal("序章", TestGame.Label("title_label").text);
+		player.Execute("click SkipButton");
+		TestGame.Until(() => !Shown("UIInsertCut_Panel"), 10, "the intro to end");
+		Assert.True(Shown("Explain"));
+		player.Execute("click Btn_Rank");
+		Assert.True(Shown("UIOutGameTutorial"));
+		player.Execute("click panel");
+		Assert.False(Shown("UIOutGameTutorial"));
+		player.Execute("click Btn_Battle");
+		player.Execute("click Btn_Rank");
+		Assert.False(Shown("UIOutGameTutorial"));
+	}
+
+	[Fact]
+	public void ALostBattleLeadsToTheGetStrongerPrompt()
 	{
 		GamePlayer player = TestGame.Start();
 		ServerStart.InProcess.NewAccountsPastTutorial = true;
+		LoginTests.SignInAndStart(player);
+		Registry._is_battle = true;
+		Registry._battle_end_result = 0;
+		TestGame.Until(() => Shown("UIStronger_Panel"), 60, "the prompt");
+		Assert.Equal("购买卡包获得更强的卡牌", TestGame.Label("Explain_Label").text);
+		player.Execute("click Stronger_OK_Button");
+		Assert.True(Shown("UIShop_Panel"));
+	}
+
+	[Fact]
+	public void LoggingOutThroughTheFloatButtonSignsInAgainToTheLobby()
+	{
+		GamePlayer player = TestGame.Start();
+		ServerStart.InProcess.NewAccountsPastTutorial = true;
+		TestGame.Until(() => Shown("GameStartBtn") && Shown("UCFloatButton"), 60, "the start button and the float button");
+		bool loggedOut = false;
+		System.Action<string> log = line => loggedOut |= line.Contains("log out result");
+		Engine.LogWritten += log;
+		player.Execute("click UCFloatButton");
+		Engine.LogWritten -= log;
+		Assert.True(loggedOut);
+		TestGame.Until(() => !Shown("UILoading_Size") && Shown("UCFloatButton"), 60, "the sign-in again");
 		Account account = LoginTests.SignInAndStart(player);
-		TestGame.Until(() => GamePlayer.Find("UIHome_Panel") != null, 60, "the lobby home");
-		player.Wait(3);
-		output.WriteLine(player.Execute("screen"));
-		foreach (string c in System.IO.File.ReadAllLines("/tmp/lobby/cmds.txt"))
-			output.WriteLine("> " + c + "\n" + player.Execute(c));
-		output.WriteLine(string.Join("\n", Engine.Exceptions));
+		TestGame.Until(() => Shown("UIHome_Panel"), 60, "the lobby");
+		Assert.Equal(account.Uid, Registry._uid);
 	}
 }

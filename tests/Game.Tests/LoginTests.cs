@@ -6,12 +6,15 @@ using Xunit;
 
 public class LoginTests
 {
-	internal static Account SignInAndStart(GamePlayer player)
+	/// <summary>setUp changes the new account before the lobby login (a second after the login) reads it.</summary>
+	internal static Account SignInAndStart(GamePlayer player, System.Action<Account> setUp = null)
 	{
 		TestGame.Until(() => GamePlayer.Find("GameStartBtn") != null, 60, "the start button after the sign-in");
 		player.Execute("click GameStartBtn");
 		TestGame.Until(() => ServerStart.InProcess.Accounts.Count > 0, 60, "the login");
 		Account account = ServerStart.InProcess.Accounts.Values.First();
+		if (setUp != null)
+			setUp(account);
 		TestGame.Until(() => GamePlayer.Find("UIHome_Panel") != null || GamePlayer.Find("TutorialScene") != null, 60, "the lobby home");
 		// the first lobby visit tells the story first (the intro flag stays in the saved settings)
 		if (GamePlayer.Find("SkipButton") != null)

@@ -30,7 +30,6 @@ public class TutorialStage : MonoBehaviour {
 	private UINext _next;
 	private GameObject _cardviewObject;
 	private GameObject _resultExObject;
-	private GameObject _resultObject;
 
 	public static TutorialStage getInstance()
 	{
@@ -672,8 +671,7 @@ public class TutorialStage : MonoBehaviour {
 	public void ClickGoBattleResult()
 	{
 		HideView(ref _resultExObject);
-		_resultObject = ShowView("UIBattle");
-		UIBattleResult result = _resultObject.GetComponentInChildren<UIBattleResult>();
+		UIBattleResult result = ShowView("UIBattle").GetComponentInChildren<UIBattleResult>();
 		result.SetBattleResultText(Registry._battle_end_result);
 		result.BattleResultSetting(Registry._battle_end_result);
 		int heroindex = Registry._playerInfo._select_avatar;

@@ -169,8 +169,15 @@ namespace GameServerStandIn
 			r.Timer = new Timer(_ =>
 			{
 				lock (Gate)
-					if (!r.Over && r.Phase == from)
-						Enter(r, phase);
+					try
+					{
+						if (!r.Over && r.Phase == from)
+							Enter(r, phase);
+					}
+					catch (Exception e)
+					{
+						Log("game server stand-in: " + e);
+					}
 			}, null, (int)(seconds * 1000), Timeout.Infinite);
 		}
 
@@ -189,7 +196,6 @@ namespace GameServerStandIn
 				r.Offense = 1 - r.Offense;
 			}
 			ToRoom(r, 4012, new { uid = r.Off.Uid, turn = phase });
-			Log("DBG turn " + r.Turn + " phase " + phase + " off " + r.Off.Uid + " hp " + r.Sides[0].Hp + "/" + r.Sides[1].Hp);
 			switch (phase)
 			{
 			case TpStart:

@@ -63,7 +63,7 @@ namespace PlayerHost
 				if (Path(clicked).StartsWith("UI/"))
 				{
 					UICamera.Click(clicked);
-					//Engine.EndInput();
+					Engine.EndInput();
 				}
 				else
 				{

@@ -84,8 +84,8 @@ public class LobbyTests
 		Assert.Equal("龙之心", TestGame.Label("MyInfoLabel").text);
 		Assert.Single(GamePlayer.ActiveObjects(), go => go.name == "BTN_Plunder");
 		player.Execute("click BTN_Plunder");
-		Assert.True(Shown("UISearching_Size"));
 		Assert.False(Shown("UIMyInfo_List_Panel"));
+		TestGame.Until(() => Shown("UIMatch_Panel"), 30, "the PvE match");
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -140,12 +140,13 @@ public class LobbyTests
 	[Fact]
 	public void TheFirstLoginPlaysTheIntroAndTheHelpOverlaysShowOnce()
 	{
-		File.Delete(Path.Combine(Engine.DataPath, "LoginInfo.txt"));
 		GamePlayer player = TestGame.Start();
 		ServerStart.InProcess.NewAccountsPastTutorial = true;
-		LoginTests.SignInAndStart(player);
-		TestGame.Until(() => Shown("UIInsertCut_Panel"), 60, "the intro");
-		Assert.Equal("序章", TestGame.Label("title_label").text);
+		TestGame.Until(() => Shown("GameStartBtn"), 60, "the start button");
+		player.Execute("click GameStartBtn");
+		TestGame.Until(() => Shown("title_label") && TestGame.Label("title_label").text == "序章", 60, "the intro");
+		TestGame.Until(() => Shown("SkipButton"), 10, "the intro's talk");
+		Assert.NotEqual("", TestGame.Label(Shown("SayContentLabel") ? "SayContentLabel" : "RightSayContentLabel").text);
 		player.Execute("click SkipButton");
 		TestGame.Until(() => !Shown("UIInsertCut_Panel"), 10, "the intro to end");
 		Assert.True(Shown("Explain"));
@@ -163,9 +164,7 @@ public class LobbyTests
 	{
 		GamePlayer player = TestGame.Start();
 		ServerStart.InProcess.NewAccountsPastTutorial = true;
-		LoginTests.SignInAndStart(player);
-		Registry._is_battle = true;
-		Registry._battle_end_result = 0;
+		LoginTests.SignInAndStart(player, account => { Registry._is_battle = true; Registry._battle_end_result = 0; });
 		TestGame.Until(() => Shown("UIStronger_Panel"), 60, "the prompt");
 		Assert.Equal("购买卡包获得更强的卡牌", TestGame.Label("Explain_Label").text);
 		player.Execute("click Stronger_OK_Button");

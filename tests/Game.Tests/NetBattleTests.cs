@@ -17,7 +17,7 @@ public class NetBattleTests
 	{
 		GamePlayer player = TestGame.Start();
 		ServerStart.InProcess.NewAccountsPastTutorial = true;
-		ServerStart.InProcess.PhaseDelay = 0.2; ServerStart.InProcess.Log = l => System.IO.File.AppendAllText("/tmp/nb.log", l + "\n");
+		ServerStart.InProcess.PhaseDelay = 0;
 		UnityEngine.Random.seed = 7;
 		account = LoginTests.SignInAndStart(player);
 		TestGame.Until(() => GamePlayer.Find("Pve_Button") != null, 60, "the lobby");
@@ -83,8 +83,8 @@ public class NetBattleTests
 				player.Execute("click Next_Button");
 		}
 
-		System.IO.File.AppendAllText("/tmp/nb.log", "END phase " + Dm.GetPhase() + " off " + Dm.GetOffense() + "\n" + string.Join("\n", GamePlayer.ScreenLines()) + string.Join("\n", Engine.Exceptions));
 		int result = Registry._battle_end_result;
+		Assert.Equal(enemy.Nickname, ServerStart.InProcess.Records(account)[0].opp_nickname);
 		Assert.Equal(1, account.PveWin + account.PveLose + account.PvpDraw);
 		Assert.Equal(result == 1 ? 1 : 0, account.PveWin);
 		Assert.NotEqual(gold, account.Gold);

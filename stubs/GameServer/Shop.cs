@@ -77,7 +77,13 @@ namespace GameServerStandIn
 			{
 				var pool = Sheet("CardTables").Where(r => r["grade"] != "Hero" && r["type"] != "Mana" && r["cardguide"] != "0").ToList();
 				for (int i = 0; i < count; i++)
-					cards.Add(NewCard(a, int.Parse(pool[ShopRandom.Next(pool.Count)]["id"])));
+				{
+					var row = pool[ShopRandom.Next(pool.Count)];
+					cards.Add(NewCard(a, int.Parse(row["id"])));
+					// a card above Normal is told to everyone in the lobby
+					if (row["grade"] != "Normal")
+						Notice(0, a.Nickname, int.Parse(row["id"]));
+				}
 			}
 			Log("shop: " + a.Uid + " buys card pack " + req["pack_index"] + ": result " + result);
 			s.Send(3018, new { result, gold = a.Gold, cash = a.Cash, card_count = cards.Count, cards });

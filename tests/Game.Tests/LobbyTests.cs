@@ -10,11 +10,11 @@ public class LobbyTests
 {
 	/// <summary>Signs in a new account past the tutorial and waits for the home, set up once the event
 	/// page has loaded.</summary>
-	internal static Account Lobby(out GamePlayer player)
+	internal static Account Lobby(out GamePlayer player, System.Action<Account> setUp = null)
 	{
 		player = TestGame.Start();
 		ServerStart.InProcess.NewAccountsPastTutorial = true;
-		Account account = LoginTests.SignInAndStart(player);
+		Account account = LoginTests.SignInAndStart(player, setUp);
 		TestGame.Until(() => GamePlayer.Find("HeroName_Label") != null && TestGame.Label("HeroName_Label").text != "", 60, "the lobby home");
 		return account;
 	}
@@ -42,18 +42,30 @@ public class LobbyTests
 	}
 
 	[Fact]
+	public void ANicknameMailRenamesThePlayer()
+	{
+		GamePlayer player;
+		Account account = Lobby(out player, a => { a.Mails.Clear(); ServerStart.InProcess.SendMail(a, 2, 5, 9, 1, GameServer.Now()); });
+		player.Execute("click Mail_Button");
+		player.Execute("click Accept_Button");
+		player.Execute("type NickName_Label 新名字");
+		player.Execute("click OKBtn");
+		TestGame.Until(() => TestGame.Label("Name_Label").text == "新名字", 10, "the new name");
+		Assert.Equal("新名字", account.Nickname);
+		Assert.Empty(account.Mails);
+	}
+
+	[Fact]
 	public void AMailWhoseGiftCannotBeTakenIsRefused()
 	{
 		GamePlayer player;
-		Account account = Lobby(out player);
-		account.CardPossession = account.Cards.Count;
-		account.Mails.Clear();
-		ServerStart.InProcess.SendMail(account, 1, 5, GameServer.MailCardPack, 1, GameServer.Now());
-		player.Execute("click Mail_Button");	// the home's mail list is the login's: refresh it
-		player.Execute("click MailClose_Button");
-		Engine.Post(() => OutGame._net.SendSetMailBoxRequest());
-		TestGame.Until(() => Registry._playerInfo._userMail_Count == 1, 10, "the mail refresh");
+		Account account = Lobby(out player, a => {
+			a.CardPossession = a.Cards.Count;
+			a.Mails.Clear();
+			ServerStart.InProcess.SendMail(a, 1, 5, GameServer.MailCardPack, 1, GameServer.Now());
+		});
 		player.Execute("click Mail_Button");
+		Assert.Equal("礼物 : 卡包 普通卡包", TestGame.Label("Gift_Label").text);
 		player.Execute("click Accept_Button");
 		TestGame.Until(() => Shown("UIPopup_Panel"), 10, "the refusal");
 		Assert.Equal(Registry._popString.GetPopupString(POPUP_KEY.ER_ACCEPT_CARDMAIL), TestGame.Label("PopupLabel").text);
@@ -162,10 +174,9 @@ public class LobbyTests
 	[Fact]
 	public void ALostBattleLeadsToTheGetStrongerPrompt()
 	{
-		GamePlayer player = TestGame.Start();
-		ServerStart.InProcess.NewAccountsPastTutorial = true;
-		LoginTests.SignInAndStart(player, account => { Registry._is_battle = true; Registry._battle_end_result = 0; });
-		TestGame.Until(() => Shown("UIStronger_Panel"), 60, "the prompt");
+		GamePlayer player;
+		Lobby(out player, account => { Registry._is_battle = true; Registry._battle_end_result = 0; });
+		Assert.True(Shown("UIStronger_Panel"));
 		Assert.Equal("购买卡包获得更强的卡牌", TestGame.Label("Explain_Label").text);
 		player.Execute("click Stronger_OK_Button");
 		Assert.True(Shown("UIShop_Panel"));
@@ -185,7 +196,7 @@ public class LobbyTests
 		Assert.True(loggedOut);
 		TestGame.Until(() => !Shown("UILoading_Size") && Shown("UCFloatButton"), 60, "the sign-in again");
 		Account account = LoginTests.SignInAndStart(player);
-		TestGame.Until(() => Shown("UIHome_Panel"), 60, "the lobby");
+		Assert.True(Shown("UIHome_Panel"));
 		Assert.Equal(account.Uid, Registry._uid);
 	}
 }

@@ -19,7 +19,7 @@ namespace GameServerStandIn
 		public List<Card> Heroes;
 		public List<Card> Library = new List<Card>(), Hand = new List<Card>();
 		public int Hp, Shield, Mana;
-		public bool Accepted, Loaded, DeckOk;
+		public bool Accepted, DeckOk;
 	}
 
 	/// <summary>A battle: its index is the uid of the side that starts (Sides[0]).</summary>
@@ -156,8 +156,8 @@ namespace GameServerStandIn
 				uid = host.Uid, hand_card = new { card_data = host.Hand }, library_count = host.Library.Count,
 				guest_uid = guest.Uid, guest_hand_card = new { card_data = guest.Hand }, guest_library_count = guest.Library.Count,
 			});
+			// (no longer 0: a second deck ok is not answered) the clients deal both hands half a second after this
 			r.Phase = TpChange;
-			// the clients deal both hands half a second after this
 			Later(r, TpStart, 1.5);
 		}
 
@@ -422,7 +422,9 @@ namespace GameServerStandIn
 				}
 				a.Gold += gold;
 				a.BattleScore += point;
-				a.Heroes[a.Avatar].hero_exp += exp;
+				// a hero at the top level (9) takes no more experience, as the client counts it
+				if (a.Heroes[a.Avatar].hero_level != 9)
+					a.Heroes[a.Avatar].hero_exp += exp;
 				AddRecord(a, r.Pve ? 1 : 0, result, r.Other(sd).Account.Nickname, gold);
 				Log("battle: room " + r.Index + ", " + a.Uid + " " + kind + "s: gold +" + gold + ", exp +" + exp + ", point +" + point);
 				if (sd.Battle != null)

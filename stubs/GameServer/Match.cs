@@ -40,11 +40,11 @@ namespace GameServerStandIn
 			};
 		}
 
-		/// <summary>The stored account a PvE match fights: another account with a full first deck, else a new one.</summary>
+		/// <summary>The stored account a PvE match fights: another account with a full deck in use, else a new one.</summary>
 		Account PveOpponent(Account a)
 		{
-			Account other = Accounts.Values.FirstOrDefault(o => o != a && o.Decks[0].Count >= 30 && o.Login.StartsWith("npc:"))
-				?? Accounts.Values.FirstOrDefault(o => o != a && o.Decks[0].Count >= 30);
+			Account other = Accounts.Values.FirstOrDefault(o => o != a && o.Decks[o.UseDeck].Count >= 30 && o.Login.StartsWith("npc:"))
+				?? Accounts.Values.FirstOrDefault(o => o != a && o.Decks[o.UseDeck].Count >= 30);
 			if (other == null)
 			{
 				other = NewAccount("npc:" + Rankers[random.Next(Rankers.Count)].Key);
@@ -77,7 +77,6 @@ namespace GameServerStandIn
 			if ((int)req["match_type"] == 0)
 			{
 				Account other = PveOpponent(a);
-				other.UseDeck = 0;
 				var room = new Room { Index = a.Uid, Pve = true, Map = Map() };
 				room.Sides[0] = new Side { Account = a, Lobby = s, Uid = a.Uid, Heroes = HeroCards(a, a.Uid * 1000, -1) };
 				// the client numbers a PvE opponent's heroes 1 and 2 (Enemy.SetEnemyInfo)
@@ -115,6 +114,13 @@ namespace GameServerStandIn
 		int Map()
 		{
 			return BattleMap >= 0 ? BattleMap : random.Next(6);
+		}
+
+		/// <summary>The stamina the client asks for again after a match refused for the lack of it.</summary>
+		[Packet(3035)]
+		void Stamina(Session s, JObject req)
+		{
+			s.Send(3036, new { stamina = s.Account.Stamina, stamina_time = s.Account.StaminaUseTime });
 		}
 
 		[Packet(3047)]

@@ -209,6 +209,7 @@ public class Network : MonoBehaviour {
 		}
 		catch (IOException) { }
 		catch (ObjectDisposedException) { }
+		catch (InvalidOperationException) { }
 		link.open = false;
 	}
 

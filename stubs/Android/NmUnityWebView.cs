@@ -1,6 +1,5 @@
 // Stand-in for the web view plugin (Java class com.brivomex.unitywebview.NmUnityWebView): loads the page over HTTP and reports it loaded.
 using System.Net.Http;
-using System.Threading.Tasks;
 using UnityEngine;
 
 namespace AndroidStandIn
@@ -14,14 +13,11 @@ namespace AndroidStandIn
 			if (method == "_NmWebViewLoad")
 			{
 				string name = (string)args[0], url = (string)args[1];
-				// the view's object hears DidLoad: an empty message is a loaded page, else the error
-				Task.Run(async () =>
-				{
-					string error = string.Empty;
-					try { (await http.GetAsync(url)).EnsureSuccessStatusCode(); }
-					catch (System.Exception e) { error = e.Message; }
-					AndroidJava.UnitySendMessage(name, "DidLoad", error);
-				});
+				// the view's object hears DidLoad in the next frame: an empty message is a loaded page, else the error
+				string error = string.Empty;
+				try { http.GetAsync(url).Result.EnsureSuccessStatusCode(); }
+				catch (System.Exception e) { error = e.Message; }
+				AndroidJava.UnitySendMessage(name, "DidLoad", error);
 			}
 			// _NmWebViewInit, _NmWebViewChangeSize, _NmWebViewShow, _NmWebViewDismiss, _NmWebViewDestroy...: accepted
 			return null;

@@ -133,6 +133,8 @@ namespace GameServerStandIn
 				}
 				catch (SocketException) { }
 				catch (ObjectDisposedException) { }
+				// Stop() ends the listener: AcceptTcpClient then says it isn't listening
+				catch (InvalidOperationException) { }
 			}) { IsBackground = true }.Start();
 			return ((IPEndPoint)listener.LocalEndpoint).Port;
 		}
@@ -160,6 +162,7 @@ namespace GameServerStandIn
 			}
 			catch (IOException) { }
 			catch (ObjectDisposedException) { }
+			catch (InvalidOperationException) { }
 			lock (Gate) Closed(session);
 		}
 

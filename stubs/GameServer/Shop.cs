@@ -73,6 +73,7 @@ namespace GameServerStandIn
 			if (result == 0)
 				result = Pay(a, Price(4, Int(pack, "index"), Int(pack, "stone_price")), Price(4, Int(pack, "index"), Int(pack, "gem_price")));
 			var cards = new List<Card>();
+			var rare = new List<int>();
 			if (result == 0)
 			{
 				var pool = Sheet("CardTables").Where(r => r["grade"] != "Hero" && r["type"] != "Mana" && r["cardguide"] != "0").ToList();
@@ -80,13 +81,15 @@ namespace GameServerStandIn
 				{
 					var row = pool[ShopRandom.Next(pool.Count)];
 					cards.Add(NewCard(a, int.Parse(row["id"])));
-					// a card above Normal is told to everyone in the lobby
 					if (row["grade"] != "Normal")
-						Notice(0, a.Nickname, int.Parse(row["id"]));
+						rare.Add(int.Parse(row["id"]));
 				}
 			}
 			Log("shop: " + a.Uid + " buys card pack " + req["pack_index"] + ": result " + result);
 			s.Send(3018, new { result, gold = a.Gold, cash = a.Cash, card_count = cards.Count, cards });
+			// a card above Normal is told to everyone in the lobby, after the buyer's answer
+			foreach (int card in rare)
+				Notice(0, a.Nickname, card);
 		}
 
 		/// <summary>An item pack, applied to the account: 1 record reset, 2/3 card slots, 4 a deck, 5/6 boosters,

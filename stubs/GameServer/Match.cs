@@ -40,14 +40,17 @@ namespace GameServerStandIn
 			};
 		}
 
-		/// <summary>The stored account a PvE match fights: another account with a full deck in use, else a new one.</summary>
-		Account PveOpponent(Account a)
+		/// <summary>The stored account a PvE match fights: the opponent of the record taken for revenge (1 and up),
+		/// else another account with a full deck in use, else a new one.</summary>
+		Account PveOpponent(Account a, int recordIndex)
 		{
-			Account other = Accounts.Values.FirstOrDefault(o => o != a && o.Decks[o.UseDeck].Count >= 30 && o.Login.StartsWith("npc:"))
+			Record record = Records(a).FirstOrDefault(r => r.record_index == recordIndex);
+			Account other = record != null ? Accounts.Values.FirstOrDefault(o => o != a && o.Nickname == record.opp_nickname)
+				: Accounts.Values.FirstOrDefault(o => o != a && o.Decks[o.UseDeck].Count >= 30 && o.Login.StartsWith("npc:"))
 				?? Accounts.Values.FirstOrDefault(o => o != a && o.Decks[o.UseDeck].Count >= 30);
 			if (other == null)
 			{
-				other = NewAccount("npc:" + Rankers[random.Next(Rankers.Count)].Key);
+				other = NewAccount("npc:" + (record != null ? record.opp_nickname : Rankers[random.Next(Rankers.Count)].Key));
 				other.Nickname = other.Login.Substring(4);
 			}
 			return other;
@@ -76,7 +79,7 @@ namespace GameServerStandIn
 			a.UseDeck = 0;
 			if ((int)req["match_type"] == 0)
 			{
-				Account other = PveOpponent(a);
+				Account other = PveOpponent(a, (int)req["record_index"]);
 				var room = new Room { Index = a.Uid, Pve = true, Map = Map() };
 				room.Sides[0] = new Side { Account = a, Lobby = s, Uid = a.Uid, Heroes = HeroCards(a, a.Uid * 1000, -1) };
 				// the client numbers a PvE opponent's heroes 1 and 2 (Enemy.SetEnemyInfo)

@@ -98,6 +98,8 @@ public class LobbyTests
 		player.Execute("click BTN_Plunder");
 		Assert.False(Shown("UIMyInfo_List_Panel"));
 		TestGame.Until(() => Shown("UIMatch_Panel"), 30, "the PvE match");
+		// the revenge is against the opponent of the lost defence
+		Assert.Equal(ServerStart.InProcess.Records(account).Single(r => r.match_type == 2 && r.match_result == 0).opp_nickname, TestGame.Label("Enem_Nick_Label").text);
 		Assert.Empty(Engine.Exceptions);
 	}
 

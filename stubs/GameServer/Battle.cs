@@ -1,7 +1,4 @@
-// Stand-in for the game's battle server: a room's two sides (a PvE side is played by the client's NetAI), the deal
-// and redraw, the phase machine (the server moves the phases no client passes), draws, mana, HP and shield, the
-// echo of every action to the room, the end and its rewards (notes/protocol.md §3). The protocol table is in
-// src/Network.cs.
+// Stand-in for the game's battle server: a room's two sides, the deal and redraw, the phases, draws, mana, HP and shield, the echo of every action, the end and its rewards (notes/protocol.md §3).
 using System;
 using System.Collections.Generic;
 using System.Linq;

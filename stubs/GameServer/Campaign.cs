@@ -1,5 +1,4 @@
-// Stand-in for the game's campaign server side: the stage started, a stage's end, the paid redraw.
-// The account's single stage goes up on a first clear, whose money reward comes by mail.
+// Stand-in for the game's campaign server side: the stage started, a stage's end (a first clear opens the next stage and mails its money), the paid redraw.
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -18,6 +17,14 @@ namespace GameServerStandIn
 				lock (campaignStages) campaignStages[s.Account] = stage;
 		}
 
+		/// <summary>The stage the account started last, or the one it has reached.</summary>
+		int PlayedStage(Account a, int reached)
+		{
+			int stage;
+			lock (campaignStages)
+				return campaignStages.TryGetValue(a, out stage) ? stage : reached;
+		}
+
 		[Packet(3015)]
 		void CampaignEnd(Session s, JObject req)
 		{
@@ -28,10 +35,7 @@ namespace GameServerStandIn
 			}
 			Account a = s.Account;
 			int winLose = (int)req["win_lose"];
-			int stage;
-			lock (campaignStages)
-				if (!campaignStages.TryGetValue(a, out stage))
-					stage = a.SingleStage;
+			int stage = PlayedStage(a, a.SingleStage);
 			// a win on the stage reached opens the next one; its first-clear money comes as a mail
 			if (winLose == 0 && stage == a.SingleStage)
 			{

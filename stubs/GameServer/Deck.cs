@@ -1,5 +1,4 @@
-// Stand-in for the game's lobby server side of the cards: a deck saved, a card sold, three cards merged
-// into one of the next grade (requests 3025, 3027, 3029 of the protocol table in src/Network.cs).
+// Stand-in for the game's lobby server side of the cards: a deck saved, a card sold, three cards merged into one of the next grade (3025, 3027, 3029).
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;

@@ -1,5 +1,4 @@
-// Stand-in for the game's servers: the lobby and battle servers (TCP, one JSON object a line, with
-// its packet_id) and the web/pay server (HTTP), all on the loopback address only.
+// Stand-in for the game's servers: the lobby and battle servers (TCP, one JSON object with its packet_id a line) and the web/pay server (HTTP), on the loopback address only.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -58,8 +57,6 @@ namespace GameServerStandIn
 				catch (ObjectDisposedException) { }
 			}
 		}
-
-		public void Close() { client.Close(); }
 	}
 
 	public partial class GameServer

@@ -1,5 +1,4 @@
-// Stand-in for the game's login and lobby servers: the version check and the login chain (login, lobby
-// login, cards, decks, heroes, mail, rank), answered from the account; the protocol table is in src/Network.cs.
+// Stand-in for the game's login and lobby servers: the version check and the login chain (login, lobby login, cards, decks, heroes, mail, rank), answered from the account.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -186,7 +185,7 @@ namespace GameServerStandIn
 		void CampaignStart(Session s, JObject req)
 		{
 			CampaignStarted(s, (int)req["stage"]);
-			s.Send(3014, new { stage = (int)req["stage"], result = 0, is_tutorial = (int)req["is_tutorial"] });
+			s.Send(3014, new { stage = (int)req["stage"], result = (int)req["is_tutorial"] == 1 || (int)req["stage"] <= s.Account.SingleStage ? 0 : 1, is_tutorial = (int)req["is_tutorial"] });
 		}
 	}
 }

@@ -1,5 +1,4 @@
-// Stand-in for the game's lobby server, the rest of the lobby: mail open (the gift applied, the mail dropped),
-// the daily roulette (its reward mailed), the battle records, and the notice push to every lobby client.
+// Stand-in for the game's lobby server, the rest of the lobby: mail open, the daily roulette, the battle records, and the notice push to every lobby client.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,6 +1,4 @@
-// Stand-in for the game's lobby server, the matching: a PvP pair of waiting players or a PvE opponent (another stored
-// account's deck, played by the client's NetAI), the ready screen's deck change, accept and cancel; the room it
-// makes is fought on the battle server (Battle.cs). The protocol table is in src/Network.cs.
+// Stand-in for the game's lobby server, the matching: a PvP pair of waiting players or a PvE opponent (another stored account's deck), the ready screen's deck change, accept and cancel.
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -1,5 +1,4 @@
-// Stand-in for the game's lobby server: the shop (card packs, item packs, nickname, heroes, stones and gems,
-// stamina), answered from the account and the data sheets; the protocol table is in src/Network.cs.
+// Stand-in for the game's lobby server: the shop (card packs, item packs, nickname, heroes, stones and gems, stamina), answered from the account and the data sheets.
 using System;
 using System.Collections.Generic;
 using System.Linq;

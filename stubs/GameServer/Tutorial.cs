@@ -1,5 +1,4 @@
-// Stand-in for the game's lobby server, the tutorial: the end of a lesson battle (campaign end flagged as the
-// tutorial) moves the account's tutorial stage on after a win; the last lesson mails the tutorial reward.
+// Stand-in for the game's lobby server, the tutorial: a lesson battle's end moves the account's tutorial stage on after a win; the last lesson mails the tutorial reward.
 using Newtonsoft.Json.Linq;
 
 namespace GameServerStandIn
@@ -16,10 +15,7 @@ namespace GameServerStandIn
 		{
 			Account a = s.Account;
 			int winLose = (int)req["win_lose"];
-			int stage;
-			lock (campaignStages)
-				if (!campaignStages.TryGetValue(a, out stage))
-					stage = a.TutorialStage;
+			int stage = PlayedStage(a, a.TutorialStage);
 			if (winLose == 0 && stage == a.TutorialStage && a.TutorialStage < TutorialLessons)
 			{
 				a.TutorialStage = stage + 1;

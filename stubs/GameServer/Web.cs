@@ -1,6 +1,6 @@
 // Stand-in for the game's web server: the pay server's uc_userid check and order (buy_init), and the lobby's event page.
 using System.Collections.Generic;
-using System.IO;
+using System.Linq;
 using Newtonsoft.Json.Linq;
 
 namespace GameServerStandIn
@@ -35,15 +35,7 @@ namespace GameServerStandIn
 		string BuyInit(Dictionary<string, string> form)
 		{
 			int item = int.Parse(form["ItemID"]);
-			int price = 0;
-			string[] lines = File.ReadAllLines(Path.Combine(DataSheetPath, "CashTables.txt"));
-			int column = System.Array.IndexOf(lines[0].Split('\t'), "price_won");
-			foreach (string line in lines)
-			{
-				string[] cells = line.Split('\t');
-				if (cells[0] == item.ToString())
-					price = int.Parse(cells[column]);
-			}
+			int price = int.Parse(Sheet("CashTables").First(r => r["index"] == item.ToString())["price_won"]);
 			payments++;
 			return Done(new { PaymentID = payments, OrderID = "order" + payments, ItemID = item, PayCash = price });
 		}

@@ -45,11 +45,6 @@ public class EventDelegate
 		set { mMethodName = value; mCallback = null; }
 	}
 
-	public bool isValid
-	{
-		get { return mCallback != null || (mTarget != null && !string.IsNullOrEmpty(mMethodName)); }
-	}
-
 	public bool Execute()
 	{
 		if (mCallback != null)
@@ -136,7 +131,6 @@ public abstract class UITweener : MonoBehaviour
 	public bool ignoreTimeScale = true;
 	public float delay = 0f;
 	public float duration = 1f;
-	public int tweenGroup = 0;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
 	public GameObject eventReceiver;
 	public string callWhenFinished;
@@ -149,12 +143,6 @@ public abstract class UITweener : MonoBehaviour
 	public float amountPerDelta
 	{
 		get { return (duration > 0f ? 1f / duration : 1000f) * mDirection; }
-	}
-
-	public float tweenFactor
-	{
-		get { return mFactor; }
-		set { mFactor = Mathf.Clamp01(value); }
 	}
 
 	protected virtual void Update()
@@ -274,22 +262,10 @@ public class TweenPosition : UITweener
 {
 	public Vector3 from;
 	public Vector3 to;
-	Transform mTrans;
-
-	public Transform cachedTransform
-	{
-		get { if (mTrans == null) mTrans = transform; return mTrans; }
-	}
-
-	public Vector3 value
-	{
-		get { return cachedTransform.localPosition; }
-		set { cachedTransform.localPosition = value; }
-	}
 
 	protected override void OnUpdate(float factor, bool isFinished)
 	{
-		value = from * (1f - factor) + to * factor;
+		transform.localPosition = from * (1f - factor) + to * factor;
 	}
 }
 
@@ -297,22 +273,10 @@ public class TweenScale : UITweener
 {
 	public Vector3 from = Vector3.one;
 	public Vector3 to = Vector3.one;
-	Transform mTrans;
-
-	public Transform cachedTransform
-	{
-		get { if (mTrans == null) mTrans = transform; return mTrans; }
-	}
-
-	public Vector3 value
-	{
-		get { return cachedTransform.localScale; }
-		set { cachedTransform.localScale = value; }
-	}
 
 	protected override void OnUpdate(float factor, bool isFinished)
 	{
-		value = from * (1f - factor) + to * factor;
+		transform.localScale = from * (1f - factor) + to * factor;
 	}
 }
 
@@ -320,22 +284,12 @@ public class TweenRotation : UITweener
 {
 	public Vector3 from;
 	public Vector3 to;
-	Transform mTrans;
 
-	public Transform cachedTransform
-	{
-		get { if (mTrans == null) mTrans = transform; return mTrans; }
-	}
-
-	public Quaternion value
-	{
-		get { return cachedTransform.localRotation; }
-		set { cachedTransform.localRotation = value; }
-	}
+	public Transform cachedTransform { get { return transform; } }
 
 	protected override void OnUpdate(float factor, bool isFinished)
 	{
-		value = Quaternion.Slerp(Quaternion.Euler(from), Quaternion.Euler(to), factor);
+		cachedTransform.localRotation = Quaternion.Slerp(Quaternion.Euler(from), Quaternion.Euler(to), factor);
 	}
 }
 

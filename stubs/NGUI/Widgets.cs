@@ -187,11 +187,6 @@ public class UIImageButton : MonoBehaviour
 		SetSprite(normalSprite);
 	}
 
-	protected virtual void OnHover(bool isOver)
-	{
-		if (enabled) SetSprite(isOver ? hoverSprite : normalSprite);
-	}
-
 	protected virtual void OnPress(bool pressed)
 	{
 		if (enabled) SetSprite(pressed ? pressedSprite : normalSprite);
@@ -240,7 +235,6 @@ public class UITextList : MonoBehaviour
 public class UISpriteAnimation : MonoBehaviour
 {
 	public int framesPerSecond = 30;
-	public string namePrefix = "";
 	public bool loop = true;
 	public int frameCount = 8;
 	protected bool mActive = true;

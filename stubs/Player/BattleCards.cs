@@ -1,6 +1,4 @@
-// Stand-in for what a person sees of the battle board: the card objects named by their place.
-// They are all clones of SmallCard: hand1..hand6 (own hand), field1..field7 (own field), enemy1..enemy7 (the
-// opponent's field), counted from the left as the library orders them.
+// Stand-in for what a person sees of the battle board: the SmallCard clones named by their place (hand1..6, field1..7, enemy1..7, from the left as the library orders them).
 using System;
 using System.Collections.Generic;
 using UnityEngine;

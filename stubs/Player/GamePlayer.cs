@@ -1,5 +1,4 @@
-// Stand-in for the Unity player: starts the game's first scene, steps the engine, and carries out
-// the commands a person gives (click, press, drag, release, type, wait, screen, quit).
+// Stand-in for the Unity player: starts the game's first scene, steps the engine, and carries out a person's commands (click, press, drag, release, type, wait, screen, quit).
 using System;
 using System.Collections.Generic;
 using System.Globalization;

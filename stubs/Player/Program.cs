@@ -1,5 +1,4 @@
-// Stand-in for the Unity player: the program that starts the game. Commands come one a line from
-// standard input (see README); the frames run paced to the wall clock between them.
+// Stand-in for the Unity player: the program that starts the game; commands come one a line from standard input (see README), frames run paced to the wall clock.
 using System;
 using System.Collections.Concurrent;
 using System.Threading;

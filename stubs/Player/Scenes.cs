@@ -1,5 +1,4 @@
-// Stand-in for the Unity player's scenes: each scene is a short list of the objects and components
-// that the game's code finds in it (no scene files exist).
+// Stand-in for the Unity player's scenes: each scene is a short list of the objects and components that the game's code finds in it (no scene files exist).
 using System.Collections.Generic;
 using UnityEngine;
 

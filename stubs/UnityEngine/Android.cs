@@ -62,17 +62,11 @@ namespace UnityEngine
 	{
 		readonly string m_className;
 
-		// state a stand-in may keep on the object
-		public object Tag;
-
 		public AndroidJavaObject(string className, params object[] args) { m_className = className; }
-
-		public string ClassName { get { return m_className; } }
 
 		public void Dispose() { }
 
 		public void Call(string methodName, params object[] args) { DoCall(methodName, args); }
-		public ReturnType Call<ReturnType>(string methodName, params object[] args) { return AndroidJava.As<ReturnType>(DoCall(methodName, args)); }
 		public void CallStatic(string methodName, params object[] args) { DoCallStatic(methodName, args); }
 		public ReturnType CallStatic<ReturnType>(string methodName, params object[] args) { return AndroidJava.As<ReturnType>(DoCallStatic(methodName, args)); }
 
@@ -108,15 +102,10 @@ namespace UnityEngine
 
 	public struct jvalue
 	{
-		public bool z;
 		public byte b;
 		public char c;
 		public short s;
-		public int i;
-		public long j;
-		public float f;
 		public double d;
-		public IntPtr l;
 	}
 
 	public static class AndroidJNI

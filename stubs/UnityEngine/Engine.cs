@@ -30,7 +30,6 @@ namespace UnityEngine
 		}
 
 		public static readonly List<string> Exceptions = new List<string>();
-		public static int ExceptionCount { get { lock (Exceptions) return Exceptions.Count; } }
 		public static event Action<string> LogWritten;
 		public static bool Quiet;
 
@@ -49,8 +48,6 @@ namespace UnityEngine
 		internal static double s_fixedTime;
 		internal static float s_deltaTime = FrameTime;
 		internal static int s_frame;
-		internal static double s_levelLoadTime;
-		internal static float s_timeScale = 1f;
 		internal static bool s_inFixed;
 
 		sealed class InvokeEntry
@@ -88,24 +85,15 @@ namespace UnityEngine
 			s_fixedTime = 0;
 			s_deltaTime = FrameTime;
 			s_frame = 0;
-			s_levelLoadTime = 0;
-			s_timeScale = 1f;
 			lock (Exceptions) Exceptions.Clear();
 			Resources.ClearCache();
 			Input.ResetState();
-			Application.s_loadedLevelName = "";
 		}
 
 		internal static int s_inflight;
 
 		// Runs an action on the main loop at the start of the next frame (thread-safe).
 		public static void Post(Action a) { s_posted.Enqueue(a); }
-
-		public static void Run(float seconds)
-		{
-			int n = (int)Math.Ceiling(seconds / FrameTime - 1e-4);
-			for (int i = 0; i < n; i++) Step();
-		}
 
 		public static bool RunUntil(Func<bool> done, float maxSeconds)
 		{
@@ -134,16 +122,16 @@ namespace UnityEngine
 			}
 			Input.BeginFrame();
 
-			double dt = FrameTime * s_timeScale;
+			double dt = FrameTime;
 			s_time += dt;
 			s_deltaTime = (float)dt;
 			RunStarts();
 
-			s_deltaTime = FixedTime * s_timeScale;
+			s_deltaTime = FixedTime;
 			s_inFixed = true;
-			while (s_timeScale > 0f && s_fixedTime + FixedTime * s_timeScale <= s_time + 1e-7)
+			while (s_fixedTime + FixedTime <= s_time + 1e-7)
 			{
-				s_fixedTime += FixedTime * s_timeScale;
+				s_fixedTime += FixedTime;
 				RunMessage("FixedUpdate");
 			}
 			s_inFixed = false;
@@ -168,10 +156,8 @@ namespace UnityEngine
 		public static void PointerMoveTo(GameObject over) { Input.Queue(Input.EventKind.MoveTo, over, Vector2.zero); }
 		public static void PointerUp() { Input.Queue(Input.EventKind.Up, null, Vector2.zero); }
 
-		// what the pointer is over (null after a move by a delta), where it is (screen pixels), and whether it is pressed
+		// what the pointer is over (null after a move by a delta)
 		public static GameObject PointerTarget { get { return Input.s_over; } }
-		public static Vector2 PointerPosition { get { return Input.s_pos; } }
-		public static bool PointerPressed { get { return Input.s_pressed; } }
 
 		// ---- internals: scene membership
 
@@ -348,8 +334,6 @@ namespace UnityEngine
 				foreach (GameObject go in s_roots.ToArray())
 					if (!go.m_keepOnLoad) DestroyNow(go);
 				s_behaviours.RemoveAll(b => b.m_destroyed);
-				Application.s_loadedLevelName = level;
-				s_levelLoadTime = s_time;
 				Action build;
 				if (SceneBuilders.TryGetValue(level, out build))
 				{
@@ -439,16 +423,6 @@ namespace UnityEngine
 			s_invokes.Add(new InvokeEntry { owner = mb, name = name, due = s_time + time, repeat = repeat });
 		}
 
-		internal static void CancelInvoke(MonoBehaviour mb, string name)
-		{
-			s_invokes.RemoveAll(e => e.owner == (object)mb && (name == null || e.name == name));
-		}
-
-		internal static bool IsInvoking(MonoBehaviour mb, string name)
-		{
-			return s_invokes.Exists(e => e.owner == (object)mb && (name == null || e.name == name));
-		}
-
 		// A due call waits while its object is inactive.
 		static void RunInvokes()
 		{
@@ -481,12 +455,6 @@ namespace UnityEngine
 			s_coroutines.Add(co);
 			Advance(co);
 			return co;
-		}
-
-		internal static void StopCoroutine(MonoBehaviour mb, IEnumerator routine)
-		{
-			foreach (Coroutine co in s_coroutines)
-				if (co.m_owner == (object)mb && co.m_stack.Count > 0 && ReferenceEquals(co.m_stack.ToArray()[co.m_stack.Count - 1], routine)) co.m_done = true;
 		}
 
 		internal static void StopAllCoroutines(MonoBehaviour mb)
@@ -638,15 +606,7 @@ namespace UnityEngine
 	{
 		public static float time { get { return Engine.s_inFixed ? (float)Engine.s_fixedTime : (float)Engine.s_time; } }
 		public static float deltaTime { get { return Engine.s_deltaTime; } }
-		public static float fixedDeltaTime { get { return Engine.FixedTime; } set { } }
-		public static float fixedTime { get { return (float)Engine.s_fixedTime; } }
-		public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
-		public static float unscaledTime { get { return (float)Engine.s_time; } }
-		public static float timeSinceLevelLoad { get { return (float)(Engine.s_time - Engine.s_levelLoadTime); } }
-		// engine time: the stand-in has no other clock
-		public static float realtimeSinceStartup { get { return (float)Engine.s_time; } }
 		public static int frameCount { get { return Engine.s_frame; } }
-		public static float timeScale { get { return Engine.s_timeScale; } set { Engine.s_timeScale = value; } }
 	}
 
 	public static class Debug
@@ -654,16 +614,8 @@ namespace UnityEngine
 		public static bool isDebugBuild { get { return true; } }
 
 		public static void Log(object message) { Engine.WriteLog(message != null ? message.ToString() : "Null"); }
-		public static void Log(object message, Object context) { Log(message); }
 		public static void LogWarning(object message) { Engine.WriteLog("Warning: " + (message != null ? message.ToString() : "Null")); }
-		public static void LogWarning(object message, Object context) { LogWarning(message); }
 		public static void LogError(object message) { Engine.WriteLog("Error: " + (message != null ? message.ToString() : "Null")); }
-		public static void LogError(object message, Object context) { LogError(message); }
 		public static void LogException(Exception exception) { Engine.ReportException(exception); }
-		public static void LogException(Exception exception, Object context) { Engine.ReportException(exception); }
-		public static void DrawLine(Vector3 start, Vector3 end) { }
-		public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
-		public static void DrawRay(Vector3 start, Vector3 dir) { }
-		public static void DrawRay(Vector3 start, Vector3 dir, Color color) { }
 	}
 }

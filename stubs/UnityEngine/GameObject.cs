@@ -43,7 +43,6 @@ namespace UnityEngine
 		}
 
 		public Transform transform { get { return m_transform; } }
-		public GameObject gameObject { get { return this; } }
 
 		public bool activeSelf { get { return m_activeSelf; } }
 
@@ -74,13 +73,10 @@ namespace UnityEngine
 			if (m_inScene) Engine.RefreshTree(this);
 		}
 
-		public bool CompareTag(string t) { return tag == t; }
-
 		public Renderer renderer { get { return GetComponent<Renderer>(); } }
 		public Collider collider { get { return GetComponent<Collider>(); } }
 		public Animation animation { get { return GetComponent<Animation>(); } }
 		public Camera camera { get { return GetComponent<Camera>(); } }
-		public AudioSource audio { get { return GetComponent<AudioSource>(); } }
 
 		// ---- components
 
@@ -98,26 +94,11 @@ namespace UnityEngine
 			return default(T);
 		}
 
-		public Component GetComponent(string type)
-		{
-			foreach (Component c in m_components)
-				if (!c.m_destroyed && c.GetType().Name == type) return c;
-			return null;
-		}
-
 		public Component[] GetComponents(Type type)
 		{
 			List<Component> list = new List<Component>();
 			foreach (Component c in m_components)
 				if (!c.m_destroyed && type.IsInstanceOfType(c)) list.Add(c);
-			return list.ToArray();
-		}
-
-		public T[] GetComponents<T>()
-		{
-			List<T> list = new List<T>();
-			foreach (Component c in m_components)
-				if (!c.m_destroyed && c is T) list.Add((T)(object)c);
 			return list.ToArray();
 		}
 
@@ -131,26 +112,11 @@ namespace UnityEngine
 				ch.gameObject.CollectInChildren(type, includeInactive, list, false);
 		}
 
-		public Component GetComponentInChildren(Type type)
-		{
-			List<Component> list = new List<Component>();
-			CollectInChildren(type, false, list, true);
-			return list.Count > 0 ? list[0] : null;
-		}
-
 		public T GetComponentInChildren<T>()
 		{
 			List<T> list = new List<T>();
 			CollectInChildren(typeof(T), false, list, true);
 			return list.Count > 0 ? list[0] : default(T);
-		}
-
-		public Component[] GetComponentsInChildren(Type type) { return GetComponentsInChildren(type, false); }
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive)
-		{
-			List<Component> list = new List<Component>();
-			CollectInChildren(type, includeInactive, list, true);
-			return list.ToArray();
 		}
 
 		public T[] GetComponentsInChildren<T>() { return GetComponentsInChildren<T>(false); }
@@ -159,17 +125,6 @@ namespace UnityEngine
 			List<T> list = new List<T>();
 			CollectInChildren(typeof(T), includeInactive, list, true);
 			return list.ToArray();
-		}
-
-		public T GetComponentInParent<T>()
-		{
-			for (Transform t = m_transform; t != null; t = t.m_parent)
-			{
-				if (!t.gameObject.activeInHierarchy && t.gameObject.m_inScene) continue;
-				T c = t.gameObject.GetComponent<T>();
-				if (c != null) return c;
-			}
-			return default(T);
 		}
 
 		public T AddComponent<T>() where T : Component
@@ -210,19 +165,6 @@ namespace UnityEngine
 		public void SendMessage(string methodName, SendMessageOptions options) { Messages.Send(this, methodName, null, false, options); }
 		public void SendMessage(string methodName, object value, SendMessageOptions options) { Messages.Send(this, methodName, value, true, options); }
 
-		public void BroadcastMessage(string methodName) { Messages.Broadcast(this, methodName, null, false, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, object parameter) { Messages.Broadcast(this, methodName, parameter, true, SendMessageOptions.RequireReceiver); }
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { Messages.Broadcast(this, methodName, null, false, options); }
-		public void BroadcastMessage(string methodName, object parameter, SendMessageOptions options) { Messages.Broadcast(this, methodName, parameter, true, options); }
-
-		public void SendMessageUpwards(string methodName, object value, SendMessageOptions options)
-		{
-			bool any = false;
-			for (Transform t = m_transform; t != null; t = t.m_parent)
-				any |= Messages.Deliver(t.gameObject, methodName, value, true);
-			if (!any && options == SendMessageOptions.RequireReceiver) Messages.NoReceiver(this, methodName);
-		}
-
 		// ---- finding
 
 		// Only objects active in the scene are found. "/a/b" starts at a root object; "a/b" finds b under any a.
@@ -260,23 +202,6 @@ namespace UnityEngine
 				if (r != null) return r;
 			}
 			return null;
-		}
-
-		public static GameObject FindWithTag(string tag) { return FindGameObjectWithTag(tag); }
-
-		public static GameObject FindGameObjectWithTag(string tag)
-		{
-			foreach (GameObject go in Engine.AllSceneObjects())
-				if (go.tag == tag && go.activeInHierarchy) return go;
-			return null;
-		}
-
-		public static GameObject[] FindGameObjectsWithTag(string tag)
-		{
-			List<GameObject> list = new List<GameObject>();
-			foreach (GameObject go in Engine.AllSceneObjects())
-				if (go.tag == tag && go.activeInHierarchy) list.Add(go);
-			return list.ToArray();
 		}
 	}
 }

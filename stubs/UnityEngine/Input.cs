@@ -10,21 +10,14 @@ namespace UnityEngine
 		Moved = 1,
 		Stationary = 2,
 		Ended = 3,
-		Canceled = 4
 	}
 
 	public struct Touch
 	{
-		internal int m_FingerId;
 		internal Vector2 m_Position;
-		internal Vector2 m_PositionDelta;
 		internal TouchPhase m_Phase;
 
-		public int fingerId { get { return m_FingerId; } }
 		public Vector2 position { get { return m_Position; } }
-		public Vector2 deltaPosition { get { return m_PositionDelta; } }
-		public float deltaTime { get { return Time.deltaTime; } }
-		public int tapCount { get { return 1; } }
 		public TouchPhase phase { get { return m_Phase; } }
 	}
 
@@ -113,17 +106,10 @@ namespace UnityEngine
 		{
 			if (index != 0 || touchCount == 0) throw new ArgumentException("Index out of bounds.");
 			Touch t = new Touch();
-			t.m_FingerId = 0;
 			t.m_Position = s_pos;
-			t.m_PositionDelta = s_pos - s_lastPos;
 			t.m_Phase = s_down ? TouchPhase.Began : (s_up ? TouchPhase.Ended : (s_moved ? TouchPhase.Moved : TouchPhase.Stationary));
 			return t;
 		}
-
-		public static Touch[] touches { get { return touchCount == 0 ? new Touch[0] : new Touch[] { GetTouch(0) }; } }
-		public static bool multiTouchEnabled { get { return false; } set { } }
-		public static bool anyKey { get { return s_pressed; } }
-		public static bool anyKeyDown { get { return s_down; } }
 	}
 
 	public static class Screen
@@ -131,7 +117,6 @@ namespace UnityEngine
 		static int s_sleep = SleepTimeout.SystemSetting;
 		public static int width { get { return 1280; } }
 		public static int height { get { return 720; } }
-		public static float dpi { get { return 160f; } }
 		public static int sleepTimeout { get { return s_sleep; } set { s_sleep = value; } }
 	}
 
@@ -141,30 +126,13 @@ namespace UnityEngine
 		public const int SystemSetting = -2;
 	}
 
-	public enum CameraClearFlags
-	{
-		Skybox = 1,
-		Color = 2,
-		SolidColor = 2,
-		Depth = 3,
-		Nothing = 4
-	}
-
 	// One plain projection for every camera: orthographic along the camera's own axes; the screen centre is
 	// the camera's position, and orthographicSize world units make half the screen height.
 	// ScreenPointToRay gives a ray from that point along the camera's forward (+z when not rotated).
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
-		public float fieldOfView = 60f;
-		public float nearClipPlane = 0.3f;
-		public float farClipPlane = 1000f;
-		public float depth;
 		public int cullingMask = -1;
-		public float aspect = 1280f / 720f;
-		public Color backgroundColor = Color.black;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 
 		// Camera.main: the first enabled Camera, active in the scene, on an object tagged "MainCamera" or
 		// named "Main Camera"/"MainCamera"; if there is none, the first enabled active Camera.
@@ -185,8 +153,6 @@ namespace UnityEngine
 			}
 		}
 
-		public static Camera current { get { return main; } }
-
 		public static Camera[] allCameras
 		{
 			get
@@ -201,11 +167,6 @@ namespace UnityEngine
 				return list.ToArray();
 			}
 		}
-
-		public float pixelWidth { get { return Screen.width; } }
-		public float pixelHeight { get { return Screen.height; } }
-		public Rect pixelRect { get { return new Rect(0f, 0f, Screen.width, Screen.height); } }
-		public Rect rect { get { return new Rect(0f, 0f, 1f, 1f); } set { } }
 
 		float Scale { get { return Screen.height / (2f * orthographicSize); } }
 
@@ -235,15 +196,10 @@ namespace UnityEngine
 			return ScreenToWorldPoint(new Vector3(p.x * Screen.width, p.y * Screen.height, p.z));
 		}
 
-		public Vector3 ScreenToViewportPoint(Vector3 p) { return new Vector3(p.x / Screen.width, p.y / Screen.height, p.z); }
-		public Vector3 ViewportToScreenPoint(Vector3 p) { return new Vector3(p.x * Screen.width, p.y * Screen.height, p.z); }
-
 		public Ray ScreenPointToRay(Vector3 p)
 		{
 			return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0f)), transform.forward);
 		}
-
-		public Ray ViewportPointToRay(Vector3 p) { return ScreenPointToRay(ViewportToScreenPoint(p)); }
 
 		// The camera that shows an object: an enabled camera whose culling mask names the object's layer
 		// alone (not "everything"), else Camera.main.

@@ -14,9 +14,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { m_Seconds = seconds; }
 	}
 
-	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
-
 	public sealed class Coroutine : YieldInstruction
 	{
 		internal MonoBehaviour m_owner;
@@ -33,15 +30,10 @@ namespace UnityEngine
 		internal bool m_done;
 		internal float m_progress;
 		public bool isDone { get { return m_done; } }
-		public float progress { get { return m_progress; } }
-		public int priority { get; set; }
-		public bool allowSceneActivation { get; set; } = true;
 	}
 
 	public class MonoBehaviour : Behaviour
 	{
-		public bool useGUILayout = true;
-
 		public static void print(object message) { Debug.Log(message); }
 
 		public Coroutine StartCoroutine(IEnumerator routine)
@@ -49,31 +41,11 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, routine);
 		}
 
-		// Starting by name finds a method returning IEnumerator (none of the game's coroutines start this way).
-		public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
-		public Coroutine StartCoroutine(string methodName, object value)
-		{
-			MethodInfo m = Messages.FindMethod(GetType(), methodName, value != null ? 1 : 0);
-			if (m == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started!"); return null; }
-			IEnumerator e = (IEnumerator)m.Invoke(this, m.GetParameters().Length == 1 ? new object[] { value } : null);
-			return StartCoroutine(e);
-		}
-
 		// A no-op, as in Unity for the game's coroutines: they are all started from an IEnumerator, and
 		// stopping by name only stops coroutines started by name (battle.md §5.2).
 		public void StopCoroutine(string methodName) { }
 
-		public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutine(this, routine); }
-		public void StopCoroutine(Coroutine routine) { if (routine != null && routine.m_owner == this) routine.m_done = true; }
-
-		public void StopAllCoroutines() { Engine.StopAllCoroutines(this); }
-
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
-		public void InvokeRepeating(string methodName, float time, float repeatRate) { Engine.AddInvoke(this, methodName, time, repeatRate); }
-		public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-		public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
-		public bool IsInvoking(string methodName) { return Engine.IsInvoking(this, methodName); }
-		public bool IsInvoking() { return Engine.IsInvoking(this, null); }
 	}
 
 	// SendMessage/BroadcastMessage and the lookup of message methods by name (cached per type).
@@ -166,24 +138,6 @@ namespace UnityEngine
 		{
 			bool any = Deliver(go, name, value, hasValue);
 			if (!any && options == SendMessageOptions.RequireReceiver) NoReceiver(go, name);
-		}
-
-		public static void Broadcast(GameObject go, string name, object value, bool hasValue, SendMessageOptions options)
-		{
-			List<GameObject> all = new List<GameObject>();
-			Collect(go, all, true);
-			bool any = false;
-			foreach (GameObject g in all)
-				if (!g.m_destroyed) any |= Deliver(g, name, value, hasValue);
-			if (!any && options == SendMessageOptions.RequireReceiver) NoReceiver(go, name);
-		}
-
-		static void Collect(GameObject go, List<GameObject> list, bool root)
-		{
-			if (go.m_destroyed || !(root || go.m_activeSelf)) return;
-			if (root && go.m_inScene && !go.activeInHierarchy) return;
-			list.Add(go);
-			foreach (Transform ch in go.transform.m_children) Collect(ch.gameObject, list, false);
 		}
 
 		public static void NoReceiver(GameObject go, string name)

@@ -7,16 +7,6 @@ using System.Runtime.CompilerServices;
 
 namespace UnityEngine
 {
-	public enum HideFlags
-	{
-		None = 0,
-		HideInHierarchy = 1,
-		HideInInspector = 2,
-		DontSave = 4,
-		NotEditable = 8,
-		HideAndDontSave = 13
-	}
-
 	public class Object
 	{
 		static int s_nextId;
@@ -26,15 +16,11 @@ namespace UnityEngine
 		internal bool m_destroyed;
 		internal bool m_keepOnLoad;
 
-		public HideFlags hideFlags;
-
 		public virtual string name
 		{
 			get { return m_name; }
 			set { m_name = value; }
 		}
-
-		public int GetInstanceID() { return m_id; }
 
 		public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 		public override bool Equals(object o) { return CompareBaseObjects(this, o as Object); }
@@ -82,39 +68,6 @@ namespace UnityEngine
 		public static Object Instantiate(Object original)
 		{
 			return Cloner.Instantiate(original, false, Vector3.zero, Quaternion.identity);
-		}
-
-		public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-		{
-			return Cloner.Instantiate(original, true, position, rotation);
-		}
-
-		public static Object FindObjectOfType(Type type)
-		{
-			Object[] all = FindObjectsOfType(type);
-			return all.Length > 0 ? all[0] : null;
-		}
-
-		public static Object[] FindObjectsOfType(Type type)
-		{
-			List<Object> list = new List<Object>();
-			foreach (GameObject go in Engine.AllSceneObjects())
-			{
-				if (!go.activeInHierarchy) continue;
-				if (type == typeof(GameObject)) { list.Add(go); continue; }
-				foreach (Component c in go.m_components)
-					if (!c.m_destroyed && type.IsInstanceOfType(c)) list.Add(c);
-			}
-			return list.ToArray();
-		}
-
-		public static T FindObjectOfType<T>() where T : Object { return (T)FindObjectOfType(typeof(T)); }
-		public static T[] FindObjectsOfType<T>() where T : Object
-		{
-			Object[] all = FindObjectsOfType(typeof(T));
-			T[] res = new T[all.Length];
-			for (int i = 0; i < all.Length; i++) res[i] = (T)all[i];
-			return res;
 		}
 
 		// Used by Instantiate for things that are not objects of the scene (materials, textures...).
@@ -302,14 +255,5 @@ namespace UnityEngine
 	{
 		public Type m_Type0;
 		public RequireComponent(Type requiredComponent) { m_Type0 = requiredComponent; }
-	}
-
-	[AttributeUsage(AttributeTargets.Class)]
-	public sealed class ExecuteInEditMode : Attribute { }
-
-	[AttributeUsage(AttributeTargets.Field)]
-	public sealed class RangeAttribute : Attribute
-	{
-		public RangeAttribute(float min, float max) { }
 	}
 }

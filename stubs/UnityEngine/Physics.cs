@@ -29,25 +29,18 @@ namespace UnityEngine
 			s_names[13] = "TUTORIALHIGHLIGHT";
 		}
 
-		// The host can name more layers here.
-		public static void SetLayerName(int layer, string name) { s_names[layer] = name; }
-
 		public static int NameToLayer(string layerName)
 		{
 			for (int i = 0; i < 32; i++)
 				if (s_names[i] == layerName) return i;
 			return -1;
 		}
-
-		public static string LayerToName(int layer) { return layer >= 0 && layer < 32 ? (s_names[layer] ?? "") : ""; }
 	}
 
 	public class Collider : Component
 	{
 		internal bool m_enabled = true;
 		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
-		public bool isTrigger;
-		public Rigidbody attachedRigidbody { get { return GetComponent<Rigidbody>(); } }
 		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 
@@ -61,18 +54,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class SphereCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public float radius = 0.5f;
-	}
-
-	public class Rigidbody : Component
-	{
-		public bool isKinematic;
-		public bool useGravity = true;
-	}
-
 	public struct RaycastHit
 	{
 		internal Collider m_Collider;
@@ -80,12 +61,8 @@ namespace UnityEngine
 		internal Vector3 m_Normal;
 		internal float m_Distance;
 
-		public Collider collider { get { return m_Collider; } }
 		public Transform transform { get { return m_Collider != null ? m_Collider.transform : null; } }
-		public Rigidbody rigidbody { get { return m_Collider != null ? m_Collider.attachedRigidbody : null; } }
 		public Vector3 point { get { return m_Point; } set { m_Point = value; } }
-		public Vector3 normal { get { return m_Normal; } set { m_Normal = value; } }
-		public float distance { get { return m_Distance; } set { m_Distance = value; } }
 	}
 
 	// A ray hits the active object with an enabled collider, on a layer of the mask, whose screen point
@@ -110,10 +87,6 @@ namespace UnityEngine
 			hitInfo = hits.Count > 0 ? hits[0] : new RaycastHit();
 			return hits.Count > 0;
 		}
-
-		public static RaycastHit[] RaycastAll(Ray ray) { return Hits(ray, float.PositiveInfinity, DefaultRaycastLayers).ToArray(); }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance) { return Hits(ray, distance, DefaultRaycastLayers).ToArray(); }
-		public static RaycastHit[] RaycastAll(Ray ray, float distance, int layerMask) { return Hits(ray, distance, layerMask).ToArray(); }
 
 		static Collider Usable(GameObject go, int layerMask)
 		{

@@ -15,7 +15,6 @@ namespace UnityEngine
 		readonly List<KeyValuePair<string, string>> m_fields = new List<KeyValuePair<string, string>>();
 
 		public void AddField(string fieldName, string value) { m_fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
-		public void AddField(string fieldName, int i) { AddField(fieldName, i.ToString()); }
 
 		public byte[] data
 		{
@@ -48,7 +47,6 @@ namespace UnityEngine
 		volatile bool m_done;
 		byte[] m_bytes = new byte[0];
 		string m_error;
-		Dictionary<string, string> m_responseHeaders = new Dictionary<string, string>();
 
 		public WWW(string url) { m_url = url; Start(null, null); }
 		public WWW(string url, WWWForm form) { m_url = url; Start(form.data, form.headers); }
@@ -65,10 +63,8 @@ namespace UnityEngine
 		public string url { get { return m_url; } }
 		public bool isDone { get { return m_done; } }
 		public float progress { get { return m_done ? 1f : 0f; } }
-		public float uploadProgress { get { return m_done ? 1f : 0f; } }
 		public string error { get { return m_done ? m_error : null; } }
 		public byte[] bytes { get { return m_done ? m_bytes : new byte[0]; } }
-		public int bytesDownloaded { get { return bytes.Length; } }
 		public string text
 		{
 			get
@@ -79,11 +75,8 @@ namespace UnityEngine
 				return Encoding.UTF8.GetString(b, skip, b.Length - skip);
 			}
 		}
-		public Dictionary<string, string> responseHeaders { get { return m_responseHeaders; } }
 		// asset bundles are not used
 		public AssetBundle assetBundle { get { return null; } }
-		public Texture2D texture { get { return new Texture2D(); } }
-		public AudioClip audioClip { get { return new AudioClip(); } }
 
 		public void Dispose() { }
 
@@ -98,7 +91,6 @@ namespace UnityEngine
 			{
 				byte[] body = new byte[0];
 				string err = null;
-				Dictionary<string, string> respHeaders = new Dictionary<string, string>();
 				try
 				{
 					if (url.StartsWith("file://", StringComparison.OrdinalIgnoreCase))
@@ -127,8 +119,6 @@ namespace UnityEngine
 						using (HttpResponseMessage resp = await s_client.SendAsync(req))
 						{
 							body = await resp.Content.ReadAsByteArrayAsync();
-							foreach (KeyValuePair<string, IEnumerable<string>> h in resp.Headers) respHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
-							foreach (KeyValuePair<string, IEnumerable<string>> h in resp.Content.Headers) respHeaders[h.Key.ToUpperInvariant()] = string.Join(",", h.Value);
 							if (!resp.IsSuccessStatusCode) err = (int)resp.StatusCode + " " + resp.ReasonPhrase;
 						}
 					}
@@ -141,7 +131,6 @@ namespace UnityEngine
 				{
 					m_bytes = body;
 					m_error = err;
-					m_responseHeaders = respHeaders;
 					m_done = true;
 				});
 				System.Threading.Interlocked.Decrement(ref Engine.s_inflight);

@@ -3,7 +3,6 @@
 /// </summary>
 public static class BGM
 {
-	public const int LOBBY = 0;
 	public const int BATTLE = 1;
 	public const int Win = 2;
 	public const int Lose = 3;

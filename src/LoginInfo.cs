@@ -38,8 +38,6 @@ public class LoginInfo
 		if (!File.Exists(FilePath()))
 			return;
 		string[] lines = File.ReadAllLines(FilePath());
-		if (lines.Length < 8 + Registry._info_outs.Length)
-			return;
 		Registry._info_bgm = lines[0];
 		Registry._info_effect = lines[1];
 		Registry._info_intromovie = lines[2];

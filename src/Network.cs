@@ -52,26 +52,26 @@ using UnityEngine;
  *      (push)                                          3053  deck[UserCard]                               SetEnemyDeckChange
  *      (push)                                          3055  text_index nick_name card_index              SetNoticeNotify
  * 3057 use gold        type gold                       3058  UseGoldResponseLC                            NetGame: push; InGame: SetUseGold
- * Battle (NetGame: pushed to NetGame._recvq as the GlobalProtocol class; InGame: the setter named)
- * 4001 battle connect  uid room                        4002  result                                       SetBattleConnectResult
- * 4003 battle load     -                               4004  BattleLoadingCompleteResponseBC (+ result)   SetBattleLoadResult
- * 4005 battle over     -                               4006  BattleOverResponseBC                         SetBattleOverResult
- * 4007 deck ok         hand_card[5] library_count      4008  DeckOkResponseBC                             SetDeckOKResponse
- * 4009 player info     hp mana card_count shield       4010  PlayerInfoResponseBC                         SetPlayInfoResponse
- * 4011 turn pass       turn                            4012  TurnPassResponseBC                           SetTurnPassResponse
- * 4013 draw card       card_index card_unique          4014  DrawCardResponseBC                           SetDrawResponse
- * 4015 drop card       card_index card_unique          4016  DropCardResponseBC                           SetDropResponse
- * 4017 release card    card_index card_unique          4018  ReleaseCardResponseBC                        SetReleaseResponse
+ * Battle (pushed to NetGame._recvq as the GlobalProtocol class named)
+ * 4001 battle connect  uid room                        4002  result
+ * 4003 battle load     -                               4004  BattleLoadingCompleteResponseBC (+ result)
+ * 4005 battle over     -                               4006  BattleOverResponseBC
+ * 4007 deck ok         hand_card[5] library_count      4008  DeckOkResponseBC
+ * 4009 player info     hp mana card_count shield       4010  PlayerInfoResponseBC
+ * 4011 turn pass       turn                            4012  TurnPassResponseBC
+ * 4013 draw card       card_index card_unique          4014  DrawCardResponseBC
+ * 4015 drop card       card_index card_unique          4016  DropCardResponseBC
+ * 4017 release card    card_index card_unique          4018  ReleaseCardResponseBC
  * 4019 ability target  ability_index release_card_index release_card_uniq libType targetcard_count targetcard[7]
- *                                                      4020  AbilityTargetResponseBC                      SetAbillityTargetResponse
+ *                                                      4020  AbilityTargetResponseBC
  * 4021 set attack      attack_card_index attack_card_unique is_attack
- *                                                      4022  SetAttackResponseBC (target_* = is_attack)   SetAttackResponse
+ *                                                      4022  SetAttackResponseBC (target_* = is_attack)
  * 4023 set defense     defense_card_index defense_card_unique target_card_index target_card_unique
- *                                                      4024  SetDefenseResponseBC                         SetDefenseResponse
- *      (push)                                          4025  OpponentOutNotifyBC                          SetNotifyOutComplete(true)
- * 4026 battle end      uid die_count                   4027  BattleEndResponseBC                          SetBattleEndResponse
- * 4028 all attack      uid attackuniq[7]               4029  AllAttackResponseBC                          SetAllAttackResponse
- * 4030 redraw          -                               4031  RedrawCardResponseBC                         -
+ *                                                      4024  SetDefenseResponseBC
+ *      (push)                                          4025  OpponentOutNotifyBC
+ * 4026 battle end      uid die_count                   4027  BattleEndResponseBC
+ * 4028 all attack      uid attackuniq[7]               4029  AllAttackResponseBC
+ * 4030 redraw          -                               4031  RedrawCardResponseBC
  */
 
 /// <summary>
@@ -355,8 +355,8 @@ public class Network : MonoBehaviour {
 				AvatarInfo avatars;
 				avatars.avatar_data = new byte[30];
 				avatars.herodata = new HeroData[30];
-				byte[] have = Read<byte[]>(m["avatar_data"]) ?? new byte[0];
-				HeroData[] heroes = Read<HeroData[]>(m["herodata"]) ?? new HeroData[0];
+				byte[] have = Read<byte[]>(m["avatar_data"]);
+				HeroData[] heroes = Read<HeroData[]>(m["herodata"]);
 				Array.Copy(have, avatars.avatar_data, Math.Min(have.Length, 30));
 				Array.Copy(heroes, avatars.herodata, Math.Min(heroes.Length, 30));
 				q.SetAvatarResult(avatars);
@@ -365,9 +365,9 @@ public class Network : MonoBehaviour {
 		case 3010:
 			{
 				UserMail[] mail = new UserMail[50];
-				UserMail[] got = Read<UserMail[]>(m["mail"]) ?? new UserMail[0];
+				UserMail[] got = Read<UserMail[]>(m["mail"]);
 				Array.Copy(got, mail, Math.Min(got.Length, 50));
-				q.SetMailResponse(mail, (int?)m["count"] ?? got.Length);
+				q.SetMailResponse(mail, (int)m["count"]);
 			}
 			break;
 		case 3012:
@@ -411,7 +411,7 @@ public class Network : MonoBehaviour {
 			}
 			break;
 		case 3022:
-			q.SetAvatarBuyResult(result, (int?)m["gold"] ?? 0, (int?)m["cash"] ?? 0);
+			q.SetAvatarBuyResult(result, (int)m["gold"], (int)m["cash"]);
 			break;
 		case 3024:
 			q.SetAvatarSelectResult(result);
@@ -420,10 +420,10 @@ public class Network : MonoBehaviour {
 			q.SetDeckSaveResult(result);
 			break;
 		case 3028:
-			q.SetSellResult(result, (int?)m["gold"] ?? 0);
+			q.SetSellResult(result, (int)m["gold"]);
 			break;
 		case 3030:
-			q.SetEnchantResult(result, Read<UserCard>(m["card"]), (int?)m["gold"] ?? 0);
+			q.SetEnchantResult(result, Read<UserCard>(m["card"]), (int)m["gold"]);
 			break;
 		case 3032:
 			q.SetBuyCash(m.ToObject<BuyCashResponseLC>(s_json));
@@ -446,18 +446,18 @@ public class Network : MonoBehaviour {
 		case 3044:
 			{
 				RecordInfo[] records = new RecordInfo[10];
-				RecordInfo[] got = Read<RecordInfo[]>(m["record"]) ?? new RecordInfo[0];
+				RecordInfo[] got = Read<RecordInfo[]>(m["record"]);
 				Array.Copy(got, records, Math.Min(got.Length, 10));
-				q.SetBattleRecord(records, (int?)m["count"] ?? got.Length);
+				q.SetBattleRecord(records, (int)m["count"]);
 			}
 			break;
 		case 3046:
-			if (m["enemy"] != null && m["enemy"].Type != JTokenType.Null)
+			if (m["enemy"] != null)
 			{
 				BattleReadyUserInfo enemy = Read<BattleReadyUserInfo>(m["enemy"]);
 				enemy.deck = CardList(m["enemy"]["deck"], 44);
 				enemy.hero = CardList(m["enemy"]["hero"], 2);
-				q.SetEnemyInfo(enemy, (int?)m["rank"] ?? 0, (int?)m["level"] ?? 0, (int?)m["money"] ?? 0);
+				q.SetEnemyInfo(enemy, (int)m["rank"], (int)m["level"], (int)m["money"]);
 			}
 			q.SetMatchResult(result, CardList(m["hero"], 2));
 			break;
@@ -465,7 +465,7 @@ public class Network : MonoBehaviour {
 			q.SetMatchCancelResult(result);
 			break;
 		case 3050:
-			q.SetAcceptRoomIndex((int)m["room"], (int?)m["map"] ?? 0);
+			q.SetAcceptRoomIndex((int)m["room"], (int)m["map"]);
 			break;
 		case 3052:
 			q.SetDeckSelectResult(result);
@@ -478,115 +478,13 @@ public class Network : MonoBehaviour {
 			}
 			break;
 		case 3055:
-			q.SetNoticeNotify((int)m["text_index"], Text(m["nick_name"]), (int?)m["card_index"] ?? 0);
+			q.SetNoticeNotify((int)m["text_index"], Text(m["nick_name"]), (int)m["card_index"]);
 			break;
 		case 3058:
 			q.SetUseGold((int)m["use_result"], (int)m["result_gold"]);
 			break;
 		default:
-			if (s_battleReplies.TryGetValue(id, out type))
-			{
-				InGameReply(q, id, result, (PacketHeader)m.ToObject(type, s_json));
-			}
-			else
-			{
-				Debug.Log("packet " + id + " has no receiver");
-			}
-			break;
-		}
-	}
-
-	/// <summary>
-	/// The battle replies outside the net battle go to the scene queue's battle setters.
-	/// </summary>
-	static void InGameReply(RecvQueue q, int id, int result, PacketHeader p)
-	{
-		switch (id)
-		{
-		case 4002:
-			q.SetBattleConnectResult(result);
-			break;
-		case 4004:
-			q.SetBattleLoadResult(result);
-			break;
-		case 4006:
-			q.SetBattleOverResult(((BattleOverResponseBC)p).over_result);
-			break;
-		case 4008:
-			{
-				DeckOkResponseBC d = (DeckOkResponseBC)p;
-				q.SetDeckOKResponse(d.uid, d.hand_card, d.library_count, d.guest_uid, d.guest_hand_card, d.guest_library_count);
-			}
-			break;
-		case 4010:
-			{
-				PlayerInfoResponseBC i = (PlayerInfoResponseBC)p;
-				q.SetPlayInfoResponse(i.uid, i.hp, i.mana, i.card_count, i.shield);
-			}
-			break;
-		case 4012:
-			q.SetTurnPassResponse(((TurnPassResponseBC)p).uid, ((TurnPassResponseBC)p).turn);
-			break;
-		case 4014:
-			{
-				DrawCardResponseBC c = (DrawCardResponseBC)p;
-				q.SetDrawResponse(c.uid, c.card_index, c.card_unique);
-			}
-			break;
-		case 4016:
-			{
-				DropCardResponseBC c = (DropCardResponseBC)p;
-				q.SetDropResponse(c.uid, c.card_index, c.card_unique);
-			}
-			break;
-		case 4018:
-			{
-				ReleaseCardResponseBC c = (ReleaseCardResponseBC)p;
-				q.SetReleaseResponse(c.uid, c.card_index, c.card_unique);
-			}
-			break;
-		case 4020:
-			{
-				AbilityTargetResponseBC a = (AbilityTargetResponseBC)p;
-				UserCard[] targets = new UserCard[7];
-				if (a.targetcard != null)
-				{
-					Array.Copy(a.targetcard, targets, Math.Min(a.targetcard.Length, 7));
-				}
-				q.SetAbillityTargetResponse(a.uid, a.ability_index, a.release_card_index, a.release_card_uniq, a.libType, a.targetcard_count, targets);
-			}
-			break;
-		case 4022:
-			{
-				SetAttackResponseBC a = (SetAttackResponseBC)p;
-				q.SetAttackResponse(a.uid, a.attack_card_index, a.attack_card_unique, a.target_card_index, a.target_card_unique);
-			}
-			break;
-		case 4024:
-			{
-				SetDefenseResponseBC d = (SetDefenseResponseBC)p;
-				q.SetDefenseResponse(d.uid, d.defense_card_index, d.defense_card_unique, d.target_card_index, d.target_card_unique);
-			}
-			break;
-		case 4025:
-			q.SetNotifyOutComplete(true);
-			break;
-		case 4027:
-			{
-				BattleEndResponseBC e = (BattleEndResponseBC)p;
-				q.SetBattleEndResponse(e.winner_uid, e.reward_point, e.reward_gold, e.reward_exp, e.is_one_day_event);
-			}
-			break;
-		case 4029:
-			{
-				AllAttackResponseBC a = (AllAttackResponseBC)p;
-				int[] uniques = new int[7];
-				if (a.attackuniq != null)
-				{
-					Array.Copy(a.attackuniq, uniques, Math.Min(a.attackuniq.Length, 7));
-				}
-				q.SetAllAttackResponse(a.uid, uniques);
-			}
+			Debug.Log("packet " + id + " has no receiver");
 			break;
 		}
 	}

@@ -83,7 +83,7 @@ public enum UITextIndex
     CARD_PACK,                      //카드팩
     REWARD_TEXT,                    //보상 획득 텍스트
     /// <summary>
-    /// MAX is 65, one past REWARD_TEXT (64), and equals the number of texts.
+    /// MAX is 65, one past REWARD_TEXT (64), and equals the number of texts before the turn banner's.
     /// </summary>
     MAX,
     // Texts of UINext's turn banner, appended after the first table (rows 65 to 71).

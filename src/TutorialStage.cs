@@ -20,7 +20,6 @@ public class TutorialStage : MonoBehaviour {
 	private int _shownFrame;
 	// The step waits for the duel to reach its stop.
 	private bool _waiting;
-	private int _waitTurn;
 	// The step waits for the Next button.
 	private bool _waitNext;
 	private bool _cardview;
@@ -70,23 +69,6 @@ public class TutorialStage : MonoBehaviour {
 		yield return new WaitForSeconds(0.5f);
 		_step = 0;
 		EnterStep();
-	}
-
-	private void Update()
-	{
-		// A stop the duel did not reach within two turns is shown where the duel is.
-		if (_waiting && TutorialScene._t_manager._t_dm.Turn_Count >= _waitTurn + 2)
-		{
-			ShowStep();
-		}
-	}
-
-	private void OnDestroy()
-	{
-		if (UICamera.genericEventHandler == gameObject)
-		{
-			UICamera.genericEventHandler = null;
-		}
 	}
 
 	/// <summary>
@@ -159,7 +141,6 @@ public class TutorialStage : MonoBehaviour {
 		}
 		TutorialDual dual = TutorialScene._t_manager._t_dm;
 		_waiting = true;
-		_waitTurn = dual.Turn_Count;
 		_offense = info._offense;
 		// A turn ends where the turn change has handed the turn to the other side.
 		if (phase == TURNPHASE.TP_CHANGE)

@@ -79,9 +79,6 @@ public class UIRank : MonoBehaviour {
 		if (_label_MyRank == null)
 			SettingObject();
 
-		if (index < 0 || index >= _label_TopRank.Length || _label_TopRank[index] == null)
-			return;
-
-		_label_TopRank[index].GetComponent<UILabel>().text = string.Format("{0}. {1}  {2}", index + 1, nickname.Trim('\0', ' '), score);
+		_label_TopRank[index].GetComponent<UILabel>().text = string.Format("{0}. {1}  {2}", index + 1, nickname, score);
 	}
 }

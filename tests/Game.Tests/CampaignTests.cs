@@ -15,11 +15,7 @@ public class CampaignTests
 	/// <summary>The game started and logged in to the lobby (an account past the tutorial).</summary>
 	static GamePlayer Lobby()
 	{
-		GamePlayer player = TestGame.Start();
-		ServerStart.InProcess.NewAccountsPastTutorial = true;
-		UnityEngine.Random.seed = 6;
-		LoginTests.SignInAndStart(player);
-		TestGame.Until(() => GamePlayer.Find("Campaign_Button") != null, 60, "the lobby");
+		LobbyTests.Lobby(out GamePlayer player, a => UnityEngine.Random.seed = 6);
 		return player;
 	}
 
@@ -63,8 +59,6 @@ public class CampaignTests
 	public void AStageFromTheLobbyIsWonAndTheNextStageOpens()
 	{
 		GamePlayer player = Lobby();
-		if (GamePlayer.Find("Tutorial_Group") != null)
-			player.Execute("click Tutorial_Group");
 		player.Execute("click Campaign_Button");
 		player.Execute("click ButtonHumeric");
 		player.Execute("click Stage1");

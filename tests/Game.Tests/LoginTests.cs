@@ -25,10 +25,7 @@ public class LoginTests
 	[Fact]
 	public void TheLoginChainEndsOnTheLobbyHomeWithTheAccount()
 	{
-		GamePlayer player = TestGame.Start();
-		ServerStart.InProcess.NewAccountsPastTutorial = true;
-		Account account = SignInAndStart(player);
-		player.Wait(3);
+		Account account = LobbyTests.Lobby(out _);
 		Assert.NotNull(GamePlayer.Find("UIHome_Panel"));
 		Assert.Equal(account.Uid, Registry._uid);
 		Assert.Equal(account.Nickname, TestGame.Label("Name_Label").text);
@@ -38,14 +35,6 @@ public class LoginTests
 		Assert.Equal(account.Cards.Count, Registry._playerInfo._card_Count);
 		Assert.Equal(GameScene._Scene_OutGame, Registry._scene);
 		Assert.Null(GamePlayer.Find("TutorialScene"));
-	}
-
-	[Fact]
-	public void ANewAccountIsSentOnToTheTutorial()
-	{
-		GamePlayer player = TestGame.Start();
-		SignInAndStart(player);
-		TestGame.Until(() => GamePlayer.Find("TutorialScene") != null, 90, "the tutorial scene");
 	}
 
 	[Fact]

@@ -13,24 +13,10 @@ public class NetBattleTests
 {
 	static NetDualManager Dm { get { return NetGame._gm._net_dm; } }
 
-	static GamePlayer Lobby(out Account account)
-	{
-		GamePlayer player = TestGame.Start();
-		ServerStart.InProcess.NewAccountsPastTutorial = true;
-		ServerStart.InProcess.PhaseDelay = 0;
-		UnityEngine.Random.seed = 7;
-		account = LoginTests.SignInAndStart(player);
-		TestGame.Until(() => GamePlayer.Find("Pve_Button") != null, 60, "the lobby");
-		if (GamePlayer.Find("Tutorial_Group") != null)
-			player.Execute("click Tutorial_Group");
-		return player;
-	}
-
 	[Fact]
 	public void APveBattleFromTheLobbyEndsOnTheResultAndCountsTheReward()
 	{
-		Account account;
-		GamePlayer player = Lobby(out account);
+		Account account = LobbyTests.Lobby(out GamePlayer player, a => { ServerStart.InProcess.PhaseDelay = 0; UnityEngine.Random.seed = 7; });
 		ServerStart.InProcess.TurnLimit = 8;
 		int gold = account.Gold, stamina = account.Stamina;
 		player.Execute("click Pve_Button");
@@ -100,8 +86,7 @@ public class NetBattleTests
 	[Fact]
 	public void AMatchWithoutStaminaShowsTheStaminaPopup()
 	{
-		Account account;
-		GamePlayer player = Lobby(out account);
+		Account account = LobbyTests.Lobby(out GamePlayer player);
 		account.Stamina = 1;
 		player.Execute("click Pve_Button");
 		TestGame.Until(() => GamePlayer.Find("UIPopup_Panel") != null, 30, "the stamina popup");

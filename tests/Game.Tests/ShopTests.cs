@@ -7,15 +7,6 @@ using Xunit;
 /// <summary>The shop jobs, each from the lobby of a new account past the tutorial (1,000 stones, 50 gems).</summary>
 public class ShopTests
 {
-	static GamePlayer Lobby(out Account account, System.Action<Account> setUp = null)
-	{
-		GamePlayer player = TestGame.Start();
-		ServerStart.InProcess.NewAccountsPastTutorial = true;
-		account = LoginTests.SignInAndStart(player, setUp);
-		TestGame.Until(() => Registry._noticeweb, 60, "the lobby home set up once its event page loaded");
-		return player;
-	}
-
 	static void Run(GamePlayer player, params string[] commands)
 	{
 		foreach (string command in commands)
@@ -39,7 +30,7 @@ public class ShopTests
 	[Fact]
 	public void ACardPackForStonesAddsItsThreeCards()
 	{
-		GamePlayer player = Lobby(out Account account);
+		Account account = LobbyTests.Lobby(out GamePlayer player);
 		Run(player, "click Btn_Shop", "click panel", "click UIShopItem_Card#1", "click PopupBuyBtn", "click OKBtn");
 		TestGame.Until(() => GamePlayer.Find("Shop_Result_Item#3") != null, 10, "three result cards");
 		Assert.Null(GamePlayer.Find("Shop_Result_Item#4"));
@@ -54,7 +45,7 @@ public class ShopTests
 	[Fact]
 	public void AnItemPackBoosterShowsOnTheLobbyHome()
 	{
-		GamePlayer player = Lobby(out Account account);
+		Account account = LobbyTests.Lobby(out GamePlayer player);
 		Run(player, "click Btn_Shop", "click panel", "click ItemPack_BTN", "click panel", "click UIShopItem_Item#5", "click PopupBuyBtn", "click OKBtn");
 		Popup(POPUP_KEY.ITEM_BUY_SUCCESS);
 		Money(account, 700, 50);
@@ -68,7 +59,7 @@ public class ShopTests
 	[Fact]
 	public void TheNicknameItemRenamesThePlayer()
 	{
-		GamePlayer player = Lobby(out Account account);
+		Account account = LobbyTests.Lobby(out GamePlayer player);
 		Run(player, "click Btn_Shop", "click panel", "click ItemPack_BTN", "click panel", "click UIShopItem_Item#9", "click PopupBuyBtn", "click OKBtn",
 			"type NickName_Label 新名字", "click UINickName_Panel/OKBtn");
 		Popup(POPUP_KEY.ITEM_BUY_SUCCESS);
@@ -81,7 +72,7 @@ public class ShopTests
 	[Fact]
 	public void AHeroBoughtWithStonesBecomesTheHeroInUse()
 	{
-		GamePlayer player = Lobby(out Account account);
+		Account account = LobbyTests.Lobby(out GamePlayer player);
 		Run(player, "click Btn_Hero", "click panel", "click HeroItem#2", "click MoreInfoBtn");
 		Assert.Equal("骑士", TestGame.Label("UIHeroView_Panel/HeroName_Label").text);
 		Run(player, "click HeroViewCloseBtn", "click StoneBuyBtn", "click OKBtn");
@@ -97,7 +88,7 @@ public class ShopTests
 	[Fact]
 	public void GemsFailUnpaidAndComeWhenTheSdkAnswersPaid()
 	{
-		GamePlayer player = Lobby(out Account account);
+		Account account = LobbyTests.Lobby(out GamePlayer player);
 		Run(player, "click CashPlus_Button", "click GemOffer1", "click OKBtn");
 		Popup(POPUP_KEY.GEM_BUY_FAIL);
 		Money(account, 1000, 50);
@@ -117,7 +108,7 @@ public class ShopTests
 	[Fact]
 	public void StonesAreBoughtWithGems()
 	{
-		GamePlayer player = Lobby(out Account account);
+		Account account = LobbyTests.Lobby(out GamePlayer player);
 		Run(player, "click GoldPlus_Button", "click StoneOffer1", "click OKBtn");
 		Popup(POPUP_KEY.BUY_STONE_SUCCESS);
 		Money(account, 2000, 40);
@@ -126,7 +117,7 @@ public class ShopTests
 	[Fact]
 	public void StaminaIsRechargedUpToFull()
 	{
-		GamePlayer player = Lobby(out Account account, a => { a.Stamina = 8; a.StaminaUseTime = GameServer.Now(); });
+		Account account = LobbyTests.Lobby(out GamePlayer player, a => { a.Stamina = 8; a.StaminaUseTime = GameServer.Now(); });
 		Run(player, "click StaminaPlus_Button", "click RightBtn", "click RightBtn", "click RightBtn");
 		Assert.Equal("2", TestGame.Label("Recharge_Label").text);
 		Run(player, "click ActivityOkBtn");
@@ -141,7 +132,7 @@ public class ShopTests
 	[Fact]
 	public void TooFewStonesAndBadNicknamesAreRefused()
 	{
-		GamePlayer player = Lobby(out Account account, a => a.Gold = 50);
+		Account account = LobbyTests.Lobby(out GamePlayer player, a => a.Gold = 50);
 		Run(player, "click Btn_Shop", "click panel", "click UIShopItem_Card#1", "click PopupBuyBtn", "click OKBtn");
 		Popup(POPUP_KEY.ER_STORE_PEBBLE_LACK);
 		Run(player, "click OKBtn");

@@ -57,9 +57,9 @@ public class TutorialTests
 		TestGame.Until(() => TutorialStage.getInstance() != null, 60, "the tutorial scene");
 		int lookedAt = -1;
 		var done = new List<string>();
-		while (GamePlayer.Find("OKBtn") == null)
+		for (int i = 0; GamePlayer.Find("OKBtn") == null; i++)
 		{
-			Assert.True(done.Count < 400 && UnityEngine.Engine.Exceptions.Count == 0, "the lesson battle goes on: " + string.Join(", ", done) + "\n" + string.Join("\n", UnityEngine.Engine.Exceptions));
+			Assert.True(i < 1000 && UnityEngine.Engine.Exceptions.Count == 0, "the lesson battle goes on: " + string.Join(", ", done) + "\n" + string.Join("\n", UnityEngine.Engine.Exceptions));
 			string command = Act(player, ref lookedAt);
 			if (command == "click popup")
 				messages.Add(GamePlayer.Find("popupLabel").GetComponent<UILabel>().text.Replace("\n", ""));

@@ -1228,6 +1228,7 @@ public class StageLobby : MonoBehaviour {
 		for (int i = 0; i < 3; i++) {
 			int enchant_uniq = _enchant_Object[i].GetComponent<UIDeckItem>()._card_uniq;
 			Registry._playerInfo.AllCardDel(enchant_uniq);
+			Destroy(_enchant_Object[i]);
 		}
 		Registry._playerInfo.AllCardAdd(_enchant_Result);
 		

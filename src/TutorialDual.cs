@@ -3134,9 +3134,9 @@ public class TutorialDual : MonoBehaviour {
 	    
 	    
 	    int index = _offer_hand_card.GetComponent<Card>().Index;
-	    // While the tutorial names a card to release, other cards are refused. The restriction is
-	    // removed once the named card is released.
-	    if(_release_card_index != 0) {	if(_release_card_index != index) { return; } else {_release_card_index = 0;}  }
+	    // While the tutorial names a card to release, other cards are refused and the input is given
+	    // back. The restriction is removed once the named card is released.
+	    if(_release_card_index != 0) {	if(_release_card_index != index) { _input_possible = true; _cardview_Input = false; _possible_release = true; return; } else {_release_card_index = 0;}  }
 	    
 
 	    Vector3 pos = Vector3.zero;

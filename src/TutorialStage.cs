@@ -182,6 +182,7 @@ public class TutorialStage : MonoBehaviour {
 		{
 		case TutorialType.RELEASE_CARD:
 			ShowMessage(info, false);
+			dual._release_card_index = info._card_index;
 			StartCoroutine(StopOnField(info._card_index));
 			ui.ShowFingerSlide(dual.GetReleaseCardFingerPos(info._card_index));
 			Play();

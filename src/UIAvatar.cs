@@ -92,11 +92,9 @@ public class UIAvatar : MonoBehaviour
 						}else if(_find.gameObject.name == "CashBuyBtn"){
 								_btn_Cash = _find.gameObject;
 						}else if(_find.gameObject.name == "Shield_Label"){
-								// The Shield_Label object goes into _label_HP and HP_Label into
-								// _label_Shield, so each label shows the other value.
-								_label_HP = _find.gameObject;
-						}else if(_find.gameObject.name == "HP_Label"){
 								_label_Shield = _find.gameObject;
+						}else if(_find.gameObject.name == "HP_Label"){
+								_label_HP = _find.gameObject;
 						}else if(_find.gameObject.name == "Spr_Sale"){
 								_spr_Sale = _find.gameObject;
 						}

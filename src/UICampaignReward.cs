@@ -187,9 +187,8 @@ public class UICampaignReward : MonoBehaviour {
 		SetRewardIconPos(1);
 		rewardIcons[0].spriteName = "icon_cash";
 
-		// The label shows the gem amount for this hero at this level, and rewardString is not set,
-		// so clicking the icon replaces this label with whatever string slot 0 last held.
-		rewardLabel.text = Registry._avatarinfo.GetLevelByGem(heroIndex, level).ToString();
+		rewardString[0] = Registry._avatarinfo.GetLevelByGem(heroIndex, level).ToString();
+		rewardLabel.text = rewardString[0];
 		rewardSednMailBoxLabel.text = Registry._uitext._uitext_info[13]._text;
 		
 		for(int i = 1; i < UICampaignReward.maxRewardCount; ++i)

@@ -101,8 +101,6 @@ public class UICardGuide : MonoBehaviour {
 			gradeData = data.Value._grade;
 			specialCardData = data.Value._specialcard;
 			
-			// A grade other than Normal, Rare or Unique leaves classIndex at 0, so the card is
-			// added to the total list a second time.
 			int classIndex = 0;
 			
 			// class별 분류
@@ -133,7 +131,7 @@ public class UICardGuide : MonoBehaviour {
 				}
 			}
 			
-			_class_card_list[classIndex].Add(data.Value);
+			if(classIndex != (int)CARD_CLASS_INDEX.TOTAL) _class_card_list[classIndex].Add(data.Value);
 		}
 		
 		

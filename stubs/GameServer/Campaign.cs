@@ -1,4 +1,4 @@
-// Stand-in for the game's campaign server side: the stage started, a stage's end (a first clear opens the next stage and mails its money), the paid redraw.
+// Stand-in for the game's campaign server side: the stage started, a stage's end (a first clear opens the next stage and gives its reward), the paid redraw.
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -36,12 +36,20 @@ namespace GameServerStandIn
 			Account a = s.Account;
 			int winLose = (int)req["win_lose"];
 			int stage = PlayedStage(a, a.SingleStage);
-			// a win on the stage reached opens the next one; its first-clear money comes as a mail
+			// a win on the stage reached opens the next one; its first-clear reward: the card at once,
+			// the money, gems, item and card pack as mails
 			if (winLose == 0 && stage == a.SingleStage)
 			{
 				var row = Sheet("CampaignTable").FirstOrDefault(r => r["index"] == stage.ToString());
-				if (row != null && int.Parse(row["result_money"]) > 0)
-					SendMail(a, 1, 2, 100, int.Parse(row["result_money"]), Now());
+				if (row != null)
+				{
+					if (int.Parse(row["result_card"]) > 0)
+						NewCard(a, int.Parse(row["result_card"]));
+					foreach (var gift in new[] { new[] { 100, int.Parse(row["result_money"]) }, new[] { 101, int.Parse(row["result_cash"]) },
+						new[] { int.Parse(row["result_item"]), 1 }, new[] { MailCardPack, int.Parse(row["result_pack"]) } })
+						if (gift[0] > 0 && gift[1] > 0)
+							SendMail(a, 1, 2, gift[0], gift[1], Now());
+				}
 				if (Sheet("CampaignTable").Any(r => r["index"] == (stage + 1).ToString()))
 					a.SingleStage = stage + 1;
 			}

@@ -182,19 +182,21 @@ namespace GameServerStandIn
 			s.Send(3032, new { buy_result = result, gem_stone = type, cash = a.Cash, gold = a.Gold });
 		}
 
-		/// <summary>Gems paid through the UC SDK (reached only when its pay answers paid): a CashTables row,
-		/// plus its gem event bonus.</summary>
+		/// <summary>Gems of an order that buy_init issued and UC's pay server reported paid, once: a CashTables
+		/// row, plus its gem event bonus.</summary>
 		[Packet(3033)]
 		void ChargeGem(Session s, JObject req)
 		{
 			Account a = s.Account;
 			int index = (int)req["gem_index"];
 			var offer = Row("CashTables", index);
-			if (offer == null)
+			bool paid;
+			if (offer == null || !orders.TryGetValue((string)req["order_id"], out paid) || !paid)
 			{
 				s.Send(3034, new { buy_result = 1, stone = a.Gold, gem = a.Cash, first_buy = 0 });
 				return;
 			}
+			orders.Remove((string)req["order_id"]);
 			a.Cash += Int(offer, "get_cash") + Price(0, index, 0);
 			int first = gemBuyers.Add(a.Uid) ? 1 : 0;
 			Log("shop: " + a.Uid + " charges gems " + index + " (order " + req["order_id"] + ")");

@@ -1,4 +1,4 @@
-// Stand-in for the game's web server: the pay server's uc_userid check and order (buy_init), and the lobby's event page.
+// Stand-in for the game's web server: the pay server's uc_userid check, its orders (buy_init) and their payment (ucpay), and the lobby's event page.
 using System.Collections.Generic;
 using System.Linq;
 using Newtonsoft.Json.Linq;
@@ -8,6 +8,8 @@ namespace GameServerStandIn
 	public partial class GameServer
 	{
 		int payments;
+		/// <summary>The orders buy_init issued: paid once UC's pay server has notified ucpay of them.</summary>
+		readonly Dictionary<string, bool> orders = new Dictionary<string, bool>();
 
 		/// <summary>The answer NmHTTP passes on: it starts {"s":0, (s 0 = done).</summary>
 		static string Done(object result)
@@ -15,7 +17,8 @@ namespace GameServerStandIn
 			return new JObject { ["s"] = 0, ["status"] = new JObject { ["code"] = 0, ["key"] = "ok", ["message"] = "" }, ["result"] = JObject.FromObject(result) }.ToString(Newtonsoft.Json.Formatting.None);
 		}
 
-		/// <summary>The UC session check: the UC user id of a session id (ucLoginIap).</summary>
+		/// <summary>The UC session check: the UC user id of a session id (ucLoginIap), the same for every
+		/// session of a user (the part of the id before its dot).</summary>
 		[Http("/payserver/uc_userid")]
 		string UcUserId(Dictionary<string, string> form)
 		{
@@ -23,7 +26,7 @@ namespace GameServerStandIn
 			if (!form.TryGetValue("sid", out sid) || sid.Length == 0)
 				return "{\"s\":1,\"status\":{\"code\":1,\"key\":\"sid\",\"message\":\"no session\"}}";
 			uint hash = 2166136261;
-			foreach (char c in sid)
+			foreach (char c in sid.Split('.')[0])
 				hash = (hash ^ c) * 16777619;
 			long ucid = 100000000 + hash % 900000000;
 			Log("web: sid " + sid + " is ucid " + ucid);
@@ -37,7 +40,20 @@ namespace GameServerStandIn
 			int item = int.Parse(form["ItemID"]);
 			int price = int.Parse(Sheet("CashTables").First(r => r["index"] == item.ToString())["price_won"]);
 			payments++;
+			orders["order" + payments] = false;
 			return Done(new { PaymentID = payments, OrderID = "order" + payments, ItemID = item, PayCash = price });
+		}
+
+		/// <summary>UC's pay server tells of a paid order (the pay's notifyUrl); customInfo carries "OrderID:..." of buy_init.</summary>
+		[Http("/payserver/ucpay")]
+		string UcPay(Dictionary<string, string> form)
+		{
+			string order = form["customInfo"].Split('|').Select(p => p.Split(':')).Where(p => p[0] == "OrderID").Select(p => p[1]).FirstOrDefault();
+			if (order == null || !orders.ContainsKey(order))
+				return "FAILURE";
+			orders[order] = true;
+			Log("web: order " + order + " paid (UC order " + form["orderId"] + ")");
+			return "SUCCESS";
 		}
 
 		/// <summary>Where the lobby's event web view goes (EventUrl).</summary>

@@ -198,6 +198,9 @@ namespace PlayerHost
 				path = path.Replace("UI/UIVisible/", "").Replace("(Clone)", "");
 				UILabel label = go.GetComponent<UILabel>();
 				UISprite sprite = go.GetComponent<UISprite>();
+				UIToggle toggle = go.GetComponent<UIToggle>();
+				if (toggle != null)
+					path += toggle.value ? " (on)" : " (off)";
 				if (label != null && label.enabled)
 					lines.Add(path + " \"" + label.text + "\"");
 				else if (sprite != null && sprite.enabled)

@@ -59,6 +59,8 @@ public class CampaignTests
 	public void AStageFromTheLobbyIsWonAndTheNextStageOpens()
 	{
 		GamePlayer player = Lobby();
+		var account = ServerStart.InProcess.AccountByUid(Registry._uid);
+		int archers = account.Cards.Count(c => c.card_id == 1002);
 		player.Execute("click Campaign_Button");
 		player.Execute("click ButtonHumeric");
 		player.Execute("click Stage1");
@@ -131,7 +133,8 @@ public class CampaignTests
 		TestGame.Until(() => GamePlayer.Find("2_Back") != null, 10, "the region again");
 		Assert.Equal(1, Registry._playerInfo.GetPlayerSingleStage());
 		Assert.Equal("btn_humelicicon_2_activated", GamePlayer.Find("2_Back").GetComponent<UISprite>().spriteName);
-		Assert.Equal(1, ServerStart.InProcess.AccountByUid(Registry._uid).SingleStage);
+		Assert.Equal(1, account.SingleStage);
+		Assert.Equal(archers + 1, account.Cards.Count(c => c.card_id == 1002));
 		// (the lobby's event page is another job's)
 		Assert.Empty(Engine.Exceptions.Where(e => !e.Contains("StageLobby.ClickEventNotice")));
 	}

@@ -86,6 +86,7 @@ public class DeckTests
 		Assert.Equal("900", TestGame.Label("Gold_Label").text);
 		player.Execute("click BackBlack");
 		Assert.Null(GamePlayer.Find("UIEnchantResult_Panel"));
+		Assert.DoesNotContain(GamePlayer.ActiveObjects(), go => go.GetComponent<UIDeckItem>() != null && used.Contains(go.GetComponent<UIDeckItem>()._card_uniq));
 		Assert.Empty(Engine.Exceptions);
 	}
 
@@ -95,13 +96,11 @@ public class DeckTests
 		GamePlayer player;
 		LobbyTests.Lobby(out player);
 		var guide = Registry._cardinfo._card_info.Values.Where(c => c._cardguide).ToList();
-		// (the code counts a Legend card twice in the whole list: its pages are read from the screen)
 		System.Func<int, string> pages = n => "/" + (n + 9) / 10;
 		player.Execute("click CardGuide_Button");
-		string all = TestGame.Label("Page_Label").text.Substring(1);
-		Assert.Equal("1" + all, TestGame.Label("Page_Label").text);
+		Assert.Equal("1" + pages(guide.Count), TestGame.Label("Page_Label").text);
 		player.Execute("click Next_Btn");
-		Assert.Equal("2" + all, TestGame.Label("Page_Label").text);
+		Assert.Equal("2" + pages(guide.Count), TestGame.Label("Page_Label").text);
 		player.Execute("click Class_Group/1");	// the Normal cards
 		var normal = guide.Where(c => c._grade == "Normal").ToList();
 		Assert.Equal("1" + pages(normal.Count), TestGame.Label("Page_Label").text);

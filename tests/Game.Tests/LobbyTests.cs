@@ -119,6 +119,18 @@ public class LobbyTests
 	}
 
 	[Fact]
+	public void AHeroLevelUpShowsItsGemRewardAndATapOnItsIconKeepsIt()
+	{
+		GamePlayer player;
+		Lobby(out player, a => a.Heroes[0].hero_exp = 100);
+		TestGame.Until(() => Shown("UICampaignreward_Panel"), 10, "the level-up reward");
+		string gems = Registry._avatarinfo.GetLevelByGem(0, 2).ToString();
+		Assert.Equal(gems, TestGame.Label("CampaignReward/Label").text);
+		player.Execute("click CampaignReward/0");
+		Assert.Equal(gems, TestGame.Label("CampaignReward/Label").text);
+	}
+
+	[Fact]
 	public void TheOptionsSwitchTheMusicAndKeepIt()
 	{
 		GamePlayer player;
@@ -127,6 +139,7 @@ public class LobbyTests
 		Assert.Equal("版本 1.0.0", TestGame.Label("Version_Label").text);
 		player.Execute("click Toggle_BGM");
 		Assert.Equal("0", Registry._info_bgm);
+		Assert.Contains(GamePlayer.ScreenLines(), l => l.EndsWith("Toggle_BGM (off) [toggle_bgm]"));
 		Assert.Equal("0", File.ReadAllLines(Path.Combine(Engine.DataPath, "LoginInfo.txt"))[0]);
 		player.Execute("click Toggle_BGM");
 		Assert.Equal("1", Registry._info_bgm);
@@ -189,16 +202,19 @@ public class LobbyTests
 	{
 		GamePlayer player = TestGame.Start();
 		ServerStart.InProcess.NewAccountsPastTutorial = true;
-		TestGame.Until(() => Shown("GameStartBtn") && Shown("UCFloatButton"), 60, "the start button and the float button");
 		bool loggedOut = false;
-		System.Action<string> log = line => loggedOut |= line.Contains("log out result");
+		var ucUsers = new System.Collections.Generic.List<string>();
+		System.Action<string> log = line => { loggedOut |= line.Contains("log out result"); if (line.Contains("web login lolo")) ucUsers.Add(line); };
 		Engine.LogWritten += log;
+		TestGame.Until(() => Shown("GameStartBtn") && Shown("UCFloatButton"), 60, "the start button and the float button");
 		player.Execute("click UCFloatButton");
-		Engine.LogWritten -= log;
 		Assert.True(loggedOut);
 		TestGame.Until(() => !Shown("UILoading_Size") && Shown("UCFloatButton"), 60, "the sign-in again");
 		Account account = LoginTests.SignInAndStart(player);
+		Engine.LogWritten -= log;
 		Assert.True(Shown("UIHome_Panel"));
 		Assert.Equal(account.Uid, Registry._uid);
+		// the same UC user signs in again on this device (each sign-in logs its UC id twice)
+		Assert.True(ucUsers.Count == 4 && ucUsers.Distinct().Count() == 1, string.Join("\n", ucUsers));
 	}
 }

@@ -75,6 +75,7 @@ public class ShopTests
 		Account account = LobbyTests.Lobby(out GamePlayer player);
 		Run(player, "click Btn_Hero", "click panel", "click HeroItem#2", "click MoreInfoBtn");
 		Assert.Equal("骑士", TestGame.Label("UIHeroView_Panel/HeroName_Label").text);
+		Assert.Equal(Registry._avatarinfo.GetHP(1) + "/" + Registry._avatarinfo.GetShield(1), TestGame.Label("HP_Label").text + "/" + TestGame.Label("Shield_Label").text);
 		Run(player, "click HeroViewCloseBtn", "click StoneBuyBtn", "click OKBtn");
 		Popup(POPUP_KEY.AVATA_CHANGE);
 		Run(player, "click OKBtn");

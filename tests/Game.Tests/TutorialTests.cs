@@ -11,7 +11,7 @@ public class TutorialTests
 	/// message names (else any affordable creature), attacks with every card that can, blocks an
 	/// attacker, closes the card view, or presses Next. Null while there is nothing to do yet.
 	/// </summary>
-	static string Act(GamePlayer player, ref int lookedAt)
+	static string Act(GamePlayer player, ref int lookedAt, ref string refused)
 	{
 		TutorialDual dual = TutorialScene._t_manager._t_dm;
 		if (TutorialStage.getInstance().CheckClickConversation())
@@ -38,6 +38,10 @@ public class TutorialTests
 			}
 			if (hand != null && message.Contains("点一下"))
 				return "click " + hand.Split(' ')[0];
+			// once a lesson names the card to play, another glowing card is tried first: it stays in hand
+			string other = screen.Find(l => l.StartsWith("hand") && l.EndsWith("glow") && !message.Contains(l.Split(' ')[1]));
+			if (hand != null && hand.EndsWith("glow") && other != null && refused == null)
+				return "drag " + (refused = other).Split(' ')[0] + " 0 150";
 			if (hand != null)
 				return hand.EndsWith("glow") ? "drag " + hand.Split(' ')[0] + " 0 150" : null;
 			return glowing != null ? "drag " + glowing.Split(' ')[0] + " 0 150" : next;
@@ -56,11 +60,13 @@ public class TutorialTests
 	{
 		TestGame.Until(() => TutorialStage.getInstance() != null, 60, "the tutorial scene");
 		int lookedAt = -1;
+		string refused = null;
 		var done = new List<string>();
 		for (int i = 0; GamePlayer.Find("OKBtn") == null; i++)
 		{
 			Assert.True(i < 1000 && UnityEngine.Engine.Exceptions.Count == 0, "the lesson battle goes on: " + string.Join(", ", done) + "\n" + string.Join("\n", UnityEngine.Engine.Exceptions));
-			string command = Act(player, ref lookedAt);
+			string tried = refused;
+			string command = Act(player, ref lookedAt, ref refused);
 			if (command == "click popup")
 				messages.Add(GamePlayer.Find("popupLabel").GetComponent<UILabel>().text.Replace("\n", ""));
 			if (command != null)
@@ -72,6 +78,8 @@ public class TutorialTests
 			{
 				player.Execute("release");
 				player.Wait(1.5f);
+				if (tried != refused)
+					Assert.Contains(refused, GamePlayer.ScreenLines());
 			}
 			player.Wait(0.3f);
 		}

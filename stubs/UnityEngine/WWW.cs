@@ -75,8 +75,9 @@ namespace UnityEngine
 				return Encoding.UTF8.GetString(b, skip, b.Length - skip);
 			}
 		}
-		// asset bundles are not used
-		public AssetBundle assetBundle { get { return null; } }
+		AssetBundle m_bundle;
+		// the downloaded bytes opened as a bundle (AssetBundle's container), once
+		public AssetBundle assetBundle { get { if (m_done && (object)m_bundle == null) m_bundle = AssetBundle.Open(m_bytes); return m_bundle; } }
 
 		public void Dispose() { }
 

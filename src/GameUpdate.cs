@@ -10,9 +10,9 @@ public class GameUpdate : MonoBehaviour {
     private bool _all_downmode;
     private WWW wwwPatch;
 
-    private string _appStoreVer_Url = "http://patch.example/nw/asset_android/AppStoreVer.txt";
-    private string _fileListVer_Url = "http://patch.example/nw/asset_android/NWVersionList.txt";
-    private string _patchUrl = "http://patch.example/nw/asset_android/";
+    private string _appStoreVer_Url = Registry.WebUrl() + "/nw/asset_android/AppStoreVer.txt";
+    private string _fileListVer_Url = Registry.WebUrl() + "/nw/asset_android/NWVersionList.txt";
+    private string _patchUrl = Registry.WebUrl() + "/nw/asset_android/";
 
     private int _allDownCount;
     private int _cur_DownCount;
@@ -83,6 +83,7 @@ public class GameUpdate : MonoBehaviour {
 
     public IEnumerator CheckLocalFileVersion()
     {
+        CheckAssetBundleDir();
         {
             string localPath = FirstGame._downpath + "NWVersionList.txt";
             if(File.Exists ( localPath ))    
@@ -145,6 +146,7 @@ public class GameUpdate : MonoBehaviour {
                     }
                     else
                     {
+                        verText = asset.text.Trim();
                         _patch_List.Clear();
                         StringReader reader = new StringReader (asset.text.Trim ());
                         string text = null;

@@ -19,9 +19,12 @@ namespace PlayerHost
 		public bool ServerInProcess;
 		/// <summary>New accounts of the started server stand-in begin past the tutorial.</summary>
 		public bool PastTutorial;
+		/// <summary>The game's patch mode (Registry._assetBundleMode): its data from the downloaded asset bundles.</summary>
+		public bool AssetBundles;
 
 		public void Start()
 		{
+			Registry._assetBundleMode = AssetBundles;
 			AndroidStandIn.AndroidStandIns.Register();
 			ServerStart.Start(Server, ServerInProcess, PastTutorial);
 			Scenes.Register();

@@ -16,6 +16,8 @@ namespace PlayerHost
 				player.Server = args[at + 1];
 			// --past-tutorial: the started server stand-in makes new accounts past the tutorial
 			player.PastTutorial = Array.IndexOf(args, "--past-tutorial") >= 0;
+			// --asset-bundles: the game's patch mode, its data downloaded as asset bundles
+			player.AssetBundles = Array.IndexOf(args, "--asset-bundles") >= 0;
 			var lines = new BlockingCollection<string>();
 			var reader = new Thread(() =>
 			{

@@ -7,13 +7,14 @@ using Xunit;
 /// <summary>Starts the game as the Player does, stepping the engine as fast as it can.</summary>
 public static class TestGame
 {
-	public static GamePlayer Start()
+	/// <summary>assetBundles: the patch mode, as the Player's --asset-bundles; dataPath: a device used before.</summary>
+	public static GamePlayer Start(bool assetBundles = false, string dataPath = null)
 	{
 		Engine.Reset();
 		Engine.Quiet = true;
 		// each test starts on a new device: no saved settings from another test
-		Engine.DataPath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N"));
-		var player = new GamePlayer { RealTime = false, ServerInProcess = true };
+		Engine.DataPath = dataPath ?? System.IO.Path.Combine(System.IO.Path.GetTempPath(), "game-test-" + System.Guid.NewGuid().ToString("N"));
+		var player = new GamePlayer { RealTime = false, ServerInProcess = true, AssetBundles = assetBundles };
 		player.Start();
 		return player;
 	}

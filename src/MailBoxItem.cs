@@ -64,7 +64,7 @@ public class MailBoxItem : MonoBehaviour {
 		if (item == 101)
 			return string.Format(Registry._uitext._uitext_info[22]._text, value);
 		if (item == 10 || item == 11 || item == 12)
-			return "体力 +" + (item == 10 ? 10 : item == 11 ? 5 : 1);
+			return string.Format(Registry._uitext._uitext_info[72]._text, item == 10 ? 10 : item == 11 ? 5 : 1);
 		if (item == 13)
 			return Registry._uitext._uitext_info[(int)UITextIndex.CARD_PACK]._text + " " + Registry._cardpack.GetName(value);
 		return Registry._cardpack.GetItemName(item);

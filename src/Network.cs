@@ -92,20 +92,20 @@ public class Network : MonoBehaviour {
 	/// </summary>
 	class Link
 	{
-		public TcpClient client;
-		public StreamWriter writer;
-		public bool open;
+		public TcpClient _client;
+		public StreamWriter _writer;
+		public bool _open;
 	}
 
-	static Link s_lobby;
-	static Link s_battle;
-	static readonly Queue<JObject> s_inbox = new Queue<JObject>();
+	static Link _lobby;
+	static Link _battle;
+	static readonly Queue<JObject> _inbox = new Queue<JObject>();
 	// Requests sent since the last reply: Update waits a little for the reply so that it is handed on
 	// in the next frame, whatever the frame rate.
-	static int s_waiting;
-	static string s_token;
+	static int _waiting;
+	static string _token;
 
-	static readonly JsonSerializer s_json = JsonSerializer.Create(new JsonSerializerSettings { Converters = { new CharsConverter() } });
+	static readonly JsonSerializer _json = JsonSerializer.Create(new JsonSerializerSettings { Converters = { new CharsConverter() } });
 
 	/// <summary>
 	/// The nicknames are strings on the wire and char arrays in the game's structs.
@@ -128,7 +128,7 @@ public class Network : MonoBehaviour {
 		}
 	}
 
-	static readonly Dictionary<int, Type> s_battleReplies = new Dictionary<int, Type> {
+	static readonly Dictionary<int, Type> _battleReplies = new Dictionary<int, Type> {
 		{ 3058, typeof(UseGoldResponseLC) }, { 4002, typeof(PacketHeader) },
 		{ 4004, typeof(BattleLoadingCompleteResponseBC) }, { 4006, typeof(BattleOverResponseBC) },
 		{ 4008, typeof(DeckOkResponseBC) }, { 4010, typeof(PlayerInfoResponseBC) },
@@ -143,16 +143,16 @@ public class Network : MonoBehaviour {
 	void Update()
 	{
 		List<JObject> replies = new List<JObject>();
-		lock (s_inbox)
+		lock (_inbox)
 		{
-			if (s_waiting > 0 && s_inbox.Count == 0)
+			if (_waiting > 0 && _inbox.Count == 0)
 			{
-				Monitor.Wait(s_inbox, 2000);
+				Monitor.Wait(_inbox, 2000);
 			}
-			s_waiting = 0;
-			while (s_inbox.Count > 0)
+			_waiting = 0;
+			while (_inbox.Count > 0)
 			{
-				replies.Add(s_inbox.Dequeue());
+				replies.Add(_inbox.Dequeue());
 			}
 		}
 		foreach (JObject reply in replies)
@@ -173,17 +173,17 @@ public class Network : MonoBehaviour {
 		Link link = new Link();
 		try
 		{
-			link.client = new TcpClient(Registry._server_Host, port);
+			link._client = new TcpClient(Registry._server_Host, port);
 		}
 		catch (SocketException e)
 		{
 			Debug.Log("connect " + Registry._server_Host + ":" + port + " failed: " + e.Message);
 			return null;
 		}
-		link.client.NoDelay = true;
-		link.writer = new StreamWriter(link.client.GetStream(), new UTF8Encoding(false));
-		link.writer.AutoFlush = true;
-		link.open = true;
+		link._client.NoDelay = true;
+		link._writer = new StreamWriter(link._client.GetStream(), new UTF8Encoding(false));
+		link._writer.AutoFlush = true;
+		link._open = true;
 		Thread reader = new Thread(() => Receive(link));
 		reader.IsBackground = true;
 		reader.Start();
@@ -194,74 +194,74 @@ public class Network : MonoBehaviour {
 	{
 		try
 		{
-			StreamReader reader = new StreamReader(link.client.GetStream(), Encoding.UTF8);
+			StreamReader reader = new StreamReader(link._client.GetStream(), Encoding.UTF8);
 			string line;
 			while ((line = reader.ReadLine()) != null)
 			{
 				JObject reply = JObject.Parse(line);
-				lock (s_inbox)
+				lock (_inbox)
 				{
-					s_inbox.Enqueue(reply);
-					s_waiting = 0;
-					Monitor.PulseAll(s_inbox);
+					_inbox.Enqueue(reply);
+					_waiting = 0;
+					Monitor.PulseAll(_inbox);
 				}
 			}
 		}
 		catch (IOException) { }
 		catch (ObjectDisposedException) { }
 		catch (InvalidOperationException) { }
-		link.open = false;
+		link._open = false;
 	}
 
 	static void Close(Link link)
 	{
 		if (link != null)
 		{
-			link.open = false;
-			link.client.Close();
+			link._open = false;
+			link._client.Close();
 		}
 	}
 
 	static void Send(Link link, int id, JObject fields)
 	{
-		if (link == null || !link.open)
+		if (link == null || !link._open)
 		{
 			Debug.Log("packet " + id + " not sent: no connection");
 			return;
 		}
 		fields["packet_id"] = id;
-		lock (s_inbox)
+		lock (_inbox)
 		{
-			s_waiting++;
+			_waiting++;
 		}
 		try
 		{
-			link.writer.WriteLine(fields.ToString(Formatting.None));
+			link._writer.WriteLine(fields.ToString(Formatting.None));
 		}
 		catch (IOException)
 		{
-			link.open = false;
+			link._open = false;
 		}
 	}
 
 	static void Lobby(int id, JObject fields)
 	{
-		Send(s_lobby, id, fields);
+		Send(_lobby, id, fields);
 	}
 
 	static void Battle(int id, JObject fields)
 	{
-		Send(s_battle, id, fields);
+		Send(_battle, id, fields);
 	}
 
 	static JToken Cards(UserCard[] cards)
 	{
-		return cards == null ? new JArray() : JArray.FromObject(cards, s_json);
+		return cards == null ? new JArray() : JArray.FromObject(cards, _json);
 	}
 
 	static T Read<T>(JToken token)
 	{
-		return token == null || token.Type == JTokenType.Null ? default(T) : token.ToObject<T>(s_json);
+		return token == null || token.Type == JTokenType.Null ? default(T) : token.ToObject<T>(_json);
 	}
 
 	static UserCard[] CardList(JToken token, int size)
@@ -300,9 +300,9 @@ public class Network : MonoBehaviour {
 		Type type;
 		if (Registry._scene == GameScene._Scene_NetGame)
 		{
-			if (s_battleReplies.TryGetValue(id, out type) && NetGame._recvq != null)
+			if (_battleReplies.TryGetValue(id, out type) && NetGame._recvq != null)
 			{
-				NetGame._recvq.Push((PacketHeader)m.ToObject(type, s_json));
+				NetGame._recvq.Push((PacketHeader)m.ToObject(type, _json));
 			}
 			return;
 		}
@@ -326,7 +326,7 @@ public class Network : MonoBehaviour {
 				PriceEventInfo[] events = Read<PriceEventInfo[]>(m["event_info"]) ?? new PriceEventInfo[0];
 				Registry._event_info = events;
 				Registry._event_list_count = events.Length;
-				q.SetPlayerBaseInfo(m.ToObject<LoginResponseLC>(s_json));
+				q.SetPlayerBaseInfo(m.ToObject<LoginResponseLC>(_json));
 				q.SetLobbyLoginResult(result, (int)m["avatar"], Text(m["nick_name"]));
 			}
 			break;
@@ -401,7 +401,7 @@ public class Network : MonoBehaviour {
 			break;
 		case 3020:
 			{
-				BuyItemResponseLC item = m.ToObject<BuyItemResponseLC>(s_json);
+				BuyItemResponseLC item = m.ToObject<BuyItemResponseLC>(_json);
 				if (item.nick_name == null)
 				{
 					item.nick_name = new char[0];
@@ -426,16 +426,16 @@ public class Network : MonoBehaviour {
 			q.SetEnchantResult(result, Read<UserCard>(m["card"]), (int)m["gold"]);
 			break;
 		case 3032:
-			q.SetBuyCash(m.ToObject<BuyCashResponseLC>(s_json));
+			q.SetBuyCash(m.ToObject<BuyCashResponseLC>(_json));
 			break;
 		case 3034:
-			q.SetChargeGem(m.ToObject<CarhgeGemResponsLC>(s_json));
+			q.SetChargeGem(m.ToObject<CarhgeGemResponsLC>(_json));
 			break;
 		case 3036:
-			q.SetStaminaResult(m.ToObject<UserStaminaResponseLC>(s_json));
+			q.SetStaminaResult(m.ToObject<UserStaminaResponseLC>(_json));
 			break;
 		case 3038:
-			q.ChargeStaminaResult(m.ToObject<UserChargeStaminaResponseLC>(s_json));
+			q.ChargeStaminaResult(m.ToObject<UserChargeStaminaResponseLC>(_json));
 			break;
 		case 3040:
 			q.SetDailyEventResponse(result, (int)m["res_index"]);
@@ -492,15 +492,15 @@ public class Network : MonoBehaviour {
 	public void Connect()
 	{
 		// A new login: the old connections and what they left unread go.
-		Close(s_lobby);
-		Close(s_battle);
-		s_battle = null;
-		lock (s_inbox)
+		Close(_lobby);
+		Close(_battle);
+		_battle = null;
+		lock (_inbox)
 		{
-			s_inbox.Clear();
+			_inbox.Clear();
 		}
-		s_lobby = Open(Registry._server_LobbyPort);
-		if (s_lobby != null)
+		_lobby = Open(Registry._server_LobbyPort);
+		if (_lobby != null)
 		{
 			((StageLogin)FirstGame._stage.GetCurComponent())._server_Connect = true;
 		}
@@ -509,7 +509,7 @@ public class Network : MonoBehaviour {
 	public bool ConnectLobbyServer()
 	{
 		// The login and the lobby share the connection made by Connect.
-		return s_lobby != null && s_lobby.open;
+		return _lobby != null && _lobby._open;
 	}
 
 	public void SendVersionCheck(int verM, int verN, int verL, Market_ID market)
@@ -519,7 +519,7 @@ public class Network : MonoBehaviour {
 
 	public void SendLogin(string token, Market_ID market)
 	{
-		s_token = token;
+		_token = token;
 		Lobby(1003, new JObject { ["token"] = token, ["market"] = (int)market });
 	}
 
@@ -656,9 +656,9 @@ public class Network : MonoBehaviour {
 
 	public void ConnectBattleServer()
 	{
-		Close(s_battle);
-		s_battle = Open(Registry._server_BattlePort);
-		if (s_battle != null)
+		Close(_battle);
+		_battle = Open(Registry._server_BattlePort);
+		if (_battle != null)
 		{
 			((StageMatch)OutGame._stage.GetCurComponent())._battle_server_connect = true;
 		}
@@ -668,19 +668,19 @@ public class Network : MonoBehaviour {
 	{
 		// After the pay activity the lobby connection may have dropped: connect again and log the
 		// account in again, so that the charge request that follows reaches it.
-		if (s_lobby == null || !s_lobby.open)
+		if (_lobby == null || !_lobby._open)
 		{
-			Close(s_lobby);
-			s_lobby = Open(Registry._server_LobbyPort);
-			SendLogin(s_token, Registry._MARKET_ID);
+			Close(_lobby);
+			_lobby = Open(Registry._server_LobbyPort);
+			SendLogin(_token, Registry._MARKET_ID);
 			SendLobbyLogin(Registry._uid, Registry._MARKET_ID);
 		}
 	}
 
 	public void ShutdownInGame()
 	{
-		Close(s_battle);
-		s_battle = null;
+		Close(_battle);
+		_battle = null;
 	}
 
 	public void SendBattleConnectRequest(int uid, int roomIndex)

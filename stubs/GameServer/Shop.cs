@@ -9,11 +9,9 @@ namespace GameServerStandIn
 	public partial class GameServer
 	{
 		/// <summary>Gems a stamina point costs.</summary>
-		public int StaminaGemPrice = 5;
+		const int StaminaGemPrice = 5;
 		/// <summary>The most card slots an account may have (the game's Registry._UserMax).</summary>
-		public int CardPossessionMax = 200;
-		/// <summary>Draws the cards of card packs.</summary>
-		public Random ShopRandom = new Random();
+		const int CardPossessionMax = 200;
 		/// <summary>The accounts (uid) that have bought gems once.</summary>
 		readonly HashSet<int> gemBuyers = new HashSet<int>();
 
@@ -78,7 +76,7 @@ namespace GameServerStandIn
 				var pool = Sheet("CardTables").Where(r => r["grade"] != "Hero" && r["type"] != "Mana" && r["cardguide"] != "0").ToList();
 				for (int i = 0; i < count; i++)
 				{
-					var row = pool[ShopRandom.Next(pool.Count)];
+					var row = pool[random.Next(pool.Count)];
 					cards.Add(NewCard(a, int.Parse(row["id"])));
 					if (row["grade"] != "Normal")
 						rare.Add(int.Parse(row["id"]));

@@ -141,7 +141,6 @@ public class UIButtonMessage : MonoBehaviour
 	public GameObject target;
 	public string functionName;
 	public Trigger trigger = Trigger.OnClick;
-	public bool includeChildren = false;
 
 	protected virtual void OnPress(bool isPressed)
 	{
@@ -157,17 +156,7 @@ public class UIButtonMessage : MonoBehaviour
 	{
 		if (string.IsNullOrEmpty(functionName)) return;
 		if (target == null) target = gameObject;
-
-		if (includeChildren)
-		{
-			Transform[] transforms = target.GetComponentsInChildren<Transform>();
-			for (int i = 0; i < transforms.Length; ++i)
-				transforms[i].gameObject.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
-		}
-		else
-		{
-			target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
-		}
+		target.SendMessage(functionName, gameObject, SendMessageOptions.DontRequireReceiver);
 	}
 }
 
@@ -185,7 +174,6 @@ public class UIDragDropItem : MonoBehaviour
 	}
 
 	public Restriction restriction = Restriction.None;
-	public bool cloneOnDrag = false;
 
 	protected Transform mTrans;
 	protected Transform mParent;
@@ -210,45 +198,10 @@ public class UIDragDropItem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Picks the item up (or a copy of it, with cloneOnDrag) under UIDragDropRoot.root.
+	/// Picks the item up; the game's only item (UIDragDropDeck) does it itself.
 	/// </summary>
 	protected virtual void OnDragStart()
 	{
-		if (!enabled || mTouchID != int.MinValue) return;
-
-		if (restriction != Restriction.None)
-		{
-			Vector2 totalDelta = UICamera.currentTouch.totalDelta;
-			if (restriction == Restriction.Horizontal && Mathf.Abs(totalDelta.x) < Mathf.Abs(totalDelta.y)) return;
-			if (restriction == Restriction.Vertical && Mathf.Abs(totalDelta.x) > Mathf.Abs(totalDelta.y)) return;
-			if (restriction == Restriction.PressAndHold && mPressTime + 1f > RealTime.time) return;
-		}
-
-		if (cloneOnDrag)
-		{
-			GameObject clone = (GameObject)Instantiate(gameObject);
-			clone.transform.parent = mTrans.parent;
-			clone.transform.localPosition = mTrans.localPosition;
-			clone.transform.localRotation = mTrans.localRotation;
-			clone.transform.localScale = mTrans.localScale;
-			UIDragDropItem item = clone.GetComponent<UIDragDropItem>();
-			item.Start();
-			item.mTouchID = int.MinValue;
-			item.cloneOnDrag = false;
-			item.OnDragStart();
-			return;
-		}
-
-		if (mDragScrollView != null) mDragScrollView.enabled = false;
-		if (mCollider != null) mCollider.enabled = false;
-		mTouchID = UICamera.currentTouchID;
-		mParent = mTrans.parent;
-		mRoot = NGUITools.FindInParents<UIRoot>(mParent);
-		mGrid = NGUITools.FindInParents<UIGrid>(mParent);
-		mTable = NGUITools.FindInParents<UITable>(mParent);
-		if (UIDragDropRoot.root != null) mTrans.parent = UIDragDropRoot.root;
-		NGUITools.MarkParentAsChanged(gameObject);
-		OnDragDropStart();
 	}
 
 	protected virtual void OnDrag(Vector2 delta)
@@ -285,24 +238,10 @@ public class UIDragDropItem : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Puts the item under the container it was dropped on, or back where it came from; a copy goes.
+	/// Puts the item where it was dropped; the game's only item (UIDragDropDeck) does it itself.
 	/// </summary>
 	protected virtual void OnDragDropRelease(GameObject surface)
 	{
-		if (cloneOnDrag)
-		{
-			Destroy(gameObject);
-			return;
-		}
-		UIDragDropContainer container = surface ? NGUITools.FindInParents<UIDragDropContainer>(surface) : null;
-		if (container != null) mTrans.parent = container.reparentTarget != null ? container.reparentTarget : container.transform;
-		else mTrans.parent = mParent;
-		mParent = mTrans.parent;
-		mGrid = NGUITools.FindInParents<UIGrid>(mParent);
-		mTable = NGUITools.FindInParents<UITable>(mParent);
-		NGUITools.MarkParentAsChanged(gameObject);
-		if (mTable != null) mTable.repositionNow = true;
-		if (mGrid != null) mGrid.repositionNow = true;
 	}
 
 	/// <summary>

@@ -56,24 +56,14 @@ public static class NGUITools
 }
 
 /// <summary>
-/// Places its children on a grid of cellWidth x cellHeight cells, maxPerLine to a line.
+/// Places its children on a line of cellWidth cells; the game's only grid (UIDeckGrid) places them itself.
 /// </summary>
 public class UIGrid : MonoBehaviour
 {
 	public delegate void OnReposition();
 
-	public enum Arrangement
-	{
-		Horizontal,
-	}
-
-	public Arrangement arrangement = Arrangement.Horizontal;
-	public int maxPerLine = 0;
 	public float cellWidth = 200f;
-	public float cellHeight = 200f;
 	public bool animateSmoothly = false;
-	public bool sorted = false;
-	public bool hideInactive = true;
 	public OnReposition onReposition;
 
 	protected bool mReposition = false;
@@ -116,34 +106,6 @@ public class UIGrid : MonoBehaviour
 
 	public virtual void Reposition()
 	{
-		if (Application.isPlaying && !mInitDone && NGUITools.GetActive(this))
-		{
-			mReposition = true;
-			return;
-		}
-		if (!mInitDone) Init();
-		mReposition = false;
-
-		int x = 0;
-		int y = 0;
-		foreach (Transform t in NGUITools.Children(transform, hideInactive, sorted))
-		{
-			float depth = t.localPosition.z;
-			Vector3 pos = arrangement == Arrangement.Horizontal ?
-				new Vector3(cellWidth * x, -cellHeight * y, depth) :
-				new Vector3(cellWidth * y, -cellHeight * x, depth);
-
-			if (animateSmoothly && Application.isPlaying) SpringPosition.Begin(t.gameObject, pos, 15f);
-			else t.localPosition = pos;
-
-			if (++x >= maxPerLine && maxPerLine > 0)
-			{
-				x = 0;
-				++y;
-			}
-		}
-
-		if (onReposition != null) onReposition();
 	}
 }
 

@@ -15,7 +15,6 @@ public class EventDelegate
 
 	public MonoBehaviour mTarget;
 	public string mMethodName;
-	public bool oneShot = false;
 	[NonSerialized] Callback mCallback;
 
 	public EventDelegate()
@@ -76,20 +75,8 @@ public class EventDelegate
 	public static void Execute(List<EventDelegate> list)
 	{
 		if (list == null) return;
-		for (int i = 0; i < list.Count; )
-		{
-			EventDelegate del = list[i];
-			if (del != null)
-			{
-				del.Execute();
-				if (i < list.Count && list[i] == del && del.oneShot)
-				{
-					list.RemoveAt(i);
-					continue;
-				}
-			}
-			i++;
-		}
+		for (int i = 0; i < list.Count; i++)
+			if (list[i] != null) list[i].Execute();
 	}
 }
 

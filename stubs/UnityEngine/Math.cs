@@ -1,4 +1,4 @@
-// Stand-in for Unity 4's math value types: Vector2/3/4, Quaternion, Mathf, Rect, Color, Color32, Ray, Plane, Bounds.
+// Stand-in for Unity 4's math value types: Vector2/3/4, Quaternion, Mathf, Rect, Color, Ray, Plane.
 using System;
 using System.Globalization;
 
@@ -370,18 +370,6 @@ namespace UnityEngine
 		public override string ToString() { return string.Format(CultureInfo.InvariantCulture, "RGBA({0:F3}, {1:F3}, {2:F3}, {3:F3})", r, g, b, a); }
 	}
 
-	public struct Color32
-	{
-		public byte r;
-		public byte g;
-		public byte b;
-		public byte a;
-
-		public Color32(byte r, byte g, byte b, byte a) { this.r = r; this.g = g; this.b = b; this.a = a; }
-
-		public override string ToString() { return string.Format("RGBA({0}, {1}, {2}, {3})", r, g, b, a); }
-	}
-
 	public struct Ray
 	{
 		Vector3 m_origin;
@@ -401,7 +389,6 @@ namespace UnityEngine
 		float m_distance;
 
 		public Plane(Vector3 inNormal, Vector3 inPoint) { m_normal = inNormal.normalized; m_distance = -Vector3.Dot(m_normal, inPoint); }
-		public Plane(Vector3 inNormal, float d) { m_normal = inNormal.normalized; m_distance = d; }
 
 		public bool Raycast(Ray ray, out float enter)
 		{
@@ -411,17 +398,5 @@ namespace UnityEngine
 			enter = ndot / vdot;
 			return enter > 0f;
 		}
-	}
-
-	public struct Bounds
-	{
-		Vector3 m_center;
-		Vector3 m_extents;
-
-		public Bounds(Vector3 center, Vector3 size) { m_center = center; m_extents = size * 0.5f; }
-
-		public Vector3 center { get { return m_center; } set { m_center = value; } }
-		public Vector3 size { get { return m_extents * 2f; } set { m_extents = value * 0.5f; } }
-		public override string ToString() { return "Center: " + m_center + ", Extents: " + m_extents; }
 	}
 }

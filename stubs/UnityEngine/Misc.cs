@@ -137,8 +137,6 @@ namespace UnityEngine
 			}
 			set { sharedMaterials = value; }
 		}
-
-		public Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 
 	public class MeshRenderer : Renderer { }

@@ -41,17 +41,12 @@ namespace UnityEngine
 	{
 		internal bool m_enabled = true;
 		public bool enabled { get { return m_enabled; } set { m_enabled = value; } }
-		public virtual Bounds bounds { get { return new Bounds(transform.position, Vector3.zero); } }
 	}
 
 	public class BoxCollider : Collider
 	{
 		public Vector3 center = Vector3.zero;
 		public Vector3 size = Vector3.one;
-		public override Bounds bounds
-		{
-			get { return new Bounds(transform.TransformPoint(center), Vector3.Scale(size, transform.lossyScale)); }
-		}
 	}
 
 	public struct RaycastHit

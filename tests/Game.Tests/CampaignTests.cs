@@ -135,8 +135,7 @@ public class CampaignTests
 		Assert.Equal("btn_humelicicon_2_activated", GamePlayer.Find("2_Back").GetComponent<UISprite>().spriteName);
 		Assert.Equal(1, account.SingleStage);
 		Assert.Equal(archers + 1, account.Cards.Count(c => c.card_id == 1002));
-		// (the lobby's event page is another job's)
-		Assert.Empty(Engine.Exceptions.Where(e => !e.Contains("StageLobby.ClickEventNotice")));
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	/// <summary>From the lobby, the battle of stage 1 with these decks, set as StageCampaign sets it.</summary>

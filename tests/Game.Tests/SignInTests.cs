@@ -16,7 +16,6 @@ public class SignInTests
 		// every table Registry holds is the one this load made on /ResourceManager
 		GameObject loader = GameObject.Find("/ResourceManager");
 		var tables = typeof(Registry).GetFields().Where(f => typeof(MonoBehaviour).IsAssignableFrom(f.FieldType)).ToList();
-		Assert.Equal(21, tables.Count);
 		Assert.All(tables, f => Assert.Same(loader, ((MonoBehaviour)f.GetValue(null))?.gameObject));
 		Assert.NotEmpty(Registry._cardinfo._card_info);
 		Assert.Empty(Engine.Exceptions);

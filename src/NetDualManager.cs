@@ -4439,7 +4439,8 @@ public class NetDualManager : MonoBehaviour
     }
 
     /// <summary>
-    /// Sends an ability message with no targets, so the other client learns the card was used up.
+    /// Sends an ability message with no targets, so the other client learns the card was used up,
+    /// and ends the ability that waited for its target.
     /// </summary>
     public void NoSelectCard()
     {
@@ -4466,6 +4467,7 @@ public class NetDualManager : MonoBehaviour
 
         StageNetBattle stg = (StageNetBattle)NetGame._stage.GetCurComponent();
         stg.SendNetwork_Abillity(_cur_Ability_Index, index, uniq, type, temp, card_info);
+        InitAbilityVar();
     }
     public void InputRelease()
     {

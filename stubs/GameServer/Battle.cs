@@ -24,6 +24,8 @@ namespace GameServerStandIn
 	{
 		public int Index, Map, Turn, Phase, Offense;
 		public bool Pve, Started, Over;
+		/// <summary>The lost defence a PvE room avenges, else null.</summary>
+		public Record Revenge;
 		public readonly Side[] Sides = new Side[2];
 		public readonly HashSet<int> Attackers = new HashSet<int>(), Blocked = new HashSet<int>();
 		public readonly HashSet<Session> Passed = new HashSet<Session>();
@@ -385,7 +387,8 @@ namespace GameServerStandIn
 		}
 
 		/// <summary>The end: winner a uid, 0 or -1 (the turn limit) a draw, -2 the other player left. Each player's
-		/// reward (ResultValue) and record are kept on the account and sent with the winner.</summary>
+		/// reward (ResultValue) and record are kept on the account and sent with the winner; the stored account
+		/// a PvE room fought keeps the defence in its record.</summary>
 		void Finish(Room r, int winner, Side leaver = null)
 		{
 			r.Over = true;
@@ -393,12 +396,17 @@ namespace GameServerStandIn
 				r.Timer.Dispose();
 			Rooms.Remove(r.Index);
 			var values = Sheet("ResultValue").First(v => v["battle"] == (r.Pve ? "PvE" : "PvP"));
+			if (r.Revenge != null)
+				r.Revenge.Avenged = true;
 			foreach (Side sd in r.Sides)
 			{
-				if (sd.Lobby == null)
-					continue;
 				Account a = sd.Account;
 				int result = sd == leaver ? 0 : winner == sd.Uid ? 1 : winner <= 0 ? 2 : 0;
+				if (sd.Lobby == null)
+				{
+					AddRecord(a, 2, result, r.Other(sd).Account, 0);
+					continue;
+				}
 				string kind = result == 1 ? "win" : result == 2 ? "draw" : "lose";
 				int gold = int.Parse(values["gm_" + kind]), exp = int.Parse(values["exp_" + kind]), point = result == 1 ? 10 : 0;
 				if (result == 2)
@@ -422,7 +430,7 @@ namespace GameServerStandIn
 				// a hero at the top level (9) takes no more experience, as the client counts it
 				if (a.Heroes[a.Avatar].hero_level != 9)
 					a.Heroes[a.Avatar].hero_exp += exp;
-				AddRecord(a, r.Pve ? 1 : 0, result, r.Other(sd).Account.Nickname, gold);
+				AddRecord(a, r.Pve ? 1 : 0, result, r.Other(sd).Account, gold);
 				Log("battle: room " + r.Index + ", " + a.Uid + " " + kind + "s: gold +" + gold + ", exp +" + exp + ", point +" + point);
 				if (sd.Battle != null)
 					sd.Battle.Send(4027, new { winner_uid = winner, reward_point = point, reward_gold = gold, reward_exp = exp, is_one_day_event = 0 });
@@ -432,7 +440,7 @@ namespace GameServerStandIn
 		/// <summary>A connection closed: a player who leaves a battle loses it, the other is told (4025, then the end).</summary>
 		void Left(Session s)
 		{
-			pvpWaiting.Remove(s);
+			PvpWaiting.Remove(s);
 			foreach (Room r in Rooms.Values.ToList())
 			{
 				Side side = r.Sides.FirstOrDefault(sd => sd.Battle == s || (sd.Lobby == s && !r.Started));

@@ -168,13 +168,25 @@ namespace GameServerStandIn
 			s.Send(3010, new { count = s.Account.Mails.Count, mail = s.Account.Mails });
 		}
 
+		/// <summary>The rank board: the players of the rank list and the accounts, the highest battle score first.</summary>
+		List<(string nick_name, int battle_score, int uid)> RankBoard()
+		{
+			return Rankers.Select(r => (nick_name: r.Key, battle_score: r.Value, uid: 0))
+				.Concat(Accounts.Values.Select(a => (nick_name: a.Nickname, battle_score: a.BattleScore, uid: a.Uid)))
+				.OrderByDescending(r => r.battle_score).ToList();
+		}
+
+		/// <summary>An account's place on the rank board, zero-based: the game shows it + 1.</summary>
+		int Rank(Account a)
+		{
+			return RankBoard().FindIndex(r => r.uid == a.Uid);
+		}
+
 		[Packet(3011)]
 		void TopRank(Session s, JObject req)
 		{
-			var all = Rankers.Select(r => new { nick_name = r.Key, battle_score = r.Value, uid = 0 })
-				.Concat(Accounts.Values.Select(a => new { nick_name = a.Nickname, battle_score = a.BattleScore, uid = a.Uid }))
-				.OrderByDescending(r => r.battle_score).ToList();
-			int myrank = all.FindIndex(r => r.uid == s.Account.Uid);	// zero-based: the game shows it + 1
+			var all = RankBoard();
+			int myrank = Rank(s.Account);
 			s.Send(3012, new {
 				rank_data = all.Take(10).Select(r => new { r.nick_name, r.battle_score }),
 				myrank, resettimer = Now() + 7 * 24 * 3600,

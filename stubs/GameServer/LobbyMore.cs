@@ -2,6 +2,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 
 namespace GameServerStandIn
@@ -15,6 +16,9 @@ namespace GameServerStandIn
 		public int match_result;
 		public string opp_nickname;
 		public int result_value;
+		/// <summary>The account met (the raider whom a revenge fights), and whether its revenge was fought: the server's own.</summary>
+		[JsonIgnore] public Account Opponent;
+		[JsonIgnore] public bool Avenged;
 	}
 
 	public partial class GameServer
@@ -25,25 +29,21 @@ namespace GameServerStandIn
 		readonly Random random = new Random();
 
 		/// <summary>Adds a battle to the account's record (the newest first; the game shows ten).</summary>
-		public Record AddRecord(Account a, int matchType, int matchResult, string opponent, int value)
+		Record AddRecord(Account a, int matchType, int matchResult, Account opponent, int value)
 		{
 			List<Record> list = Records(a);
-			var record = new Record { record_index = list.Count == 0 ? 1 : list.Max(r => r.record_index) + 1, match_type = matchType, match_result = matchResult, opp_nickname = opponent, result_value = value };
+			var record = new Record { record_index = list.Count == 0 ? 1 : list.Max(r => r.record_index) + 1, match_type = matchType, match_result = matchResult,
+				opp_nickname = opponent.Nickname, result_value = value, Opponent = opponent };
 			list.Insert(0, record);
 			return record;
 		}
 
-		/// <summary>The account's records; the first time, one raid won and one raid on it lost, against
-		/// players of the rank list, so a new player has a history (and a revenge) to look at.</summary>
+		/// <summary>The account's records: the battles it played, and the raids on its deck.</summary>
 		public List<Record> Records(Account a)
 		{
 			List<Record> list;
 			if (!records.TryGetValue(a, out list))
-			{
 				records[a] = list = new List<Record>();
-				AddRecord(a, 1, 1, Rankers[8].Key, 50);
-				AddRecord(a, 2, 0, Rankers[7].Key, -30);
-			}
 			return list;
 		}
 

@@ -1,4 +1,4 @@
-// Stand-in for the game's lobby server, the matching: a PvP pair of waiting players or a PvE opponent (another stored account's deck), the ready screen's deck change, accept and cancel.
+// Stand-in for the game's lobby server, the matching: a PvP pair of waiting players or a PvE opponent (another stored account's deck, or the raider a revenge fights), the ready screen's deck change, accept and cancel.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -14,7 +14,8 @@ namespace GameServerStandIn
 		public int BattleMap = -1;
 		/// <summary>The rooms by index (the uid of the side that starts), from the match to the battle's end.</summary>
 		public readonly Dictionary<int, Room> Rooms = new Dictionary<int, Room>();
-		readonly List<Session> pvpWaiting = new List<Session>();
+		/// <summary>The lobby connections waiting for a PvP opponent.</summary>
+		public readonly List<Session> PvpWaiting = new List<Session>();
 		bool closeHooked;
 
 		/// <summary>The hero cards an account brings to a battle (AvataTables' cards for its hero's level), numbered
@@ -38,17 +39,14 @@ namespace GameServerStandIn
 			};
 		}
 
-		/// <summary>The stored account a PvE match fights: the opponent of the record taken for revenge (1 and up),
-		/// else another account with a full deck in use, else a new one.</summary>
-		Account PveOpponent(Account a, int recordIndex)
+		/// <summary>The stored account a PvE match fights: another account with a full deck in use, else a new one.</summary>
+		Account PveOpponent(Account a)
 		{
-			Record record = Records(a).FirstOrDefault(r => r.record_index == recordIndex);
-			Account other = record != null ? Accounts.Values.FirstOrDefault(o => o != a && o.Nickname == record.opp_nickname)
-				: Accounts.Values.FirstOrDefault(o => o != a && o.Decks[o.UseDeck].Count >= 30 && o.Login.StartsWith("npc:"))
+			Account other = Accounts.Values.FirstOrDefault(o => o != a && o.Decks[o.UseDeck].Count >= 30 && o.Login.StartsWith("npc:"))
 				?? Accounts.Values.FirstOrDefault(o => o != a && o.Decks[o.UseDeck].Count >= 30);
 			if (other == null)
 			{
-				other = NewAccount("npc:" + (record != null ? record.opp_nickname : Rankers[random.Next(Rankers.Count)].Key));
+				other = NewAccount("npc:" + Rankers[random.Next(Rankers.Count)].Key);
 				other.Nickname = other.Login.Substring(4);
 			}
 			return other;
@@ -77,26 +75,34 @@ namespace GameServerStandIn
 			a.UseDeck = 0;
 			if ((int)req["match_type"] == 0)
 			{
-				Account other = PveOpponent(a, (int)req["record_index"]);
-				var room = new Room { Index = a.Uid, Pve = true, Map = Map() };
+				// a revenge (record 1 and up) fights the raider of a lost defence, once
+				int recordIndex = (int)req["record_index"];
+				Record revenge = Records(a).FirstOrDefault(r => r.record_index == recordIndex);
+				if (recordIndex > 0 && (revenge == null || revenge.match_type != 2 || revenge.match_result != 0 || revenge.Avenged))
+				{
+					s.Send(3046, new { result = 4, hero = new Card[0] });
+					return;
+				}
+				Account other = revenge != null ? revenge.Opponent : PveOpponent(a);
+				var room = new Room { Index = a.Uid, Pve = true, Map = Map(), Revenge = revenge };
 				room.Sides[0] = new Side { Account = a, Lobby = s, Uid = a.Uid, Heroes = HeroCards(a, a.Uid * 1000, -1) };
 				// the client numbers a PvE opponent's heroes 1 and 2 (Enemy.SetEnemyInfo)
 				room.Sides[1] = new Side { Account = other, Uid = other.Uid, Heroes = HeroCards(other, 1, 1), Accepted = true };
 				Rooms[room.Index] = room;
 				Log("match: PvE " + a.Uid + " against " + other.Uid + " (" + other.Nickname + ")");
 				s.Send(3046, new { result = 0, hero = room.Sides[0].Heroes, enemy = ReadyInfo(other, a.Uid, new List<Card>()),
-					rank = 0, level = other.Heroes[other.Avatar].hero_level, money = other.Gold });
+					rank = Rank(other), level = other.Heroes[other.Avatar].hero_level, money = other.Gold });
 				return;
 			}
-			Session waiting = pvpWaiting.FirstOrDefault(w => w != s && w.Account != a);
+			Session waiting = PvpWaiting.FirstOrDefault(w => w != s && w.Account != a);
 			if (waiting == null)
 			{
-				if (!pvpWaiting.Contains(s))
-					pvpWaiting.Add(s);
+				if (!PvpWaiting.Contains(s))
+					PvpWaiting.Add(s);
 				Log("match: " + a.Uid + " waits for a PvP opponent");
 				return;
 			}
-			pvpWaiting.Remove(waiting);
+			PvpWaiting.Remove(waiting);
 			Account first = waiting.Account;
 			first.UseDeck = 0;
 			var pvp = new Room { Index = first.Uid, Map = Map() };
@@ -108,7 +114,7 @@ namespace GameServerStandIn
 			{
 				Side me = pvp.Sides[i], other = pvp.Sides[1 - i];
 				me.Lobby.Send(3046, new { result = 0, hero = me.Heroes, enemy = ReadyInfo(other.Account, other.Uid, other.Heroes),
-					rank = 0, level = other.Account.Heroes[other.Account.Avatar].hero_level, money = other.Account.Gold });
+					rank = Rank(other.Account), level = other.Account.Heroes[other.Account.Avatar].hero_level, money = other.Account.Gold });
 			}
 		}
 
@@ -127,7 +133,7 @@ namespace GameServerStandIn
 		[Packet(3047)]
 		void MatchCancel(Session s, JObject req)
 		{
-			pvpWaiting.Remove(s);
+			PvpWaiting.Remove(s);
 			s.Send(3048, new { result = 0 });
 		}
 

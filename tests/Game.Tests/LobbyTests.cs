@@ -85,25 +85,6 @@ public class LobbyTests
 	}
 
 	[Fact]
-	public void MyInfoListsTheRecordsAndALostDefenceOffersRevenge()
-	{
-		GamePlayer player;
-		Account account = Lobby(out player);
-		ServerStart.InProcess.AddRecord(account, 0, 1, "龙之心", 25);
-		player.Execute("click Icon_Avatar");
-		TestGame.Until(() => Shown("UIMyInfo_List_Panel"), 10, "my info");
-		Assert.Equal(3, GamePlayer.ActiveObjects().Count(go => go.name == "MyInfoItem(Clone)"));
-		Assert.Equal("龙之心", TestGame.Label("MyInfoLabel").text);
-		Assert.Single(GamePlayer.ActiveObjects(), go => go.name == "BTN_Plunder");
-		player.Execute("click BTN_Plunder");
-		Assert.False(Shown("UIMyInfo_List_Panel"));
-		TestGame.Until(() => Shown("UIMatch_Panel"), 30, "the PvE match");
-		// the revenge is against the opponent of the lost defence
-		Assert.Equal(ServerStart.InProcess.Records(account).Single(r => r.match_type == 2 && r.match_result == 0).opp_nickname, TestGame.Label("Enem_Nick_Label").text);
-		Assert.Empty(Engine.Exceptions);
-	}
-
-	[Fact]
 	public void TheDailyRouletteStopsOnTheServersSlotAndMailsTheReward()
 	{
 		GamePlayer player;

@@ -7,6 +7,7 @@ using Xunit;
 
 /// <summary>
 /// Issue 7: a PvE net battle from the lobby (match, ready screen, the battle server's battle) to the result and back.
+/// Issue 15: the search's cancel, the defence record of a raid and its revenge.
 /// Cards are named as the Player names them: hand1.., field1.., enemy1.. (BattleCards).
 /// </summary>
 public class NetBattleTests
@@ -93,5 +94,85 @@ public class NetBattleTests
 		player.Wait(1);
 		Assert.Equal(Registry._popString.GetPopupString(POPUP_KEY.ER_NOTENOUGH_STAMINA), TestGame.Label("PopupLabel").text);
 		Assert.Null(GamePlayer.Find("UIMatch_Panel"));
+	}
+
+	[Fact]
+	public void CancelOnTheSearchingViewTakesThePlayerOutOfThePvpQueue()
+	{
+		LobbyTests.Lobby(out GamePlayer player);
+		player.Execute("click Pvp_Button");
+		TestGame.Until(() => ServerStart.InProcess.PvpWaiting.Count == 1, 10, "the PvP queue");
+		player.Execute("click SearchCancel_Button");
+		TestGame.Until(() => GamePlayer.Find("UIPopup_Panel") != null, 10, "the cancel's answer");
+		player.Wait(1);
+		Assert.Equal(Registry._popString.GetPopupString(POPUP_KEY.ER_BATTLE_CANCEL), TestGame.Label("PopupLabel").text);
+		Assert.Empty(ServerStart.InProcess.PvpWaiting);
+		Assert.Null(GamePlayer.Find("UISearching_Panel"));
+	}
+
+	/// <summary>The game started again on a device (its data folder: its UC user), against the running server stand-in.</summary>
+	static GamePlayer OnDevice(string device, GameServer server)
+	{
+		Engine.Reset();
+		Engine.DataPath = device;
+		var player = new GamePlayer { RealTime = false, Server = server.Host + ":" + server.LobbyPort + ":" + server.BattlePort + ":" + server.WebPort };
+		player.Start();
+		LoginTests.SignInAndStart(player);
+		TestGame.Until(() => GamePlayer.Find("HeroName_Label") != null && TestGame.Label("HeroName_Label").text != "", 60, "the lobby home");
+		return player;
+	}
+
+	/// <summary>A PvE battle from the ready screen to its result, the stored side's library emptied so that it loses at its first draw.</summary>
+	static void WinAgainstTheStoredDeck(GamePlayer player, GameServer server)
+	{
+		player.Execute("click StartBtn");
+		TestGame.Until(() => GamePlayer.Find("UIRedraw_Panel") != null, 60, "the opening hand");
+		lock (server.Gate)
+			server.Rooms[Registry._uid].Sides[1].Library.Clear();
+		player.Execute("click OKBtn");
+		TestGame.Until(() => GamePlayer.Find("UIBt_Result_Panel") != null, 600, "the result");
+	}
+
+	[Fact]
+	public void ARaidWonOnAnotherAccountsDeckLeavesItALostDefenceWhoseRevengeRunsOnce()
+	{
+		Account first = LobbyTests.Lobby(out GamePlayer player);
+		GameServer server = ServerStart.InProcess;
+		server.PhaseDelay = 0;
+		string device = Engine.DataPath;
+		Assert.Empty(server.Records(first));
+		// a second player, on its own device, raids the first account's deck and wins
+		player = OnDevice(device + "-2", server);
+		Account second = server.AccountByUid(Registry._uid);
+		player.Execute("click Pve_Button");
+		TestGame.Until(() => GamePlayer.Find("UIMatch_Panel") != null, 30, "the ready screen");
+		Assert.Equal(first.Nickname, TestGame.Label("Enem_Nick_Label").text);
+		WinAgainstTheStoredDeck(player, server);
+		GameServerStandIn.Record defence = Assert.Single(server.Records(first));
+		Assert.Equal((2, 0, second.Nickname), (defence.match_type, defence.match_result, defence.opp_nickname));
+
+		// back on the first device: the lost defence offers the revenge, against the raider at its place on the rank board
+		player = OnDevice(device, server);
+		Assert.Equal(first.Uid, Registry._uid);
+		player.Execute("click Icon_Avatar");
+		TestGame.Until(() => GamePlayer.Find("UIMyInfo_List_Panel") != null, 10, "my info");
+		Assert.Equal(second.Nickname, TestGame.Label("MyInfoLabel").text);
+		player.Execute("click BTN_Plunder");
+		TestGame.Until(() => GamePlayer.Find("UIMatch_Panel") != null, 30, "the revenge's ready screen");
+		Assert.Equal(second.Nickname, TestGame.Label("Enem_Nick_Label").text);
+		Assert.Equal("排名 : 10", TestGame.Label("Enem_Rank_Label").text);
+		WinAgainstTheStoredDeck(player, server);
+		player.Execute("click OKBtn");
+		player.Execute("click OKBTN");
+		TestGame.Until(() => GamePlayer.Find("Pve_Button") != null, 60, "the lobby again");
+
+		// avenged: the same record asks in vain
+		player.Execute("click Icon_Avatar");
+		TestGame.Until(() => GamePlayer.Find("BTN_Plunder") != null, 10, "my info");
+		player.Execute("click BTN_Plunder");
+		TestGame.Until(() => GamePlayer.Find("UIPopup_Panel") != null, 30, "the revenge's refusal");
+		player.Wait(1);
+		Assert.Equal(Registry._popString.GetPopupString(POPUP_KEY.ER_MATCH_REVENGE), TestGame.Label("PopupLabel").text);
+		Assert.Empty(Engine.Exceptions);
 	}
 }

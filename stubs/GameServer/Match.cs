@@ -134,6 +134,7 @@ namespace GameServerStandIn
 		void MatchCancel(Session s, JObject req)
 		{
 			PvpWaiting.Remove(s);
+			Log("match: " + s.Account.Uid + " stops its search");
 			s.Send(3048, new { result = 0 });
 		}
 

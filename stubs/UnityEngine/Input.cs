@@ -132,7 +132,6 @@ namespace UnityEngine
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public int cullingMask = -1;
 
 		// Camera.main: the first enabled Camera, active in the scene, on an object tagged "MainCamera" or
 		// named "Main Camera"/"MainCamera"; if there is none, the first enabled active Camera.
@@ -150,21 +149,6 @@ namespace UnityEngine
 					if (any == null) any = c;
 				}
 				return any;
-			}
-		}
-
-		public static Camera[] allCameras
-		{
-			get
-			{
-				List<Camera> list = new List<Camera>();
-				foreach (GameObject go in Engine.AllSceneObjects())
-				{
-					if (!go.activeInHierarchy) continue;
-					Camera c = go.GetComponent<Camera>();
-					if (c != null && c.enabled) list.Add(c);
-				}
-				return list.ToArray();
 			}
 		}
 
@@ -201,18 +185,9 @@ namespace UnityEngine
 			return new Ray(ScreenToWorldPoint(new Vector3(p.x, p.y, 0f)), transform.forward);
 		}
 
-		// The camera that shows an object: an enabled camera whose culling mask names the object's layer
-		// alone (not "everything"), else Camera.main.
-		internal static Camera For(GameObject go)
-		{
-			foreach (Camera c in allCameras)
-				if (c.cullingMask != -1 && (c.cullingMask & (1 << go.layer)) != 0) return c;
-			return main;
-		}
-
 		internal static Vector2 ScreenPointOf(GameObject go)
 		{
-			Camera c = For(go);
+			Camera c = main;
 			if (c == null) return new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
 			Vector3 sp = c.WorldToScreenPoint(go.transform.position);
 			return new Vector2(sp.x, sp.y);

@@ -81,7 +81,7 @@ public class NetBattleTests
 		Assert.Equal(GameScene._Scene_OutGame, Registry._scene);
 		Assert.Equal(account.Gold, Registry._playerInfo.GetPlayerGold());
 		Assert.Equal(account.PveWin, Registry._playerInfo.GetPlayerPveWin());
-		Assert.Empty(Engine.Exceptions.Where(e => !e.Contains("StageLobby.ClickEventNotice")));
+		Assert.Empty(Engine.Exceptions);
 	}
 
 	[Fact]

@@ -168,10 +168,10 @@ namespace GameServerStandIn
 			s.Send(3010, new { count = s.Account.Mails.Count, mail = s.Account.Mails });
 		}
 
-		/// <summary>The rank board: the players of the rank list and the accounts, the highest battle score first.</summary>
+		/// <summary>The rank board: the players of the rank list (but those a PvE account stands for) and the accounts, the highest battle score first.</summary>
 		List<(string nick_name, int battle_score, int uid)> RankBoard()
 		{
-			return Rankers.Select(r => (nick_name: r.Key, battle_score: r.Value, uid: 0))
+			return Rankers.Where(r => !Accounts.ContainsKey("npc:" + r.Key)).Select(r => (nick_name: r.Key, battle_score: r.Value, uid: 0))
 				.Concat(Accounts.Values.Select(a => (nick_name: a.Nickname, battle_score: a.BattleScore, uid: a.Uid)))
 				.OrderByDescending(r => r.battle_score).ToList();
 		}

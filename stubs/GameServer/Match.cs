@@ -46,8 +46,11 @@ namespace GameServerStandIn
 				?? Accounts.Values.FirstOrDefault(o => o != a && o.Decks[o.UseDeck].Count >= 30);
 			if (other == null)
 			{
-				other = NewAccount("npc:" + Rankers[random.Next(Rankers.Count)].Key);
-				other.Nickname = other.Login.Substring(4);
+				// a player of the rank list, with its score: it stands on the board as this account
+				var ranker = Rankers[random.Next(Rankers.Count)];
+				other = NewAccount("npc:" + ranker.Key);
+				other.Nickname = ranker.Key;
+				other.BattleScore = ranker.Value;
 			}
 			return other;
 		}

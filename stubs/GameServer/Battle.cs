@@ -408,7 +408,7 @@ namespace GameServerStandIn
 					continue;
 				}
 				string kind = result == 1 ? "win" : result == 2 ? "draw" : "lose";
-				int gold = int.Parse(values["gm_" + kind]), exp = int.Parse(values["exp_" + kind]), point = result == 1 ? 10 : 0;
+				int gold = int.Parse(values["gm_" + kind]), exp = int.Parse(values["exp_" + kind]), point = result == 1 && !r.Pve ? 10 : 0;
 				if (result == 2)
 					a.PvpDraw++;
 				else if (r.Pve)
@@ -427,9 +427,19 @@ namespace GameServerStandIn
 				}
 				a.Gold += gold;
 				a.BattleScore += point;
-				// a hero at the top level (9) takes no more experience, as the client counts it
-				if (a.Heroes[a.Avatar].hero_level != 9)
-					a.Heroes[a.Avatar].hero_exp += exp;
+				// a hero at the top level (9) takes no more experience, as the client counts it; the level its
+				// experience reaches (HeroExp's exp2, AvatarTable.CompairExpHero's rule) is kept and its gems mailed
+				Hero hero = a.Heroes[a.Avatar];
+				if (hero.hero_level != 9)
+				{
+					hero.hero_exp += exp;
+					int level = Sheet("HeroExp").Where(h => hero.hero_exp >= Int(h, "exp2")).Max(h => Int(h, "level"));
+					if (level > hero.hero_level)
+					{
+						hero.hero_level = level;
+						SendMail(a, 1, 4, 101, Int(Row("AvataTables", a.Avatar), "result_lv" + level), Now());
+					}
+				}
 				AddRecord(a, r.Pve ? 1 : 0, result, r.Other(sd).Account, gold);
 				Log("battle: room " + r.Index + ", " + a.Uid + " " + kind + "s: gold +" + gold + ", exp +" + exp + ", point +" + point);
 				if (sd.Battle != null)

@@ -17,7 +17,7 @@ public class NetBattleTests
 	[Fact]
 	public void APveBattleFromTheLobbyEndsOnTheResultAndCountsTheReward()
 	{
-		Account account = LobbyTests.Lobby(out GamePlayer player, a => { ServerStart.InProcess.PhaseDelay = 0; UnityEngine.Random.seed = 7; });
+		Account account = LobbyTests.Lobby(out GamePlayer player, a => { ServerStart.InProcess.PhaseDelay = 0; UnityEngine.Random.seed = 7; a.Heroes[0].hero_exp = 90; });
 		ServerStart.InProcess.TurnLimit = 8;
 		int gold = account.Gold, stamina = account.Stamina;
 		player.Execute("click Pve_Button");
@@ -75,6 +75,8 @@ public class NetBattleTests
 		Assert.Equal(1, account.PveWin + account.PveLose + account.PvpDraw);
 		Assert.Equal(result == 1 ? 1 : 0, account.PveWin);
 		Assert.NotEqual(gold, account.Gold);
+		// any result takes the hero's 90 experience to level 2: kept, and its gems mailed
+		Assert.Equal((2, 101, Registry._avatarinfo.GetLevelByGem(0, 2)), (account.Heroes[0].hero_level, account.Mails.Last().item_index, account.Mails.Last().item_value));
 		player.Execute("click OKBtn");
 		player.Execute("click OKBTN");
 		TestGame.Until(() => GamePlayer.Find("Pve_Button") != null, 60, "the lobby again");
@@ -106,6 +108,7 @@ public class NetBattleTests
 		TestGame.Until(() => GamePlayer.Find("UIPopup_Panel") != null, 10, "the cancel's answer");
 		player.Wait(1);
 		Assert.Equal(Registry._popString.GetPopupString(POPUP_KEY.ER_BATTLE_CANCEL), TestGame.Label("PopupLabel").text);
+		Assert.Null(GamePlayer.Find("CancelBtn"));
 		Assert.Empty(ServerStart.InProcess.PvpWaiting);
 		Assert.Null(GamePlayer.Find("UISearching_Panel"));
 	}
@@ -150,6 +153,7 @@ public class NetBattleTests
 		WinAgainstTheStoredDeck(player, server);
 		GameServerStandIn.Record defence = Assert.Single(server.Records(first));
 		Assert.Equal((2, 0, second.Nickname), (defence.match_type, defence.match_result, defence.opp_nickname));
+		Assert.Equal(0, second.BattleScore);
 
 		// back on the first device: the lost defence offers the revenge, against the raider at its place on the rank board
 		player = OnDevice(device, server);
@@ -160,7 +164,7 @@ public class NetBattleTests
 		player.Execute("click BTN_Plunder");
 		TestGame.Until(() => GamePlayer.Find("UIMatch_Panel") != null, 30, "the revenge's ready screen");
 		Assert.Equal(second.Nickname, TestGame.Label("Enem_Nick_Label").text);
-		Assert.Equal("排名 : 10", TestGame.Label("Enem_Rank_Label").text);
+		Assert.Equal("排名 : 11", TestGame.Label("Enem_Rank_Label").text);
 		WinAgainstTheStoredDeck(player, server);
 		player.Execute("click OKBtn");
 		player.Execute("click OKBTN");

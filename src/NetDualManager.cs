@@ -2575,7 +2575,6 @@ public class NetDualManager : MonoBehaviour
                 // stops a repeat). At 0.5 s left, the pass is sent once.
                 if (clock <= 1.5f && _timeuse_end == false)
                 {
-                    InitPhaseTimer_Attack();
                     stg.LeftSecondView(_phase_Timer_Attack, 0);
                     _lib_Player.OffGlow();
                     _lib_Player.OffAllGlow();

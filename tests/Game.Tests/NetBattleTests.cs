@@ -66,7 +66,8 @@ public class NetBattleTests
 				player.Execute("drag " + name + " onto " + attacker.Split(' ')[0]);
 				player.Execute("release");
 			}
-			else if (phase == TURNPHASE.TP_RELEASE || phase == TURNPHASE.TP_ATTCK || phase == TURNPHASE.TP_DEFENSE)
+			// the attack phase is left to pass when its time is up
+			else if (phase == TURNPHASE.TP_RELEASE || phase == TURNPHASE.TP_DEFENSE)
 				player.Execute("click Next_Button");
 		}
 

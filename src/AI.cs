@@ -546,7 +546,7 @@ public class AI : MonoBehaviour {
             // and DeadBlock.
             if (attack_card.GetComponent<Passive>().IsFlying() || attack_card.GetComponent<Passive>().IsFlying_EX())
             {
-                for (int i = 0; i < InGame._gm._dm._lib_Opp.GetFieldCount(); i++)
+                for (int i = 0; i < InGame._gm._dm._lib_Opp.GetFieldCount() && !attack_card.IsBlock; i++)
                 {
                     defense_card = InGame._gm._dm._lib_Opp.GetCardObject(InGame._gm._dm._lib_Opp.GetFieldCard()[i]);
                     int defenseType = Registry._cardinfo.GetType(defense_card.GetComponent<Card>().Index);
@@ -591,10 +591,10 @@ public class AI : MonoBehaviour {
     private IEnumerator BasicBlock(bool dead_block, bool group_block, bool sacrificed_block)
     {
         ArrayList block_list = AvailableBlockCardList();
-        // GetMinDefCardObject removes an entry from block_list on every call, while i counts
-        // upward against the shrinking Count. So only about half the list is tried, and a null
-        // result would fault on defense_card.
-        for (int i = 0; i < block_list.Count; i++)
+        // GetMinDefCardObject removes an entry from block_list on every call, so i counts down
+        // from the starting Count and every blocker in the list is tried once. A null result
+        // would fault on defense_card.
+        for (int i = block_list.Count; i > 0; i--)
         {
             GameObject defense_card = GetMinDefCardObject(block_list);
             foreach (int card_unique in InGame._gm._dm._attack_list)
@@ -637,7 +637,7 @@ public class AI : MonoBehaviour {
     private IEnumerator DeadBlock(bool group_block, bool sacrificed_block)
     {
         ArrayList block_list = AvailableBlockCardList();
-        for (int i = 0; i < block_list.Count; i++)
+        for (int i = block_list.Count; i > 0; i--)
         {
             GameObject defense_card = GetMinDefCardObject(block_list);
             foreach (int card_unique in InGame._gm._dm._attack_list)
@@ -803,11 +803,12 @@ public class AI : MonoBehaviour {
             yield break;
         }
 
-        // Also quits before committing a second card when two blockers would already match the
-        // attacker's defense. Example: defense 6, blocker attacks 2 and 4 sum to 6, so it returns
-        // here.
+        // When two blockers would already match the attacker's defense, it commits the second card
+        // and stops there. Example: defense 6, blocker attacks 2 and 4 sum to 6, so it assigns the
+        // second blocker and returns here.
         if (attack_card_defense <= first_card_attack + second_card_attack)
         {
+            StartCoroutine(SetBlock(second_card.GetComponent<Card>().Unique, max_att_card.GetComponent<Card>().Unique));
             if (sacrificed_block)
             {
                 StartCoroutine(SacrificeBlock());
@@ -901,6 +902,18 @@ public class AI : MonoBehaviour {
         }
 
         ArrayList avail_block_list = AvailableBlockCardList();
+
+        if (max_att_card.GetComponent<Passive>().IsFlying() || max_att_card.GetComponent<Passive>().IsFlying_EX())
+        {
+            for (int i = avail_block_list.Count - 1; i >= 0; i--)
+            {
+                Passive passive = ((GameObject)avail_block_list[i]).GetComponent<Passive>();
+                if (!passive.IsFlying() && !passive.IsFlying_EX() && !passive.IsAntiAircraft() && !passive.IsAntiAircraft_EX())
+                {
+                    avail_block_list.RemoveAt(i);
+                }
+            }
+        }
 
         GameObject defense_card = GetMinDefCardObject(avail_block_list);
         if (defense_card == null)

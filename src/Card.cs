@@ -592,20 +592,20 @@ public class Card : MonoBehaviour
 	public void AddAttack(int att)
 	{
 		_turn_Attack_Value += att;
-		int value = _battle_attack + _turn_Attack_Value;
+		int value = _battle_attack + att;
 		if (value <= 0)
 		{
 			value = 0;
-			_turn_Attack_Value = 0 - _battle_attack;
+			_turn_Attack_Value += (0 - _battle_attack) - att;
 		}
 		if (value >= 9)
 		{
 			value = 9;
-			_turn_Attack_Value = 9 - _battle_attack;
+			_turn_Attack_Value += (9 - _battle_attack) - att;
 		}
 
-		// The battle attack absorbs the buff but _turn_Attack_Value keeps it. A second call
-		// therefore adds the earlier buff again.
+		// The battle attack absorbs this call's buff, while _turn_Attack_Value keeps the running
+		// total for the turn.
 		_battle_attack = value;	
 		AttValue_Texture(_battle_attack);
 	}

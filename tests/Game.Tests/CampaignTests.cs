@@ -199,6 +199,12 @@ public class CampaignTests
 		player.Execute("click Next_Button");
 		TestGame.Until(() => Dm.GetPhase() == TURNPHASE.TP_END, 20, "the battle's end");
 		Assert.Equal(10 - 2, Dm._lib_Opp.GetHp());
+
+		// two attack buffs of one turn on one card add up once each
+		global::Card militia = BattleCards.Find(Card("field", "民兵")).GetComponent<global::Card>();
+		militia.AddAttack(2);
+		militia.AddAttack(1);
+		Assert.Equal(2 + 3, militia.GetAttack());
 	}
 	[Fact]
 	public void ABlockerTakesTheAttackAndTheOtherAttackersHitTheAvatar()

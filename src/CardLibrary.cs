@@ -1289,6 +1289,7 @@ public class CardLibrary : MonoBehaviour
 			return array;
 		}
 		List<int> list = new List<int>();
+		List<int> tried = new List<int>();
 		int num2 = targetnum;
 		if (this._die_card.Count <= num2)
 		{
@@ -1305,9 +1306,9 @@ public class CardLibrary : MonoBehaviour
 		{
 			int index = UnityEngine.Random.Range(0, this._die_card.Count);
 			bool flag = false;
-			// list stores graveyard indices, not ids, so a repeated random index is skipped
-			// without counting as a try.
-			foreach (int num4 in list)
+			// tried stores every graveyard index already checked, so a repeated random index is
+			// skipped without counting as a try.
+			foreach (int num4 in tried)
 			{
 				if (index == num4)
 				{
@@ -1316,6 +1317,7 @@ public class CardLibrary : MonoBehaviour
 			}
 			if (!flag)
 			{
+				tried.Add(index);
 				int uniq = this._die_card[index];
 				int index2 = this.GetCardObject(uniq).GetComponent<Card>().Index;
 				if (Registry._cardinfo.GetType(index2) == 1)

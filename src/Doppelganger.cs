@@ -45,7 +45,7 @@ public class Doppelganger : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Array form copies only the first element and always uses CardLibrary, whatever the scene.
+	/// Array form copies only the first element; the effect library is chosen by scene as in the single form.
 	/// </summary>
 	public void ExecuteAbility (GameObject[] selectCard, int effectindex)
 	{
@@ -53,9 +53,14 @@ public class Doppelganger : MonoBehaviour
 			gameObject.GetComponent<Card> ().ChangeCardInfo (selectCard [0].GetComponent<Card> ().Index);
 			
 			// 이펙트 실행
-			CardLibrary dolib = transform.parent.GetComponent<CardLibrary> ();
 			string eName = Registry._effectinfo.GetEffectData (effectindex)._ef_fire;
-			dolib.EffectPlay (GetComponent<Card> ().Unique, eName);
+			if (Registry._scene == GameScene._Scene_Tutorial) {
+				TutorialLib dolib = transform.parent.GetComponent<TutorialLib> ();
+				dolib.EffectPlay (GetComponent<Card> ().Unique, eName);
+			} else {
+				CardLibrary dolib = transform.parent.GetComponent<CardLibrary> ();
+				dolib.EffectPlay (GetComponent<Card> ().Unique, eName);
+			}
 		}
 	}
 }

@@ -45,6 +45,10 @@ public class EffectManager : MonoBehaviour {
         } else {
             _gob = InGame._gm.Load(_pname);
         }
+        if (_gob == null) {
+            print (" effect null : " + type);
+            return;
+        }
         _gob = Instantiate(_gob) as GameObject;
         _gob.transform.parent = transform;
         _gob.SetActive(true);

@@ -114,6 +114,7 @@ public class GameManager : MonoBehaviour {
             _hero = null;
 
         }
+        curLoadHeroName = prefabname;
         _hero = Registry._HeroRes.Load(prefabname, typeof(GameObject)) as GameObject;
         
         if (_hero == null) {

@@ -189,7 +189,7 @@ public class GameUpdate : MonoBehaviour {
         foreach(KeyValuePair<string,ListFileInfo> pair in _server_verList)
         {
             ListFileInfo local_info;
-            if(_local_verList.TryGetValue(pair.Value.filename,out local_info))
+            if(_local_verList.TryGetValue(pair.Value.filename.ToLower(),out local_info))
             {
                 if(local_info.filever != pair.Value.filever)
                 {
@@ -227,6 +227,8 @@ public class GameUpdate : MonoBehaviour {
                 if (wwwPatch.error != null)
                 {
                     Debug.Log("error " + wwwPatch.error.ToString());
+                    stg._download_start = false;
+                    yield break;
                 }
                 else
                 {

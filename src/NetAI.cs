@@ -582,7 +582,7 @@ public class NetAI : MonoBehaviour
                                 if (defense_card.GetComponent<Card>().Temp_Defense + Registry._cardinfo.GetDef(defense_card.GetComponent<Card>().Index) > attack_card.Temp_Attack + Registry._cardinfo.GetAtt(attack_card.GetComponent<Card>().Index))
                                 {
                                     StartCoroutine(SetBlock(defense_card.GetComponent<Card>().Unique, card_unique));
-
+                                    break;
                                 }
                             }
                             else if (block_status_ == BLOCKSTATUS.Risk || block_status_ == BLOCKSTATUS.HighRisk)
@@ -590,11 +590,13 @@ public class NetAI : MonoBehaviour
                                 if (defense_card.GetComponent<Card>().Temp_Defense + Registry._cardinfo.GetDef(defense_card.GetComponent<Card>().Index) >= attack_card.Temp_Attack + Registry._cardinfo.GetAtt(attack_card.GetComponent<Card>().Index))
                                 {
                                     StartCoroutine(SetBlock(defense_card.GetComponent<Card>().Unique, card_unique));
+                                    break;
                                 }
                             }
                             else if (block_status_ == BLOCKSTATUS.Emergency)
                             {
                                 StartCoroutine(SetBlock(defense_card.GetComponent<Card>().Unique, card_unique));
+                                break;
                             }
                         }
                     }
@@ -613,7 +615,7 @@ public class NetAI : MonoBehaviour
     IEnumerator BasicBlock(bool dead_block, bool group_block, bool sacrificed_block)
     {
         ArrayList block_list = AvailableBlockCardList();
-        for (int i = 0; i < block_list.Count; i++)
+        for (int i = 0, block_count = block_list.Count; i < block_count; i++)
         {
             GameObject defense_card = GetMinDefCardObject(block_list);
             foreach (int card_unique in NetGame._gm._net_dm._attack_list)
@@ -652,7 +654,7 @@ public class NetAI : MonoBehaviour
     IEnumerator DeadBlock(bool group_block, bool sacrificed_block)
     {
         ArrayList block_list = AvailableBlockCardList();
-        for (int i = 0; i < block_list.Count; i++)
+        for (int i = 0, block_count = block_list.Count; i < block_count; i++)
         {
             GameObject defense_card = GetMinDefCardObject(block_list);
             foreach (int card_unique in NetGame._gm._net_dm._attack_list)
@@ -785,7 +787,7 @@ public class NetAI : MonoBehaviour
 
         // With only two blockers, if both together still fall short, the stage stops after the
         // first block instead of committing the second card.
-        if (avail_block_list.Count < 3 && (attack_card_defense > first_card_attack + second_card_attack)) //마지막 병력
+        if (avail_block_list.Count < 1 && (attack_card_defense > first_card_attack + second_card_attack)) //마지막 병력
         {
             if (sacrificed_block)
             {
@@ -799,6 +801,7 @@ public class NetAI : MonoBehaviour
         }
         if (attack_card_defense <= first_card_attack + second_card_attack) //마지막이 아닌 경우
         {
+            StartCoroutine(SetBlock(second_card.GetComponent<Card>().Unique, max_att_card.GetComponent<Card>().Unique));
             if (sacrificed_block)
             {
                 StartCoroutine(SacrificeBlock());
@@ -870,7 +873,7 @@ public class NetAI : MonoBehaviour
     }
     /// <summary>
     /// The last resort. It throws the lowest-defense free card in front of the strongest attacker,
-    /// whatever the outcome.
+    /// whatever the outcome. A flier is met only by a flying or anti-air card.
     /// </summary>
     IEnumerator SacrificeBlock()
     {
@@ -885,6 +888,17 @@ public class NetAI : MonoBehaviour
             yield break;
         }
         ArrayList avail_block_list = AvailableBlockCardList();
+        if (max_att_card.GetComponent<Passive>().IsFlying() || max_att_card.GetComponent<Passive>().IsFlying_EX())
+        {
+            for (int i = avail_block_list.Count - 1; i >= 0; i--)
+            {
+                Passive passive = ((GameObject)avail_block_list[i]).GetComponent<Passive>();
+                if (!passive.IsFlying() && !passive.IsFlying_EX() && !passive.IsAntiAircraft() && !passive.IsAntiAircraft_EX())
+                {
+                    avail_block_list.RemoveAt(i);
+                }
+            }
+        }
         GameObject defense_card = GetMinDefCardObject(avail_block_list);
         if (defense_card == null)
         {
@@ -1016,8 +1030,8 @@ public class NetAI : MonoBehaviour
             }
 
         }
-        // Removing the chosen card shrinks the list, so loops that compare i against
-        // block_list.Count run fewer times than the number of blockers at the start.
+        // Removing the chosen card shrinks the list, so loops over it take the number of
+        // blockers before the first call.
         if (mindef != null)
         {
             arr.Remove(mindef);

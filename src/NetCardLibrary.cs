@@ -1160,18 +1160,20 @@ public class NetCardLibrary : MonoBehaviour {
         // Caps the number of distinct grave indices examined. Non-type-1 draws use up a phase too,
         // so the loop ends even when no unit cards remain.
         int phase = _die_card.Count;
+        List<int> examined = new List<int>();
         while (targetNumber > 0) {
 
             ran = Random.Range(0, _die_card.Count);
 
             bool isCheck = false;
-            // select holds grave indices, not uniques, so a repeated index is rejected.
-            foreach (int i in select) {
+            // examined holds grave indices, not uniques, so a repeated index is rejected.
+            foreach (int i in examined) {
                 if (ran == i)
                     isCheck = true;
             }
 
             if (!isCheck) {
+                examined.Add(ran);
                 int uniq = (int)_die_card[ran];
 
                 int index = GetCardObject(uniq).GetComponent<Card>().Index;

@@ -102,7 +102,7 @@ public sealed class NmHTTP : NmSingleton<NmHTTP>
     {
         Hashtable headers = new Hashtable();
         headers.Add("Content-Type", "text/json");
-        headers.Add("Content-Length", jsonString.Length);
+        headers.Add("Content-Length", Encoding.UTF8.GetByteCount(jsonString));
 
         UTF8Encoding encoding = new UTF8Encoding();
         byte[] data = encoding.GetBytes(jsonString);

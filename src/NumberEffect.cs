@@ -49,7 +49,7 @@ public class NumberEffect : MonoBehaviour {
 		moveNumber = _destNum - _startNum;
         callBack = _callBack;
 
-        if (moveNumber != 0)
+        if (moveNumber != 0 || _callBack != null)
             show = true;
         if (start == true)
         {

@@ -259,10 +259,13 @@ public class StageLobby : MonoBehaviour {
 	public void RecvCampaignStart() {
 		if (OutGame._recvq.GetCampaignStartComplete()) {
 			OutGame._recvq.SetCampaignStartComplete(false);
-			// The scene changes only for a tutorial campaign that succeeded. Other replies are
-			// just consumed.
+			// The scene changes only for a tutorial campaign that succeeded. A failed tutorial
+			// reply hides the loading UI, and other replies are just consumed.
 			if (OutGame._recvq.GetCampaignIsTutorial() == 1 && OutGame._recvq.GetCampaignStartResult() == 0) {
 				Application.LoadLevelAsync("TutorialScene");
+			}
+			else if (OutGame._recvq.GetCampaignIsTutorial() == 1) {
+				OutGame._ui.DisableUI("UILoading", false, true);
 			}
 		}
 		

@@ -257,6 +257,12 @@ public class StageLogin : MonoBehaviour
 				print( "lobby login ok next user card send ");
 				StartCoroutine( DelayRequestUserCard());
 			}
+			else
+			{
+				print( "lobby login failed : " + FirstGame._recvq.GetLobbyLoginResult());
+				FirstGame._ui.DisableUI( "UILoading", false, true);
+				FirstGame._ui.GetLogin().GetComponent< UILogin >().ViewStatusLoginLabel( true, "大厅登录失败");
+			}
 		}
 	}
 

@@ -178,7 +178,7 @@ public class StageNetBattle : MonoBehaviour
 		
 		public void NextButtonView (bool view)
 		{
-			StartCoroutine(InvokeNextFrame(view));
+			StartCoroutine("InvokeNextFrame", view);
 		}
 		
 		IEnumerator InvokeNextFrame ( bool view )
@@ -246,7 +246,7 @@ public class StageNetBattle : MonoBehaviour
 		public void SetPossibleDelay (bool poss)
 		{
 			// Enabling the attack is delayed 0.8 s; hiding the next button stops it.
-			StartCoroutine(InvokeAttackAll(poss));
+			StartCoroutine("InvokeAttackAll", poss);
 		}
 		
 		IEnumerator InvokeAttackAll ( bool view )

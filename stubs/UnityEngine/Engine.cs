@@ -463,6 +463,12 @@ namespace UnityEngine
 				if (co.m_owner == (object)mb) co.m_done = true;
 		}
 
+		internal static void StopCoroutines(MonoBehaviour mb, string name)
+		{
+			foreach (Coroutine co in s_coroutines)
+				if (co.m_owner == (object)mb && co.m_name == name) co.m_done = true;
+		}
+
 		static void Advance(Coroutine co)
 		{
 			co.m_wait = null;

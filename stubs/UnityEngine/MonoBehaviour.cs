@@ -22,6 +22,7 @@ namespace UnityEngine
 		internal object m_wait;        // WWW, AsyncOperation or Coroutine waited on
 		internal float m_until;        // WaitForSeconds
 		internal int m_frame;          // not resumed before this frame
+		internal string m_name;        // the method's name, for a coroutine started by name
 		internal Coroutine() { }
 	}
 
@@ -41,9 +42,16 @@ namespace UnityEngine
 			return Engine.StartCoroutine(this, routine);
 		}
 
-		// A no-op, as in Unity for the game's coroutines: they are all started from an IEnumerator, and
-		// stopping by name only stops coroutines started by name (battle.md §5.2).
-		public void StopCoroutine(string methodName) { }
+		// As in Unity, only a coroutine started by name can be stopped by name.
+		public Coroutine StartCoroutine(string methodName, object value = null)
+		{
+			MethodInfo m = Messages.FindMethod(GetType(), methodName, value == null ? 0 : 1);
+			Coroutine co = Engine.StartCoroutine(this, (IEnumerator)Engine.Call(this, m, value == null ? null : new object[] { value }));
+			if (co != null) co.m_name = methodName;
+			return co;
+		}
+
+		public void StopCoroutine(string methodName) { Engine.StopCoroutines(this, methodName); }
 
 		public void Invoke(string methodName, float time) { Engine.AddInvoke(this, methodName, time, -1f); }
 	}

@@ -35,13 +35,14 @@ public class Summon : MonoBehaviour {
 			nums = 7 - doLib.GetFieldCount();
 		}
 		
-		// Only indexes below nums are tried, so a null in an early slot uses up a place and a
-		// later card is not summoned.
-		for(int i=0; i < nums; i++)
+		// Slots are tried until nums cards are summoned, so an empty slot does not use up a
+		// place.
+		for(int i=0; i < maxcount && nums > 0; i++)
 		{
 			// The count is checked again on every pass because the field can grow during the loop.
 			if(selectcard[i] != null && doLib.GetFieldCount() <= 6)
 			{
+				nums--;
 				// Every summoned card goes to the same fixed position.
 				Vector3 VP = Vector3.zero;
 				
@@ -70,10 +71,11 @@ public class Summon : MonoBehaviour {
 			nums = 7 - doLib.GetFieldCount();
 		}
 		
-		for(int i=0; i < nums; i++)
+		for(int i=0; i < maxcount && nums > 0; i++)
 		{
 			if(selectcard[i] != null && doLib.GetFieldCount() <= 6)
 			{
+				nums--;
 				Vector3 VP = Vector3.zero;
 				
 				VP.x = -2.3f;
@@ -128,10 +130,11 @@ public class Summon : MonoBehaviour {
 			nums = 7 - doLib.GetFieldCount();
 		}
 		
-		for(int i=0; i < nums; i++)
+		for(int i=0; i < maxcount && nums > 0; i++)
 		{
 			if(selectcard[i] != null && doLib.GetFieldCount() <= 6)
 			{
+				nums--;
 				Vector3 VP = Vector3.zero;
 				
 				VP.x = -2.3f;

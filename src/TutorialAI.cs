@@ -568,7 +568,7 @@ public class TutorialAI : MonoBehaviour
         ArrayList block_list = AvailableBlockCardList();
         GameObject defense_card;
 
-        for (int i = 0; i < block_list.Count; ++i)
+        for (int i = 0, block_count = block_list.Count; i < block_count; ++i)
         {
             // Blockers are tried from lowest to highest defense. Each one takes the first attacker
             // it can survive and is then removed from block_list.
@@ -620,7 +620,7 @@ public class TutorialAI : MonoBehaviour
         ArrayList block_list = AvailableBlockCardList();
         GameObject defense_card;
 
-        for (int i = 0; i < block_list.Count; ++i)
+        for (int i = 0, block_count = block_list.Count; i < block_count; ++i)
         {
             defense_card = GetMinDefCardObject(block_list);
 

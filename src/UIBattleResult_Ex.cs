@@ -113,7 +113,7 @@ public class UIBattleResult_Ex : MonoBehaviour
 
     public void SettingObject()
     {
-        Transform[] tp = this.GetComponentsInChildren<Transform>();
+        Transform[] tp = this.GetComponentsInChildren<Transform>(true);
         foreach (Transform child in tp)
         {
             if (child.gameObject.name == "Result_Texture")

@@ -415,6 +415,11 @@ public class UICardView : MonoBehaviour {
 
 
         //class
+        for (int i = 0; i < 7; ++i)
+        {
+            if(_obj_class[i] != null)
+                _obj_class[i].SetActive(false);
+        }
         if(_obj_class[grad] != null)
             _obj_class[grad].SetActive(true);
     }

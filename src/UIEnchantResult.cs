@@ -106,8 +106,8 @@ public class UIEnchantResult : MonoBehaviour {
         EventDelegate tweenScale = new EventDelegate();
         tweenScale.target = this;
         tweenScale.methodName = "EndEnchantItemTween";
-        // Registered only on this first instance. A result card built later by EnchantResult gets
-        // no EndEnchantItemTween callback here.
+        // Registered here on this first instance. A result card built later by EnchantResult gets
+        // its own EndEnchantItemTween callback there.
         enchantItemTweenScale.onFinished.Add(tweenScale);
 
         _enchant_Result.transform.localPosition = new Vector3(-8.37f, -1f , 0);
@@ -278,6 +278,12 @@ public class UIEnchantResult : MonoBehaviour {
 
         _enchant_Result = Instantiate(_enchant_Result) as GameObject;
         _enchant_Result.transform.parent = transform;
+        uiEnchantItem = _enchant_Result.GetComponent<UIEnchantItem>();
+        enchantItemTweenScale = _enchant_Result.GetComponent<TweenScale>();
+        EventDelegate tweenScaleFinish = new EventDelegate();
+        tweenScaleFinish.target = this;
+        tweenScaleFinish.methodName = "EndEnchantItemTween";
+        enchantItemTweenScale.onFinished.Add(tweenScaleFinish);
         Vector3 movestartpos = Vector3.zero;
         movestartpos = _moveEndPos;
         _enchant_Result.transform.localPosition = movestartpos;
@@ -312,7 +318,7 @@ public class UIEnchantResult : MonoBehaviour {
     {
 		endmove++;
 		// Slots 1 to 4 are destroyed, and slot 0 is left in place at the end point. The counter is
-		// never reset here, so each later arrival passes this check again.
+		// reset here so the next sequence waits for all five arrivals again.
 		if(endmove >= 5)
 		{
 			for(int i = 1; i < 5; ++i)
@@ -331,6 +337,7 @@ public class UIEnchantResult : MonoBehaviour {
             _whiteCard.transform.localScale = localScale;
             _whiteCard.SetActive(true);
 			_sourceCount = 0;
+			endmove = 0;
 		}
     }
 

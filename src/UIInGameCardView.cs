@@ -10,8 +10,8 @@ public class UIInGameCardView : MonoBehaviour
 	{
 		this.SettingObject();
 		this.SettingLabelObject();
-		// Every class marker starts hidden. CardBorderSetting turns on exactly one, and nothing
-		// here turns it off again.
+		// Every class marker starts hidden. CardBorderSetting turns on exactly one and hides
+		// the others.
 		for (int i = 0; i < 7; i++)
 		{
 			this._obj_class[i].SetActive(false);
@@ -477,9 +477,12 @@ public class UIInGameCardView : MonoBehaviour
 				num = 5;
 			}
 		}
-		if (this._obj_class[num] != null)
+		for (int i = 0; i < 7; i++)
 		{
-			this._obj_class[num].SetActive(true);
+			if (this._obj_class[i] != null)
+			{
+				this._obj_class[i].SetActive(i == num);
+			}
 		}
 	}
 

@@ -264,6 +264,7 @@ public class UIInsertCut : MonoBehaviour {
 
         curCutIndex = index;
         _endMethod = endMethod;
+        curOrder = 0;
 
         // Before Start the child references are null, so only the request is stored and Start
         // replays it.

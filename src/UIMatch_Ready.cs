@@ -433,12 +433,13 @@ public class UIMatch_Ready : MonoBehaviour {
 			_btn_Deck1.GetComponent<UIImageButton>().pressedSprite = "btn_deck1";
 			_btn_Deck1BG.GetComponent<UISprite>().spriteName = "btn_deck1";
 			
-			_deckBtn2 = true;
+			_deckBtn2 = Registry._playerInfo._deck_2_count >= Registry._DeckMax;
+			string deck2Spr = _deckBtn2 ? "btn_deck2" : "btn_decklock";
 
-			_btn_Deck2.GetComponent<UIImageButton>().normalSprite = "btn_deck2";
-			_btn_Deck2.GetComponent<UIImageButton>().hoverSprite = "btn_deck2";
-			_btn_Deck2.GetComponent<UIImageButton>().pressedSprite = "btn_deck2";
-			_btn_Deck2BG.GetComponent<UISprite>().spriteName = "btn_deck2";
+			_btn_Deck2.GetComponent<UIImageButton>().normalSprite = deck2Spr;
+			_btn_Deck2.GetComponent<UIImageButton>().hoverSprite = deck2Spr;
+			_btn_Deck2.GetComponent<UIImageButton>().pressedSprite = deck2Spr;
+			_btn_Deck2BG.GetComponent<UISprite>().spriteName = deck2Spr;
 
 			_deckBtn3 = true;
 

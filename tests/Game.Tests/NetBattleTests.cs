@@ -100,6 +100,20 @@ public class NetBattleTests
 	}
 
 	[Fact]
+	public void AShortDeckStaysLockedOnTheReadyScreenAfterAnotherDeckIsChosen()
+	{
+		LobbyTests.Lobby(out GamePlayer player, a => { a.DeckCount = 3; a.Decks[1].AddRange(a.Cards.Take(10)); a.Decks[2].AddRange(a.Cards.Take(30)); });
+		player.Execute("click Pve_Button");
+		TestGame.Until(() => GamePlayer.Find("UIMatch_Panel") != null, 30, "the ready screen");
+		player.Execute("click DeckBTN_3");
+		player.Execute("click OKBtn");
+		TestGame.Until(() => Registry._playerInfo._use_deck == 2, 10, "deck 3 in use");
+		player.Execute("click DeckBTN_2");
+		Assert.Equal("btn_decklock", GamePlayer.Find("Deck2BG").GetComponent<UISprite>().spriteName);
+		Assert.Null(GamePlayer.Find("UIPopup_Panel"));
+	}
+
+	[Fact]
 	public void CancelOnTheSearchingViewTakesThePlayerOutOfThePvpQueue()
 	{
 		LobbyTests.Lobby(out GamePlayer player);

@@ -251,7 +251,7 @@ public class UIPlayer_Battle : MonoBehaviour
     /// <summary>
     /// The parameters are assigned crosswise: sec becomes the remaining time and intensy becomes
     /// the radius. The resting positions are saved here so the shake can put the sprites back.
-    /// Calling again during a shake saves the current offset position as the new resting point.
+    /// Calling again during a shake keeps the resting point saved by the first call.
     /// </summary>
     public void ShakeAvatar(float sec, float intensy)
     {
@@ -260,8 +260,11 @@ public class UIPlayer_Battle : MonoBehaviour
             SettingObject();
         }
 
-        originPosition = _Sprite_Avatar.transform.localPosition;
-        originPosition_hero = _Sprite_Hero.transform.localPosition;
+        if (!_is_shake)
+        {
+            originPosition = _Sprite_Avatar.transform.localPosition;
+            originPosition_hero = _Sprite_Hero.transform.localPosition;
+        }
         shake_intensity = sec;
         shake_decay = intensy;
         _is_shake = true;

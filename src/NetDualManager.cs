@@ -452,7 +452,7 @@ public class NetDualManager : MonoBehaviour
             stg.LeftSecondView(false, 0);
 
             BattleLog(BATTLELOG.BATTLELOG_SETATTACK, string.Empty, string.Empty);
-            StopCoroutine("InvokeAttackAll");
+            stg.StopCoroutine("InvokeAttackAll");
 
             _lib_Player.OffGlow();
             _lib_Player.OffAllGlow();
@@ -4896,7 +4896,7 @@ public class NetDualManager : MonoBehaviour
         if (_supply_Delay == true)
         {
             _supply_Delay = false;
-            StartCoroutine(SupplyDelay());
+            StartCoroutine("SupplyDelay");
         }
         else
         {

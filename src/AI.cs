@@ -790,7 +790,7 @@ public class AI : MonoBehaviour {
 
         // When only the first two blockers were available and together they still fall short, it
         // quits before committing a second blocker.
-        if (avail_block_list.Count < 3 && attack_card_defense > first_card_attack + second_card_attack)
+        if (avail_block_list.Count < 1 && attack_card_defense > first_card_attack + second_card_attack)
         {
             if (sacrificed_block)
             {

@@ -520,7 +520,7 @@ public class TutorialAI : MonoBehaviour
 
             if (attack_card.GetComponent<Passive>().IsFlying() || attack_card.GetComponent<Passive>().IsFlying_EX())
             {
-                for (int i = 0; i < TutorialScene._t_manager._t_dm._lib_Opp.GetFieldCount(); ++i)
+                for (int i = 0; i < TutorialScene._t_manager._t_dm._lib_Opp.GetFieldCount() && !attack_card.IsBlock; ++i)
                 {
                     defense_card = TutorialScene._t_manager._t_dm._lib_Opp.GetCardObject(TutorialScene._t_manager._t_dm._lib_Opp.GetFieldCard()[i]);
                     int defenseType = Registry._cardinfo.GetType(defense_card.GetComponent<Card>().Index);
@@ -770,10 +770,10 @@ public class TutorialAI : MonoBehaviour
         }
 
         int second_card_attack = Registry._cardinfo.GetAtt(second_card.GetComponent<Card>().Index) + second_card.GetComponent<Card>().Temp_Attack;
-        // avail_block_list has already lost the two picks by this point, so fewer than three
-        // entries here means no third blocker could make up the gap. Example: defense 9 with
-        // attacks 2 and 3 and one card remaining ends here without adding the second blocker.
-        if (avail_block_list.Count < 3 && attack_card_defense > first_card_attack + second_card_attack)
+        // avail_block_list has already lost the two picks by this point, so an empty list here
+        // means no third blocker could make up the gap. Example: defense 9 with attacks 2 and 3
+        // and no card remaining ends here without adding the second blocker.
+        if (avail_block_list.Count < 1 && attack_card_defense > first_card_attack + second_card_attack)
         {
             if (sacrificed_block == true)
             {
@@ -785,11 +785,12 @@ public class TutorialAI : MonoBehaviour
             }
             yield break;
         }
-        // The second blocker is committed only when two blockers together are still below the
-        // defense. Example: defense 5 with attacks 2 and 2 commits the second and then looks for a
-        // third.
+        // When two blockers together meet the defense, the second is committed and the stage
+        // ends. Example: defense 4 with attacks 2 and 2 ends here; defense 5 commits the second
+        // below and then looks for a third.
         if (attack_card_defense <= first_card_attack + second_card_attack)
         {
+            StartCoroutine(SetBlock(second_card.GetComponent<Card>().Unique, max_att_card.GetComponent<Card>().Unique));
             if (sacrificed_block == true)
             {
                 StartCoroutine(SacrificeBlock());
@@ -881,6 +882,17 @@ public class TutorialAI : MonoBehaviour
         }
 
         ArrayList avail_block_list = AvailableBlockCardList();
+        if (max_att_card.GetComponent<Passive>().IsFlying() || max_att_card.GetComponent<Passive>().IsFlying_EX())
+        {
+            for (int i = avail_block_list.Count - 1; i >= 0; i--)
+            {
+                Passive passive = ((GameObject)avail_block_list[i]).GetComponent<Passive>();
+                if (!passive.IsFlying() && !passive.IsFlying_EX() && !passive.IsAntiAircraft() && !passive.IsAntiAircraft_EX())
+                {
+                    avail_block_list.RemoveAt(i);
+                }
+            }
+        }
         GameObject defense_card = GetMinDefCardObject(avail_block_list);
 
         if (defense_card == null)

@@ -1223,6 +1223,7 @@ public class TutorialLib : MonoBehaviour {
         }
 
         List<int> temp = new List<int>();
+        List<int> tried = new List<int>();
         int result;
         int target = targetnum;
         if (_die_card.Count <= target)
@@ -1236,7 +1237,7 @@ public class TutorialLib : MonoBehaviour {
             target = 7 - _field_count; //7 빼기 현재 카드 수만큼 타겟의 수를 줄여준다.
         }
 
-        // The budget equals the graveyard size, and only draws of indices not yet accepted spend
+        // The budget equals the graveyard size, and only draws of indices not yet tried spend
         // it. It works the same way as the field search.
         int targetfindcount = _die_card.Count; //찾는 횟수를 정한다.
 
@@ -1245,7 +1246,7 @@ public class TutorialLib : MonoBehaviour {
             result = UnityEngine.Random.Range(0, _die_card.Count);
 
             bool reset = false;
-            foreach (int index in temp)
+            foreach (int index in tried)
             {
                 if (result == index)
                 {
@@ -1255,6 +1256,7 @@ public class TutorialLib : MonoBehaviour {
 
             if (reset == false)
             {
+                tried.Add(result);
                 int uniq = _die_card[result];
                 int index1 = GetCardObject(uniq).GetComponent<Card>().Index;
 

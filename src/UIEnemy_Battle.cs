@@ -282,10 +282,12 @@ public class UIEnemy_Battle : MonoBehaviour
             SettingObject();
         }
 
-        // Rest positions are taken at the start of each shake; calling again mid-shake records the
-        // displaced position as the new rest point.
-        originPosition = _Sprite_Avatar.transform.localPosition;
-        originPosition_hero = _Sprite_Hero.transform.localPosition;
+        // Rest positions are taken at the start of a shake; calling again mid-shake keeps them.
+        if (!_is_shake)
+        {
+            originPosition = _Sprite_Avatar.transform.localPosition;
+            originPosition_hero = _Sprite_Hero.transform.localPosition;
+        }
         shake_intensity = sec;
         shake_decay = intensy;
         _is_shake = true;

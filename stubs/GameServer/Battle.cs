@@ -1,4 +1,4 @@
-// Stand-in for the game's battle server: a room's two sides, the deal and redraw, the phases, draws, mana, HP and shield, the echo of every action, the end and its rewards (notes/protocol.md §3).
+// Stand-in for the game's battle server: a room's two sides, the deal and redraw, the phases, draws, mana, HP and shield, the echo of every action, the end and its rewards.
 using System;
 using System.Collections.Generic;
 using System.Linq;

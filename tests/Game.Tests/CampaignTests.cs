@@ -5,7 +5,7 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 6: a campaign stage from the lobby to the result and back, then the battle rules it rests on.
+/// A campaign stage from the lobby to the result and back, then the battle rules it rests on.
 /// Cards are named as the Player names them: hand1.., field1.., enemy1.. (BattleCards).
 /// </summary>
 public class CampaignTests

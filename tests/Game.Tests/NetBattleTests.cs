@@ -6,8 +6,8 @@ using UnityEngine;
 using Xunit;
 
 /// <summary>
-/// Issue 7: a PvE net battle from the lobby (match, ready screen, the battle server's battle) to the result and back.
-/// Issue 15: the search's cancel, the defence record of a raid and its revenge.
+/// A PvE net battle from the lobby (match, ready screen, the battle server's battle) to the result and back.
+/// The search's cancel, the defence record of a raid and its revenge.
 /// Cards are named as the Player names them: hand1.., field1.., enemy1.. (BattleCards).
 /// </summary>
 public class NetBattleTests

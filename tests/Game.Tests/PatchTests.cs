@@ -4,7 +4,7 @@ using PlayerHost;
 using UnityEngine;
 using Xunit;
 
-/// <summary>Issue 16: the patch mode (the Player's --asset-bundles): the data downloaded as asset bundles at the start.</summary>
+/// <summary>The patch mode (the Player's --asset-bundles): the data downloaded as asset bundles at the start.</summary>
 public class PatchTests
 {
 	[Fact]

@@ -126,36 +126,36 @@ public class CardLibrary : MonoBehaviour
 	public int SearchLowCost()
 	{
 		int result = 0;
-		int[] array = new int[6];
-		int num = 0;
-		// array holds 6 entries, matching the hand capacity, so the filtered copy cannot outgrow
+		int[] hand_cards = new int[6];
+		int count = 0;
+		// hand_cards holds 6 entries, matching the hand capacity, so the filtered copy cannot outgrow
 		// it.
 		for (int i = 0; i < this._hand_count; i++)
 		{
 			if (this.GetCardObject(this._hand_card[i]).GetComponent<Card>().Index != 80)
 			{
-				array[num] = this._hand_card[i];
-				num++;
+				hand_cards[count] = this._hand_card[i];
+				count++;
 			}
 		}
-		int num2 = 0;
-		// Swaps out-of-order pairs so the lowest cost ends up at array[0]. For costs [3,1,2], one
+		int temp = 0;
+		// Swaps out-of-order pairs so the lowest cost ends up at hand_cards[0]. For costs [3,1,2], one
 		// pass over j=0 swaps 3 and 1, then leaves 1 in front. Equal costs keep their hand order.
-		for (int j = 0; j < num; j++)
+		for (int j = 0; j < count; j++)
 		{
-			for (int k = j + 1; k < num; k++)
+			for (int k = j + 1; k < count; k++)
 			{
-				int cost = Registry._cardinfo.GetCost(this.GetCardObject(array[j]).GetComponent<Card>().Index);
-				int cost2 = Registry._cardinfo.GetCost(this.GetCardObject(array[k]).GetComponent<Card>().Index);
-				if (cost > cost2)
+				int cost = Registry._cardinfo.GetCost(this.GetCardObject(hand_cards[j]).GetComponent<Card>().Index);
+				int other_cost = Registry._cardinfo.GetCost(this.GetCardObject(hand_cards[k]).GetComponent<Card>().Index);
+				if (cost > other_cost)
 				{
-					num2 = array[j];
-					array[j] = array[k];
-					array[k] = num2;
+					temp = hand_cards[j];
+					hand_cards[j] = hand_cards[k];
+					hand_cards[k] = temp;
 				}
 			}
 		}
-		result = array[0];
+		result = hand_cards[0];
 		return result;
 	}
 
@@ -286,11 +286,11 @@ public class CardLibrary : MonoBehaviour
 	public void SetPassiveAttach(GameObject card)
 	{
 		ArrayList ability = Registry._cardinfo.GetAbility(card.GetComponent<Card>().Index);
-		foreach (int num in ability)
+		foreach (int ability_id in ability)
 		{
-			if (num != 0)
+			if (ability_id != 0)
 			{
-				card.GetComponent<Passive>().AttachPassive(num);
+				card.GetComponent<Passive>().AttachPassive(ability_id);
 			}
 		}
 	}
@@ -640,33 +640,33 @@ public class CardLibrary : MonoBehaviour
 
 	/// <summary>
 	/// Rebuilds the draw order as a random permutation of every library id. Each pick is removed
-	/// from list, so each id appears once. The check against _shuffle_List is only a guard, since a
+	/// from remaining_ids, so each id appears once. The check against _shuffle_List is only a guard, since a
 	/// removed id cannot be picked again.
 	/// </summary>
 	public void Shuffle()
 	{
 		this._shuffle_List.Clear();
-		List<int> list = new List<int>();
+		List<int> remaining_ids = new List<int>();
 		foreach (KeyValuePair<int, GameObject> keyValuePair in this._card_lib)
 		{
-			list.Add(keyValuePair.Key);
+			remaining_ids.Add(keyValuePair.Key);
 		}
 		int index = 0;
-		while (list.Count > 0)
+		while (remaining_ids.Count > 0)
 		{
-			index = UnityEngine.Random.Range(0, list.Count);
-			bool flag = false;
-			foreach (int num in this._shuffle_List)
+			index = UnityEngine.Random.Range(0, remaining_ids.Count);
+			bool already_shuffled = false;
+			foreach (int shuffled_id in this._shuffle_List)
 			{
-				if (list[index] == num)
+				if (remaining_ids[index] == shuffled_id)
 				{
-					flag = true;
+					already_shuffled = true;
 				}
 			}
-			if (!flag)
+			if (!already_shuffled)
 			{
-				this._shuffle_List.Add(list[index]);
-				list.RemoveAt(index);
+				this._shuffle_List.Add(remaining_ids[index]);
+				remaining_ids.RemoveAt(index);
 			}
 		}
 	}
@@ -696,25 +696,25 @@ public class CardLibrary : MonoBehaviour
 	/// </summary>
 	public void RemoveHand(int uniq)
 	{
-		int[] array = new int[6];
-		int num = 0;
+		int[] kept_cards = new int[6];
+		int kept_count = 0;
 		for (int i = 0; i < this._hand_count; i++)
 		{
 			if (this._hand_card[i] != uniq)
 			{
-				array[num] = this._hand_card[i];
-				num++;
+				kept_cards[kept_count] = this._hand_card[i];
+				kept_count++;
 			}
 		}
 		for (int j = 0; j < this._hand_count; j++)
 		{
 			this._hand_card[j] = 0;
 		}
-		for (int k = 0; k < num; k++)
+		for (int k = 0; k < kept_count; k++)
 		{
-			this._hand_card[k] = array[k];
+			this._hand_card[k] = kept_cards[k];
 		}
-		this._hand_count = num;
+		this._hand_count = kept_count;
 	}
 
 	public int GetFieldCount()
@@ -741,25 +741,25 @@ public class CardLibrary : MonoBehaviour
 	/// </summary>
 	public void RemoveField(int uniq)
 	{
-		int[] array = new int[7];
-		int num = 0;
+		int[] kept_cards = new int[7];
+		int kept_count = 0;
 		for (int i = 0; i < this._field_count; i++)
 		{
 			if (this._field_card[i] != uniq)
 			{
-				array[num] = this._field_card[i];
-				num++;
+				kept_cards[kept_count] = this._field_card[i];
+				kept_count++;
 			}
 		}
 		for (int j = 0; j < this._field_count; j++)
 		{
 			this._field_card[j] = 0;
 		}
-		for (int k = 0; k < num; k++)
+		for (int k = 0; k < kept_count; k++)
 		{
-			this._field_card[k] = array[k];
+			this._field_card[k] = kept_cards[k];
 		}
-		this._field_count = num;
+		this._field_count = kept_count;
 	}
 
 	/// <summary>
@@ -841,12 +841,12 @@ public class CardLibrary : MonoBehaviour
 				nextPos.y = 5.83f;
 				nextPos.z = 11.57f;
 			}
-			int num = this._field_count % 2;
-			if (num == 0)
+			int parity = this._field_count % 2;
+			if (parity == 0)
 			{
 				nextPos.x = -15f + (float)(6 - this._field_count) * 2.5f + 5f * (float)i;
 			}
-			else if (num == 1)
+			else if (parity == 1)
 			{
 				nextPos.x = -17.5f + (float)(7 - this._field_count) * 2.5f + 5f * (float)i;
 			}
@@ -955,7 +955,7 @@ public class CardLibrary : MonoBehaviour
 	public bool FieldAttack_Possible_GlowOn()
 	{
 		bool result = false;
-		int num = 0;
+		int lit_count = 0;
 		for (int i = 0; i < this._field_count; i++)
 		{
 			int index = this.GetCardObject(this._field_card[i]).GetComponent<Card>().Index;
@@ -967,12 +967,12 @@ public class CardLibrary : MonoBehaviour
 					{
 						this.GetCardObject(this._field_card[i]).GetComponent<Card>().CardGlow(true);
 						this.GetCard(this._field_card[i]).ReleaseWay(true);
-						num++;
+						lit_count++;
 					}
 				}
 			}
 		}
-		if (num > 0)
+		if (lit_count > 0)
 		{
 			result = true;
 		}
@@ -1007,20 +1007,20 @@ public class CardLibrary : MonoBehaviour
 	public void AttackLineView(int uniq)
 	{
 		Vector3 position = Vector3.zero;
-		Vector3 zero = Vector3.zero;
+		Vector3 world_point = Vector3.zero;
 		if (this._lib_Type == LIBTYPE.LIBTYPE_MINE)
 		{
-			zero.x = -11f;
-			zero.y = 23f;
-			zero.z = -7f;
+			world_point.x = -11f;
+			world_point.y = 23f;
+			world_point.z = -7f;
 		}
 		else if (this._lib_Type == LIBTYPE.LIBTYPE_OPP)
 		{
-			zero.x = 9.5f;
-			zero.y = 19f;
-			zero.z = -15f;
+			world_point.x = 9.5f;
+			world_point.y = 19f;
+			world_point.z = -15f;
 		}
-		position = this.WorldToUI(zero);
+		position = this.WorldToUI(world_point);
 		for (int i = 0; i < this._field_count; i++)
 		{
 			if (this._field_card[i] == uniq)
@@ -1061,13 +1061,13 @@ public class CardLibrary : MonoBehaviour
 	public bool Defense_Glow_On()
 	{
 		bool isblock = false;
-		bool result2 = false;
-		int num = 0;
+		bool result = false;
+		int lit_count = 0;
 		for (int i = 0; i < this._field_count; i++)
 		{
-			foreach (int num2 in InGame._gm._dm._defense_list)
+			foreach (int defender_uniq in InGame._gm._dm._defense_list)
 			{
-				if (this._field_card[i] == num2)
+				if (this._field_card[i] == defender_uniq)
 				{
 					isblock = true;
 				}
@@ -1086,18 +1086,18 @@ public class CardLibrary : MonoBehaviour
 							// layout staying unchanged while it is shown.
 							InGame._gm._bs.ViewDefenseUx(i);
 							InGame._gm._bs.SetViewDefensePos(i, this.GetCardObject(this._field_card[i]).transform.position);
-							num++;
+							lit_count++;
 						}
 					}
 				}
 			}
 			isblock = false;
 		}
-		if (num > 0)
+		if (lit_count > 0)
 		{
-			result2 = true;
+			result = true;
 		}
-		return result2;
+		return result;
 	}
 
 	public void Defense_Glow_Off()
@@ -1174,100 +1174,100 @@ public class CardLibrary : MonoBehaviour
 	/// </summary>
 	public GameObject[] GetAbilityTarget_Random_Field(int targetnum, ref int maxcount, ref int selectcount, int exceptuniq = 0, int targetterm = 1)
 	{
-		GameObject[] array = new GameObject[6];
-		int num = 0;
+		GameObject[] targets = new GameObject[6];
+		int target_count = 0;
 		for (int i = 0; i < 6; i++)
 		{
-			array[i] = null;
+			targets[i] = null;
 		}
 		maxcount = 6;
 		if (this._field_count <= 0)
 		{
-			return array;
+			return targets;
 		}
-		List<int> list = new List<int>();
-		int[] array2 = new int[7];
+		List<int> picked_uniqs = new List<int>();
+		int[] candidates = new int[7];
 		for (int j = 0; j < 7; j++)
 		{
-			array2[j] = 0;
+			candidates[j] = 0;
 		}
-		int num2 = 0;
+		int candidate_count = 0;
 		for (int k = 0; k < this._field_count; k++)
 		{
-			int num3 = this._field_card[k];
-			int index = this.GetCard(num3).Index;
-			if (num3 != exceptuniq && Registry._cardinfo.GetType(index) == targetterm)
+			int uniq = this._field_card[k];
+			int index = this.GetCard(uniq).Index;
+			if (uniq != exceptuniq && Registry._cardinfo.GetType(index) == targetterm)
 			{
-				array2[num2] = num3;
-				num2++;
+				candidates[candidate_count] = uniq;
+				candidate_count++;
 			}
 		}
-		// With more candidates than needed, each pick is removed from array2 and the pool shrinks.
+		// With more candidates than needed, each pick is removed from candidates and the pool shrinks.
 		// For example, 4 candidates and targetnum 2 ends after two picks.
-		if (num2 <= targetnum)
+		if (candidate_count <= targetnum)
 		{
-			for (int l = 0; l < num2; l++)
+			for (int l = 0; l < candidate_count; l++)
 			{
-				list.Add(array2[l]);
+				picked_uniqs.Add(candidates[l]);
 			}
 		}
 		else
 		{
-			int index2 = 0;
-			int num4 = num2;
-			while (num4 > 0)
+			int pick_index = 0;
+			int pool_count = candidate_count;
+			while (pool_count > 0)
 			{
-				index2 = UnityEngine.Random.Range(0, num4);
-				bool flag = false;
-				for (int m = 0; m < list.Count; m++)
+				pick_index = UnityEngine.Random.Range(0, pool_count);
+				bool skip = false;
+				for (int m = 0; m < picked_uniqs.Count; m++)
 				{
-					if (array2[index2] == list[m])
+					if (candidates[pick_index] == picked_uniqs[m])
 					{
-						flag = true;
+						skip = true;
 					}
 				}
 				// A 0 marks an empty slot and is never picked.
-				if (array2[index2] == 0)
+				if (candidates[pick_index] == 0)
 				{
-					flag = true;
+					skip = true;
 				}
-				if (!flag)
+				if (!skip)
 				{
-					list.Add(array2[index2]);
-					int num5 = 0;
-					int[] array3 = new int[7];
-					for (int n = 0; n < num4; n++)
+					picked_uniqs.Add(candidates[pick_index]);
+					int rest_count = 0;
+					int[] rest = new int[7];
+					for (int n = 0; n < pool_count; n++)
 					{
-						if (array2[index2] != array2[n])
+						if (candidates[pick_index] != candidates[n])
 						{
-							array3[num5] = array2[n];
-							num5++;
+							rest[rest_count] = candidates[n];
+							rest_count++;
 						}
 					}
-					for (int num6 = 0; num6 < 7; num6++)
+					for (int slot = 0; slot < 7; slot++)
 					{
-						array2[num6] = 0;
+						candidates[slot] = 0;
 					}
-					for (int num7 = 0; num7 < num5; num7++)
+					for (int slot = 0; slot < rest_count; slot++)
 					{
-						array2[num7] = array3[num7];
+						candidates[slot] = rest[slot];
 					}
-					num4 = num5;
+					pool_count = rest_count;
 				}
-				if (list.Count >= targetnum)
+				if (picked_uniqs.Count >= targetnum)
 				{
-					num4 = 0;
+					pool_count = 0;
 				}
 			}
 		}
-		for (int num8 = 0; num8 < list.Count; num8++)
+		for (int pick = 0; pick < picked_uniqs.Count; pick++)
 		{
-			int uniq = list[num8];
-			array[num] = this.GetCardObject(uniq);
-			num++;
+			int uniq = picked_uniqs[pick];
+			targets[target_count] = this.GetCardObject(uniq);
+			target_count++;
 		}
-		selectcount = num;
-		return array;
+		selectcount = target_count;
+		return targets;
 	}
 
 	/// <summary>
@@ -1277,70 +1277,70 @@ public class CardLibrary : MonoBehaviour
 	/// </summary>
 	public GameObject[] GetAbilityTarget_Random_Grave(int targetnum, ref int maxcount, ref int selectcount)
 	{
-		GameObject[] array = new GameObject[3];
-		int num = 0;
+		GameObject[] targets = new GameObject[3];
+		int target_count = 0;
 		for (int i = 0; i < 3; i++)
 		{
-			array[i] = null;
+			targets[i] = null;
 		}
 		maxcount = 3;
 		if (this._die_card.Count <= 0)
 		{
-			return array;
+			return targets;
 		}
-		List<int> list = new List<int>();
+		List<int> picked_indices = new List<int>();
 		List<int> tried = new List<int>();
-		int num2 = targetnum;
-		if (this._die_card.Count <= num2)
+		int targets_left = targetnum;
+		if (this._die_card.Count <= targets_left)
 		{
-			num2 = this._die_card.Count;
+			targets_left = this._die_card.Count;
 		}
-		if (this._field_count + num2 >= 7)
+		if (this._field_count + targets_left >= 7)
 		{
-			num2 = 7 - this._field_count;
+			targets_left = 7 - this._field_count;
 		}
-		// num3 counts distinct indices tried, so the loop stops once every graveyard entry has
+		// tries_left counts distinct indices tried, so the loop stops once every graveyard entry has
 		// been checked, even if too few type-1 cards were found.
-		int num3 = this._die_card.Count;
-		while (num2 > 0)
+		int tries_left = this._die_card.Count;
+		while (targets_left > 0)
 		{
 			int index = UnityEngine.Random.Range(0, this._die_card.Count);
-			bool flag = false;
+			bool already_tried = false;
 			// tried stores every graveyard index already checked, so a repeated random index is
 			// skipped without counting as a try.
-			foreach (int num4 in tried)
+			foreach (int tried_index in tried)
 			{
-				if (index == num4)
+				if (index == tried_index)
 				{
-					flag = true;
+					already_tried = true;
 				}
 			}
-			if (!flag)
+			if (!already_tried)
 			{
 				tried.Add(index);
 				int uniq = this._die_card[index];
-				int index2 = this.GetCardObject(uniq).GetComponent<Card>().Index;
-				if (Registry._cardinfo.GetType(index2) == 1)
+				int card_index = this.GetCardObject(uniq).GetComponent<Card>().Index;
+				if (Registry._cardinfo.GetType(card_index) == 1)
 				{
-					list.Add(index);
-					num2--;
+					picked_indices.Add(index);
+					targets_left--;
 				}
-				num3--;
-				if (num3 <= 0)
+				tries_left--;
+				if (tries_left <= 0)
 				{
-					num3 = 0;
-					num2 = 0;
+					tries_left = 0;
+					targets_left = 0;
 				}
 			}
 		}
-		for (int num5 = 0; num5 < list.Count; num5++)
+		for (int pick = 0; pick < picked_indices.Count; pick++)
 		{
-			int uniq2 = this._die_card[list[num5]];
-			array[num] = this.GetCardObject(uniq2);
-			num++;
+			int uniq = this._die_card[picked_indices[pick]];
+			targets[target_count] = this.GetCardObject(uniq);
+			target_count++;
 		}
-		selectcount = num;
-		return array;
+		selectcount = target_count;
+		return targets;
 	}
 
 	/// <summary>
@@ -1349,41 +1349,41 @@ public class CardLibrary : MonoBehaviour
 	/// </summary>
 	public GameObject[] GetAbilityTarget_Random_Hand(int targetnum, ref int maxcount, ref int selectcount)
 	{
-		GameObject[] array = new GameObject[5];
-		int num = 0;
+		GameObject[] targets = new GameObject[5];
+		int target_count = 0;
 		for (int i = 0; i < 5; i++)
 		{
-			array[i] = null;
+			targets[i] = null;
 		}
 		maxcount = 5;
 		if (this._hand_count <= 0)
 		{
-			return array;
+			return targets;
 		}
-		List<int> list = new List<int>();
-		int num2 = targetnum;
-		if (this._hand_count <= num2)
+		List<int> picked_slots = new List<int>();
+		int targets_left = targetnum;
+		if (this._hand_count <= targets_left)
 		{
-			num2 = this._hand_count;
+			targets_left = this._hand_count;
 		}
 		for (int j = 0; j < this._hand_count; j++)
 		{
-			int num3 = this._hand_card[j];
-			int index = this.GetCard(num3).Index;
-			if (Registry._cardinfo.GetType(index) == 1 && num2 > 0)
+			int uniq = this._hand_card[j];
+			int index = this.GetCard(uniq).Index;
+			if (Registry._cardinfo.GetType(index) == 1 && targets_left > 0)
 			{
-				list.Add(j);
-				num2--;
+				picked_slots.Add(j);
+				targets_left--;
 			}
 		}
-		for (int k = 0; k < list.Count; k++)
+		for (int k = 0; k < picked_slots.Count; k++)
 		{
-			int uniq = this._hand_card[list[k]];
-			array[num] = this.GetCardObject(uniq);
-			num++;
+			int uniq = this._hand_card[picked_slots[k]];
+			targets[target_count] = this.GetCardObject(uniq);
+			target_count++;
 		}
-		selectcount = num;
-		return array;
+		selectcount = target_count;
+		return targets;
 	}
 
 	/// <summary>
@@ -1391,11 +1391,11 @@ public class CardLibrary : MonoBehaviour
 	/// </summary>
 	public GameObject[] GetAbilityTarget_All_Field(ref int maxcount, ref int selectcount)
 	{
-		GameObject[] array = new GameObject[7];
-		int num = 0;
+		GameObject[] targets = new GameObject[7];
+		int target_count = 0;
 		for (int i = 0; i < 7; i++)
 		{
-			array[i] = null;
+			targets[i] = null;
 		}
 		maxcount = 7;
 		for (int j = 0; j < this._field_count; j++)
@@ -1403,21 +1403,21 @@ public class CardLibrary : MonoBehaviour
 			int index = this.GetCard(this._field_card[j]).Index;
 			if (Registry._cardinfo.GetType(index) == 1)
 			{
-				array[num] = this.GetCardObject(this._field_card[j]);
-				num++;
+				targets[target_count] = this.GetCardObject(this._field_card[j]);
+				target_count++;
 			}
 		}
-		selectcount = num;
-		return array;
+		selectcount = target_count;
+		return targets;
 	}
 
 	public GameObject[] GetAbilityTarget_All_Hand(ref int maxcount, ref int selectcount)
 	{
-		GameObject[] array = new GameObject[6];
-		int num = 0;
+		GameObject[] targets = new GameObject[6];
+		int target_count = 0;
 		for (int i = 0; i < 6; i++)
 		{
-			array[i] = null;
+			targets[i] = null;
 		}
 		maxcount = 6;
 		for (int j = 0; j < this._hand_count; j++)
@@ -1425,12 +1425,12 @@ public class CardLibrary : MonoBehaviour
 			int index = this.GetCard(this._hand_card[j]).Index;
 			if (Registry._cardinfo.GetType(index) == 1)
 			{
-				array[num] = this.GetCardObject(this._hand_card[j]);
-				num++;
+				targets[target_count] = this.GetCardObject(this._hand_card[j]);
+				target_count++;
 			}
 		}
-		selectcount = num;
-		return array;
+		selectcount = target_count;
+		return targets;
 	}
 
 	public GameObject GetAbilityTarget_Me(int uniq)
@@ -1783,7 +1783,7 @@ public class CardLibrary : MonoBehaviour
 	public bool PossibleOnGlow()
 	{
 		bool result = false;
-		int num = 0;
+		int affordable_count = 0;
 		if (this._lib_Type == LIBTYPE.LIBTYPE_MINE)
 		{
 			for (int i = 0; i < this._hand_count; i++)
@@ -1800,18 +1800,18 @@ public class CardLibrary : MonoBehaviour
 							this.GetCardObject(this._hand_card[i]).GetComponent<Card>().CardGlow(true);
 							this.GetCardObject(this._hand_card[i]).GetComponent<Card>().ReleaseWay(true);
 						}
-						num++;
+						affordable_count++;
 					}
 					else
 					{
 						this.GetCardObject(this._hand_card[i]).GetComponent<Card>().CardGlow(true);
 						this.GetCardObject(this._hand_card[i]).GetComponent<Card>().ReleaseWay(true);
-						num++;
+						affordable_count++;
 					}
 				}
 			}
 		}
-		if (num > 0)
+		if (affordable_count > 0)
 		{
 			result = true;
 		}
@@ -1894,25 +1894,25 @@ public class CardLibrary : MonoBehaviour
 		bool result = false;
 		if (mine)
 		{
-			int num = this._field_count - 1;
-			if (num == 0)
+			int others_count = this._field_count - 1;
+			if (others_count == 0)
 			{
 				result = false;
 			}
 			else
 			{
-				int num2 = 0;
+				int target_count = 0;
 				for (int i = 0; i < this._field_count; i++)
 				{
 					if (!this.GetCardObject(this._field_card[i]).GetComponent<Passive>().IsTargetImmune())
 					{
 						if (!this.GetCardObject(this._field_card[i]).GetComponent<Passive>().IsTargetImmune_EX())
 						{
-							num2++;
+							target_count++;
 						}
 					}
 				}
-				if (num2 == 0)
+				if (target_count == 0)
 				{
 					result = false;
 				}
@@ -1928,7 +1928,7 @@ public class CardLibrary : MonoBehaviour
 		}
 		else
 		{
-			int num3 = 0;
+			int target_count = 0;
 			for (int j = 0; j < this._field_count; j++)
 			{
 				if (!this.GetCardObject(this._field_card[j]).GetComponent<Passive>().IsTargetImmune())
@@ -1939,13 +1939,13 @@ public class CardLibrary : MonoBehaviour
 						{
 							if (!this.GetCardObject(this._field_card[j]).GetComponent<Passive>().IsMagicImmune_EX())
 							{
-								num3++;
+								target_count++;
 							}
 						}
 					}
 				}
 			}
-			if (num3 == 0)
+			if (target_count == 0)
 			{
 				result = false;
 			}
@@ -1984,18 +1984,18 @@ public class CardLibrary : MonoBehaviour
 			}
 			else if (uniq != this._field_card[i])
 			{
-				int index2 = this.GetCardObject(this._field_card[i]).GetComponent<Card>().Index;
+				int index = this.GetCardObject(this._field_card[i]).GetComponent<Card>().Index;
 				if (!this.GetCardObject(this._field_card[i]).GetComponent<Passive>().IsTargetImmune())
 				{
 					if (!this.GetCardObject(this._field_card[i]).GetComponent<Passive>().IsTargetImmune_EX())
 					{
-						if (Registry._cardinfo.GetType(index2) == 1)
+						if (Registry._cardinfo.GetType(index) == 1)
 						{
 							if (!this.GetCardObject(this._field_card[i]).GetComponent<Passive>().IsMagicImmune())
 							{
 								if (!this.GetCardObject(this._field_card[i]).GetComponent<Passive>().IsMagicImmune_EX())
 								{
-									if (Registry._cardinfo.GetType(index2) == 1)
+									if (Registry._cardinfo.GetType(index) == 1)
 									{
 										this.GetCardObject(this._field_card[i]).GetComponent<Card>().CardGlow(true);
 									}

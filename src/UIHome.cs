@@ -126,8 +126,8 @@ public class UIHome : MonoBehaviour
 		this._label_HeroExp.GetComponent<UILabel>().text = text;
 		int playerBattlePoint = Registry._playerInfo.GetPlayerBattlePoint();
 		// The n0 format adds group separators and no decimals, for example 12345 becomes "12,345".
-		string text2 = string.Format("排名积分 : {0:n0}", playerBattlePoint);
-		this._label_RankPoint.GetComponent<UILabel>().text = text2;
+		string rank_point_text = string.Format("排名积分 : {0:n0}", playerBattlePoint);
+		this._label_RankPoint.GetComponent<UILabel>().text = rank_point_text;
 		this.SetBoosterTime();
 		this.SprClass(playerBattlePoint);
 	}
@@ -352,25 +352,25 @@ public class UIHome : MonoBehaviour
 		// 0, both labels are set to empty text.
 		this._viewTime = 6f;
 		string text = string.Empty;
-		string text2 = string.Empty;
+		string nickname = string.Empty;
 		if (Registry._notice.NoticeQueCount() > 0)
 		{
 			this._noticeGroup.SetActive(true);
 			NoticeItem noticeItem = Registry._notice.Pop();
 			if (noticeItem._text_index == 0)
 			{
-				text2 = noticeItem._nickname;
+				nickname = noticeItem._nickname;
 				string name = Registry._cardinfo.GetName(noticeItem._cardvalue);
-				string text3 = Registry._uitext._uitext_info[18]._text;
+				string notice_format = Registry._uitext._uitext_info[18]._text;
 				// Template 18 is expected to take the card name as {0}.
-				text = string.Format(text3, name);
+				text = string.Format(notice_format, name);
 			}
 		}
 		else
 		{
 			this._noticeGroup.SetActive(false);
 		}
-		this._nickLabel.text = text2;
+		this._nickLabel.text = nickname;
 		this._label_Notice.GetComponent<UILabel>().text = text;
 	}
 

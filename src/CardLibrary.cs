@@ -1299,7 +1299,7 @@ public class CardLibrary : MonoBehaviour
 		{
 			targets_left = 7 - this._field_count;
 		}
-		// tries_left counts distinct indices tried, so the loop stops once every graveyard entry has
+		// tries_left drops once per distinct index tried, so the loop stops once every graveyard entry has
 		// been checked, even if too few type-1 cards were found.
 		int tries_left = this._die_card.Count;
 		while (targets_left > 0)

@@ -1043,7 +1043,7 @@ public class AI : MonoBehaviour {
             Card card_script = avail_block_card.GetComponent<Card>();
             if (!card_script.IsSleep && !card_script.IsBlock)
             {
-                int defense_card_val = (int)(Registry._cardinfo.GetDef(card_script.Index) + card_script.Temp_Defense);
+                int defense_card_val = Registry._cardinfo.GetDef(card_script.Index) + card_script.Temp_Defense;
 
                 if (min_defense == 0)
                 {
@@ -1105,12 +1105,12 @@ public class AI : MonoBehaviour {
             {
                 if (result == null)
                 {
-                    max_attack = (int)(card_script.Origin_Attack + card_script.Temp_Attack);
+                    max_attack = card_script.Origin_Attack + card_script.Temp_Attack;
                     result = att_card;
                 }
                 else
                 {
-                    int status_temp = (int)(card_script.Origin_Attack + card_script.Temp_Attack);
+                    int status_temp = card_script.Origin_Attack + card_script.Temp_Attack;
                     if (status_temp > max_attack)
                     {
                         result = att_card;
@@ -1144,11 +1144,11 @@ public class AI : MonoBehaviour {
                 {
                     result = att_card;
                     card = temp;
-                    max_attack = (int)(att_card.GetComponent<Card>().Origin_Attack + att_card.GetComponent<Card>().Temp_Attack);
+                    max_attack = att_card.GetComponent<Card>().Origin_Attack + att_card.GetComponent<Card>().Temp_Attack;
                 }
                 else
                 {
-                    int status_temp = (int)(att_card.GetComponent<Card>().Origin_Attack + att_card.GetComponent<Card>().Temp_Attack);
+                    int status_temp = att_card.GetComponent<Card>().Origin_Attack + att_card.GetComponent<Card>().Temp_Attack;
                     if (status_temp > max_attack)
                     {
                         result = att_card;

@@ -1817,12 +1817,12 @@ public class Card : MonoBehaviour
 					}
 					else if (Registry._scene == GameScene._Scene_NetGame)
 					{
-						StageNetBattle type = (StageNetBattle)(Component)NetGame._stage.GetCurComponent();
+						StageNetBattle type = (StageNetBattle)NetGame._stage.GetCurComponent();
 						type.CardViewOfferInit();
 					}
 					else
 					{
-						StageBattle type = (StageBattle)(Component)InGame._stage.GetCurComponent();
+						StageBattle type = (StageBattle)InGame._stage.GetCurComponent();
 						type.CardViewOfferInit();
 					}
 				

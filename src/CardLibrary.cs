@@ -844,11 +844,11 @@ public class CardLibrary : MonoBehaviour
 			int parity = this._field_count % 2;
 			if (parity == 0)
 			{
-				nextPos.x = -15f + (float)(6 - this._field_count) * 2.5f + 5f * (float)i;
+				nextPos.x = -15f + (6 - this._field_count) * 2.5f + 5f * i;
 			}
 			else if (parity == 1)
 			{
-				nextPos.x = -17.5f + (float)(7 - this._field_count) * 2.5f + 5f * (float)i;
+				nextPos.x = -17.5f + (7 - this._field_count) * 2.5f + 5f * i;
 			}
 			this.GetCard(this._field_card[i]).SetNextPos(nextPos, null);
 		}

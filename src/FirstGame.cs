@@ -30,7 +30,7 @@ public class FirstGame : MonoBehaviour {
 	void Start ()
 	{
 		// Keeps the device screen from dimming or locking during play.
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		_recvq = new RecvQueue();
 		

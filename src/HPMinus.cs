@@ -41,7 +41,7 @@ public class HPMinus : MonoBehaviour {
 	{
 		dolib.SetMinusHp(val);
 
-		TutorialStage st = (TutorialStage)TutorialStage.getInstance();
+		TutorialStage st = TutorialStage.getInstance();
 
 		if (dolib.LIB_TYPE == LIBTYPE.LIBTYPE_AVATAR)
 		{

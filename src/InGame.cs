@@ -19,7 +19,7 @@ public class InGame : MonoBehaviour {
 	// Use this for initialization
 	void Awake () 
 	{
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		_recvq = new RecvQueue();
 		
@@ -103,7 +103,7 @@ public class InGame : MonoBehaviour {
 		{	
 			Debug.Log("CameraControl Component not found!");
 		}
-		_gsound.PlayBGM((int)BGM.BATTLE);
+		_gsound.PlayBGM(BGM.BATTLE);
 		
 		go = GameObject.Find("/SpriteManager");
 		if(go == null)

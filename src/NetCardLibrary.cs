@@ -442,7 +442,7 @@ public class NetCardLibrary : MonoBehaviour {
         // Ability id 0 means no ability in that slot.
         foreach (int _pid in _abilityinfo) {
             if (_pid != 0) {
-                card.GetComponent<Passive>().AttachPassive((int)_pid);
+                card.GetComponent<Passive>().AttachPassive(_pid);
             }
         }
     }
@@ -1174,7 +1174,7 @@ public class NetCardLibrary : MonoBehaviour {
 
             if (!isCheck) {
                 examined.Add(ran);
-                int uniq = (int)_die_card[ran];
+                int uniq = _die_card[ran];
 
                 int index = GetCardObject(uniq).GetComponent<Card>().Index;
                 if (Registry._cardinfo.GetType(index) == 1) {
@@ -1229,7 +1229,7 @@ public class NetCardLibrary : MonoBehaviour {
 
 
         for (int i = 0; i < _hand_count; i++) {
-            int uniq = (int)_hand_card[i];
+            int uniq = _hand_card[i];
 
             int index = GetCard(uniq).Index;
             if (Registry._cardinfo.GetType(index) == 1 && targetNumber > 0) {

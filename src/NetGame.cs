@@ -17,7 +17,7 @@ public class NetGame : MonoBehaviour {
 	// Use this for initialization
 	void Awake () 
 	{
-		Screen.sleepTimeout = (int)SleepTimeout.NeverSleep;
+		Screen.sleepTimeout = SleepTimeout.NeverSleep;
 		
 		_recvq = new NetRecvQueue();
 		
@@ -99,7 +99,7 @@ public class NetGame : MonoBehaviour {
 		}
 		// Runs unguarded, so a missing "/MainCamera" makes this throw and skips the remaining
 		// lookups.
-		_gsound.PlayBGM((int)BGM.BATTLE);
+		_gsound.PlayBGM(BGM.BATTLE);
 		
 		go = GameObject.Find("/EffectManager");
 		if(go == null)

@@ -219,7 +219,7 @@ public class NetRecvQueue
                     int releaseindex = aires.release_card_index;
                     int releaseuniq = aires.release_card_uniq;
                     // libType is turned into an int here so the handler receives a plain number.
-                    int libType = (int)aires.libType;
+                    int libType = aires.libType;
                     int target_count = aires.targetcard_count;
                     UserCard[] targetcard = aires.targetcard;
                     Debug.Log(" AbilityTarget 1    uid : " + airesuid.ToString() + "    index 1 : " + releaseindex.ToString() + "    card uniq 1 : " + releaseuniq.ToString());

@@ -154,7 +154,7 @@ public class Player
 	{
 		_avatar_have_info[index] = 1;
 		_avatar_level[index].hero_level = (byte)level;
-		_avatar_level[index].hero_exp = (int)exp;
+		_avatar_level[index].hero_exp = exp;
 	}
 
 	/// <summary>

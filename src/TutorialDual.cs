@@ -225,7 +225,7 @@ public class TutorialDual : MonoBehaviour {
 	{
         // Only the player's own pass is honoured. While the opponent is on offense, the button
         // does nothing here.
-        if((int)GetOffense() == (int)OFF_DEF.PLAYER){
+        if(GetOffense() == (int)OFF_DEF.PLAYER){
 
         _lib_Player.OffGlow();
         _lib_Player.OffAllGlow();
@@ -252,7 +252,7 @@ public class TutorialDual : MonoBehaviour {
 	{
 	    
 	    
-	    if((int)GetOffense() == (int)OFF_DEF.PLAYER)
+	    if(GetOffense() == (int)OFF_DEF.PLAYER)
 	    {  
        BattleLog(BATTLELOG.BATTLELOG_SETATTACK, string.Empty);
         _lib_Player.OffGlow();
@@ -308,7 +308,7 @@ public class TutorialDual : MonoBehaviour {
         if (_turn_Count >= Registry._TURN_MAXCOUNT)
         {
             BattleLog(BATTLELOG.BATTLELOG_DRAWN, string.Empty);  //드로우 출력
-            if ((int)GetOffense() == (int)OFF_DEF.PLAYER)
+            if (GetOffense() == (int)OFF_DEF.PLAYER)
             {   SetPhase(TURNPHASE.TP_NONE); TutorialStage.getInstance().SendNetwork_BattleEnd(0, _lib_Player.GetDieCount());      }
             else            {   if (GetOffense() == OFF_DEF.OPPONENT)   {   SetPhase(TURNPHASE.TP_NONE); TutorialStage.getInstance().SendNetwork_BattleEnd(0, _lib_Player.GetDieCount());    }  }
             return;
@@ -316,7 +316,7 @@ public class TutorialDual : MonoBehaviour {
 
         // Offense and defense are always swapped together, so exactly one side is the attacker in
         // every turn.
-        if ((int)GetOffense() == (int)OFF_DEF.PLAYER)        {   SetOffense(OFF_DEF.OPPONENT);   SetDefense(OFF_DEF.PLAYER);   }
+        if (GetOffense() == (int)OFF_DEF.PLAYER)        {   SetOffense(OFF_DEF.OPPONENT);   SetDefense(OFF_DEF.PLAYER);   }
         else           { if (GetOffense() == OFF_DEF.OPPONENT){   SetOffense(OFF_DEF.PLAYER);   SetDefense(OFF_DEF.OPPONENT);  }   }
 
 
@@ -334,7 +334,7 @@ public class TutorialDual : MonoBehaviour {
 
         //최대마나 변화
 
-        if ((int)GetOffense() == (int)OFF_DEF.PLAYER)
+        if (GetOffense() == (int)OFF_DEF.PLAYER)
         {
             // The base mana is restored from Registry before the offered mana is set, so the
             // turn's allowance starts from the same base each time.
@@ -416,7 +416,7 @@ public class TutorialDual : MonoBehaviour {
         int hand_count = 0;
         int field_count = 0;
 
-        if ((int)GetOffense() == (int)OFF_DEF.PLAYER)
+        if (GetOffense() == (int)OFF_DEF.PLAYER)
         {
             lib_count = _lib_Player.GetShuffleCount();    hand_count = _lib_Player.GetHandCount();     field_count = _lib_Player.GetFieldCount();        
             // A side with no cards left in deck, hand or field loses when its draw phase starts. A
@@ -450,7 +450,7 @@ public class TutorialDual : MonoBehaviour {
 
         InitDrop();
 
-        if ((int)GetOffense() == (int)OFF_DEF.PLAYER)
+        if (GetOffense() == (int)OFF_DEF.PLAYER)
         {
             // With 6 or more cards in hand, the player must discard before drawing. Every hand
             // card glows as a candidate, and the warning is shown.
@@ -500,7 +500,7 @@ public class TutorialDual : MonoBehaviour {
         {
             return;
         }
-        if((int)GetOffense() == (int)OFF_DEF.PLAYER)
+        if(GetOffense() == (int)OFF_DEF.PLAYER)
         {
             
             // A player with fewer than 6 cards and no drag in progress skips the discard. The two
@@ -552,7 +552,7 @@ public class TutorialDual : MonoBehaviour {
     
     public void DoDrawPhase()
     {
-        if((int)GetOffense() == (int)OFF_DEF.PLAYER)
+        if(GetOffense() == (int)OFF_DEF.PLAYER)
         {
             // Drawing from an empty deck is skipped, not treated as a loss. The loss check is made
             // earlier, in InitPhase_Draw_First.
@@ -578,7 +578,7 @@ public class TutorialDual : MonoBehaviour {
     
     public void InputDrop()
     {
-        if((int)GetOffense() == (int)OFF_DEF.PLAYER)
+        if(GetOffense() == (int)OFF_DEF.PLAYER)
         {
             // A press or release while the card view is open is ignored, so closing the view does
             // not start or finish a drop.
@@ -663,7 +663,7 @@ public class TutorialDual : MonoBehaviour {
     //싹 지우고 .. 
     public void InitTurnPhaseBefore()
     {
-        if((int)GetOffense() == (int)OFF_DEF.PLAYER)
+        if(GetOffense() == (int)OFF_DEF.PLAYER)
         {
             // At the start of a new turn, cards that attacked last turn have their after-attack
             // sleep applied for the side that was attacking. Defense lines are cleared on the
@@ -704,7 +704,7 @@ public class TutorialDual : MonoBehaviour {
     public void InitTurnAfter()
     {
 
-        if((int)GetOffense() == (int)OFF_DEF.PLAYER)
+        if(GetOffense() == (int)OFF_DEF.PLAYER)
         {    
             _lib_Player.CheckSleepOff();
         }
@@ -754,7 +754,7 @@ public class TutorialDual : MonoBehaviour {
     {
         yield return new WaitForSeconds(0.5f);
         
-        if((int)GetOffense() == (int)OFF_DEF.PLAYER)
+        if(GetOffense() == (int)OFF_DEF.PLAYER)
         {
             SetPhase(TURNPHASE.TP_RELEASE);
         }
@@ -931,7 +931,7 @@ public class TutorialDual : MonoBehaviour {
         _cardview_Input = true;
 	    
 	    bool able = false;
-	     if((int)GetOffense() == (int)OFF_DEF.PLAYER) {  if(GetPhase() == TURNPHASE.TP_RELEASE) {    
+	     if(GetOffense() == (int)OFF_DEF.PLAYER) {  if(GetPhase() == TURNPHASE.TP_RELEASE) {    
 	         
 	         GameObject card = _lib_Player.GetCardObject(uniq); if(card != null) {   if(card.GetComponent<Card>().Index == index) { if(_lib_Player.SearchHand(uniq)) {
                   int manacount = Registry._cardinfo.GetCost(index);
@@ -1977,7 +1977,7 @@ public class TutorialDual : MonoBehaviour {
 ////////////////////////공격관련
 	public void Process_Attack()
 	{
-	    if((int)GetOffense() == (int)OFF_DEF.PLAYER)
+	    if(GetOffense() == (int)OFF_DEF.PLAYER)
 	    {
 	    }
 	    
@@ -2019,7 +2019,7 @@ public class TutorialDual : MonoBehaviour {
 		    
 		    if(exist == false) { _attack_list.Add(_attack_Field_Card.GetComponent<Card>().Unique);}
 		
-		if((int)GetOffense() == (int)OFF_DEF.PLAYER)  {
+		if(GetOffense() == (int)OFF_DEF.PLAYER)  {
 		    _lib_Player.Attack_Select_Glow_Off(_attack_Field_Card.GetComponent<Card>().Unique);
 		    _lib_Player.AttackLineView(_attack_Field_Card.GetComponent<Card>().Unique);
 		}
@@ -2059,7 +2059,7 @@ public class TutorialDual : MonoBehaviour {
         // A cancel is refused unless the tutorial stage currently allows it.
         if (!TutorialStage.getInstance().GetAttackCancel())  return;
 
-		if((int)GetOffense() == (int)OFF_DEF.PLAYER){
+		if(GetOffense() == (int)OFF_DEF.PLAYER){
             int uniq =  _attack_Field_Card.GetComponent<Card>().Unique;
             int index =  _attack_Field_Card.GetComponent<Card>().Index;
 
@@ -2127,7 +2127,7 @@ public class TutorialDual : MonoBehaviour {
                     _attack_list.Add(cardobj.GetComponent<Card>().Unique);
                     send_attack_uniq[count] = cardobj.GetComponent<Card>().Unique;  count++;
 
-                    if ((int)GetOffense() == (int)OFF_DEF.PLAYER) {
+                    if (GetOffense() == (int)OFF_DEF.PLAYER) {
                         _lib_Player.Attack_Select_Glow_Off(cardobj.GetComponent<Card>().Unique);
                         _lib_Player.AttackLineView(cardobj.GetComponent<Card>().Unique);
                     }
@@ -2162,7 +2162,7 @@ public class TutorialDual : MonoBehaviour {
 	
 	
 //드래그
-	public void InputAttack() {	if((int)GetOffense() == (int)OFF_DEF.PLAYER) { if(Input.GetMouseButtonDown(0) && _cardview_Input == false) {  BeginInputAttack();	}
+	public void InputAttack() {	if(GetOffense() == (int)OFF_DEF.PLAYER) { if(Input.GetMouseButtonDown(0) && _cardview_Input == false) {  BeginInputAttack();	}
 	                                                                else if(Input.GetMouseButtonUp(0) && _cardview_Input == false) {  EndInputAttack();		}    }									     }
 	
 	private bool _attack_click = false;
@@ -2225,7 +2225,7 @@ public class TutorialDual : MonoBehaviour {
 	    
 	    BattleLog(BATTLELOG.BATTLELOG_ATTACKSTART, string.Empty);
 
-        if ((int)GetOffense() == (int)OFF_DEF.PLAYER)
+        if (GetOffense() == (int)OFF_DEF.PLAYER)
         {
             
             _lib_Player.OffGlow();   
@@ -2281,7 +2281,7 @@ public class TutorialDual : MonoBehaviour {
 
 
 
-        if ((int)GetOffense() == (int)OFF_DEF.PLAYER)
+        if (GetOffense() == (int)OFF_DEF.PLAYER)
         {   attack_manager = _lib_Player;  defense_manager = _lib_Opp;}
         else                                   {   attack_manager = _lib_Opp;    defense_manager = _lib_Player;  }
         
@@ -2380,7 +2380,7 @@ public class TutorialDual : MonoBehaviour {
                                                                         // The avatar hit effect is played on the side under
                                                                         // attack. Its end calls AvatarAttackEndNext, which
                                                                         // resumes the battle.
-                                                                        if((int)GetOffense() == (int)OFF_DEF.PLAYER) {   stage.AvatarUI_effect(true); }
+                                                                        if(GetOffense() == (int)OFF_DEF.PLAYER) {   stage.AvatarUI_effect(true); }
                                                                         else                       { stage.AvatarUI_effect(false); }}  break;    }
                                           
                 // The attacker's strike plays first, then BP_DEF_2 for the blocker's strike back.
@@ -2449,7 +2449,7 @@ public class TutorialDual : MonoBehaviour {
         // Only the defending side's HP is checked, since only it can lose HP in battle. If the
         // opponent is at 0 or below, the player wins (positive _uid). Otherwise the player loses
         // (negative _uid).
-        if((int)GetDefense() == (int)OFF_DEF.PLAYER)                {   if(_lib_Player.GetHp() <= 0) { temp = true; check_count = 0; }   }
+        if(GetDefense() == (int)OFF_DEF.PLAYER)                {   if(_lib_Player.GetHp() <= 0) { temp = true; check_count = 0; }   }
         else                                                        {   if(_lib_Opp.GetHp()    <= 0) { temp = true; check_count = 1; }   }
         
         if(temp) {   SetPhase(TURNPHASE.TP_NONE); TutorialStage stage =  TutorialStage.getInstance();
@@ -2521,7 +2521,7 @@ public class TutorialDual : MonoBehaviour {
 		    else if(GetBPState() == BATTLEPHASE.BP_ATT_DIE) {
 		        
 		        TutorialLib defenselib = null;
-		        if((int)GetOffense() == (int)OFF_DEF.PLAYER)    { defenselib = _lib_Opp;}
+		        if(GetOffense() == (int)OFF_DEF.PLAYER)    { defenselib = _lib_Opp;}
 		        else                                   { defenselib = _lib_Player; }
 
 		        // When the attacker dies, the defense lines of all its remaining blockers are
@@ -2718,7 +2718,7 @@ public class TutorialDual : MonoBehaviour {
 	private bool _defense_UX = false;
 
 	public void Process_Defense()	{
-	    if((int)GetDefense() == (int)OFF_DEF.PLAYER) {
+	    if(GetDefense() == (int)OFF_DEF.PLAYER) {
 	    }
 	    else if(GetDefense() == OFF_DEF.OPPONENT)    {
 	        
@@ -2743,7 +2743,7 @@ public class TutorialDual : MonoBehaviour {
 	/// </summary>
 	public void SlideDefense() {
 		
-			if((int)GetDefense() == (int)OFF_DEF.PLAYER){
+			if(GetDefense() == (int)OFF_DEF.PLAYER){
                 int def_uniq = _defense_slide_other.GetComponent<Card>().Unique;
                 int bost_uniq = _defense_Field_Card.GetComponent<Card>().Unique;
 
@@ -2821,7 +2821,7 @@ public class TutorialDual : MonoBehaviour {
 	
 	//드래그
 	public void InputDefense() {
-	    if((int)GetDefense() == (int)OFF_DEF.PLAYER) {
+	    if(GetDefense() == (int)OFF_DEF.PLAYER) {
 	     if(Input.GetMouseButtonDown(0) && _cardview_Input == false) {   BeginInputDefense();	    }
 		 else if(Input.GetMouseButtonUp(0) && _cardview_Input == false) { UpDefenseInput();       }
 		 
@@ -2915,7 +2915,7 @@ public class TutorialDual : MonoBehaviour {
         _lib_Player.OffAllGlow(); _lib_Opp.OffAllGlow();
         _lib_Player.HandAllGlowOff();
 
-        if ((int)GetDefense() == (int)OFF_DEF.PLAYER)
+        if (GetDefense() == (int)OFF_DEF.PLAYER)
         {
             InitDefenseInput();
             // With no attackers, or no card able to block, defense passes by itself after 1 s.
@@ -2965,7 +2965,7 @@ public class TutorialDual : MonoBehaviour {
 	
 	public void Process_Release()
 	{
-	    if((int)GetOffense() == (int)OFF_DEF.PLAYER)
+	    if(GetOffense() == (int)OFF_DEF.PLAYER)
 	 {  
 	 }
 	    
@@ -3001,7 +3001,7 @@ public class TutorialDual : MonoBehaviour {
 	        // and it skips the ability step.
 	        if(offer_card.MoveEnd && offer_card.Index == 9000)
 	        {
-	            if((int)GetOffense() == (int)OFF_DEF.PLAYER)   {  _lib_Player.SetOfferMana(1);  _lib_Player.ManaCardEffect(offer_card.Unique);  }
+	            if(GetOffense() == (int)OFF_DEF.PLAYER)   {  _lib_Player.SetOfferMana(1);  _lib_Player.ManaCardEffect(offer_card.Unique);  }
 	            else if(GetOffense() == OFF_DEF.OPPONENT)       {  _lib_Opp.SetOfferMana(1);     _lib_Opp.ManaCardEffect(offer_card.Unique);     }
 	            mana_card = true;
 	        }
@@ -3017,7 +3017,7 @@ public class TutorialDual : MonoBehaviour {
 
 	            if(!mana_card)
 	            {
-	                if((int)GetOffense() == (int)OFF_DEF.PLAYER)
+	                if(GetOffense() == (int)OFF_DEF.PLAYER)
 	                {
 	                    if(ability_turn) { CheckActiveAbility(); }
 	                    else             { TryFirstTurnAbilityOut(); }
@@ -3037,7 +3037,7 @@ public class TutorialDual : MonoBehaviour {
 	                else
 	                {
 	                    if(GetOffense() == OFF_DEF.OPPONENT)                   { ActiveSkill_AutoProcess_ByAI(); }
-	                    else if((int)GetOffense() == (int)OFF_DEF.PLAYER)      { ActiveSkill_AutoProcess(); }
+	                    else if(GetOffense() == (int)OFF_DEF.PLAYER)      { ActiveSkill_AutoProcess(); }
 	                }
 	            }
 	            else
@@ -3048,7 +3048,7 @@ public class TutorialDual : MonoBehaviour {
 	            _input_possible = true;
 
 	            // The tutorial's field callback fires once, after a player card lands.
-	            if((int)GetOffense() == (int)OFF_DEF.PLAYER && _lib_Player.drawFieldCallBackFun != null)
+	            if(GetOffense() == (int)OFF_DEF.PLAYER && _lib_Player.drawFieldCallBackFun != null)
 	            {
 	                _lib_Player.drawFieldCallBackFun();
 	                _lib_Player.drawFieldCallBackFun = null;
@@ -3065,7 +3065,7 @@ public class TutorialDual : MonoBehaviour {
 	    TutorialStage stg = TutorialStage.getInstance();
 	    BattleLog(BATTLELOG.BATTLELOG_RELEASESTART, string.Empty);
 
-        if((int)GetOffense() == (int)OFF_DEF.PLAYER)	{
+        if(GetOffense() == (int)OFF_DEF.PLAYER)	{
             
 
             stg.NextButtonView(true);
@@ -3120,7 +3120,7 @@ public class TutorialDual : MonoBehaviour {
                                             // The field limit is 7 for both sides. For the
                                             // opponent, a full field also resets the AI and moves
                                             // on to attack.
-                                            if( (int)GetOffense() == (int)OFF_DEF.PLAYER)             {    if(_lib_Player.GetFieldCount() >= 7)  temp = true;   }
+                                            if(GetOffense() == (int)OFF_DEF.PLAYER)             {    if(_lib_Player.GetFieldCount() >= 7)  temp = true;   }
 			                                else if(GetOffense() == OFF_DEF.OPPONENT)             { if(_lib_Opp.GetFieldCount() >= 7) {   TutorialScene._t_manager._ai.IsThinking = false;
                                                                                                                                         TutorialScene._t_manager._ai.TurnOver   = false; 
                                                                                                                                     SetPhase(TURNPHASE.TP_ATTCK);temp = true; } }
@@ -3195,7 +3195,7 @@ public class TutorialDual : MonoBehaviour {
 	public void ReleaseAfter() {
 
 	    
-		if((int)GetOffense() == (int)OFF_DEF.PLAYER) {
+		if(GetOffense() == (int)OFF_DEF.PLAYER) {
 	        _lib_Player.SetSleepCard(_offer_hand_card.GetComponent<Card>().Unique, true);
 		}
 		else if(GetOffense() == OFF_DEF.OPPONENT) {
@@ -3203,7 +3203,7 @@ public class TutorialDual : MonoBehaviour {
 		}
 		InitInputRelease();
            
-		if((int)GetOffense() == (int)OFF_DEF.PLAYER)
+		if(GetOffense() == (int)OFF_DEF.PLAYER)
 		{
 		    if(!CheckFieldFull())
             {
@@ -3243,7 +3243,7 @@ public class TutorialDual : MonoBehaviour {
 	
 	public void BuffDoIt_After()
 	{ if(_buff_After == true) {
-		if((int)GetOffense() == (int)OFF_DEF.PLAYER) {
+		if(GetOffense() == (int)OFF_DEF.PLAYER) {
 		    // When no target could be chosen, type 2 and type 3 cards are removed. In every other
 		    // case the released card is put to sleep.
 		    if(_select_Temp_Count == true) {
@@ -3261,7 +3261,7 @@ public class TutorialDual : MonoBehaviour {
 		}
 		InitInputRelease();
         
-        if((int)GetOffense() == (int)OFF_DEF.PLAYER)
+        if(GetOffense() == (int)OFF_DEF.PLAYER)
 		{
 		    if(!CheckFieldFull())
             {
@@ -3303,7 +3303,7 @@ public class TutorialDual : MonoBehaviour {
         
         // HP is checked after every release, because abilities can reduce the defending avatar's
         // HP. A win or loss ends the duel with the same codes as battle.
-        if((int)GetDefense() == (int)OFF_DEF.PLAYER)                {   if(_lib_Player.GetHp() <= 0) { temp = true; check_count = 0; }   }
+        if(GetDefense() == (int)OFF_DEF.PLAYER)                {   if(_lib_Player.GetHp() <= 0) { temp = true; check_count = 0; }   }
         else                                                        {   if(_lib_Opp.GetHp()    <= 0) { temp = true; check_count = 1; }   }
         
         if(temp) {   SetPhase(TURNPHASE.TP_NONE); TutorialStage stage =  TutorialStage.getInstance();
@@ -3348,7 +3348,7 @@ public class TutorialDual : MonoBehaviour {
 
 
 
-	    if((int)GetOffense() == (int)OFF_DEF.PLAYER)            {
+	    if(GetOffense() == (int)OFF_DEF.PLAYER)            {
 		    if(!_buff_Mode){
                 if(Input.GetMouseButtonDown(0) && _cardview_Input == false) { BeganPosition(); }
 			    else if(Input.GetMouseButtonUp(0) && _cardview_Input == false) {  EndPosition(); }

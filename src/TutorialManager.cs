@@ -140,9 +140,9 @@ public class TutorialManager : MonoBehaviour
 		{
 			foreach(Transform tr in gob.GetComponentsInChildren<Transform>())
 			{
-				if( ((Transform)tr).gameObject.renderer != null)
+				if(tr.gameObject.renderer != null)
 				{
-					foreach(Material m in ((Transform)tr).gameObject.renderer.materials)
+					foreach(Material m in tr.gameObject.renderer.materials)
 					{
 						string shadername	= m.shader.name;
 						Shader find_shader	= Shader.Find(shadername);
@@ -552,54 +552,54 @@ public class TutorialManager : MonoBehaviour
 		// that number.
 		Vector2 empty_Value = new Vector2(0.75f, 0f);
 		
-		for(int j = 0; j < ((Transform)gob.transform).renderer.materials.Length; j++)
+		for(int j = 0; j < gob.transform.renderer.materials.Length; j++)
 		{
 			// Grade and type are the same for every material but are fetched again each pass.
 			int curgrade = Registry._cardinfo.GetGrade(index);
 			int curType  = Registry._cardinfo.GetType(index);
 			
 			//def 값 세팅
-			if(((Transform)gob.transform).renderer.materials[j].name == "DefValue_Label_mat (Instance)")
+			if(gob.transform.renderer.materials[j].name == "DefValue_Label_mat (Instance)")
 			{
 				// Attack and defence are shown only for type 1; the value is used directly as an
 				// index into the offset table, so it must lie within that table.
 				if(curType == 1)
 				{
-					((Transform)gob.transform).renderer.materials[j].mainTextureOffset = Registry._defValue[Registry._cardinfo.GetDef(index)];
+                    gob.transform.renderer.materials[j].mainTextureOffset = Registry._defValue[Registry._cardinfo.GetDef(index)];
 				}
 				else
 				{
-					((Transform)gob.transform).renderer.materials[j].mainTextureOffset = empty_Value;	
+                    gob.transform.renderer.materials[j].mainTextureOffset = empty_Value;	
 				}
 			}
 			//att 값 세팅
-			else if(((Transform)gob.transform).renderer.materials[j].name == "AttValue_Label_mat (Instance)")
+			else if(gob.transform.renderer.materials[j].name == "AttValue_Label_mat (Instance)")
 			{
 				if(curType == 1)
 				{
-					((Transform)gob.transform).renderer.materials[j].mainTextureOffset = Registry._attValue[Registry._cardinfo.GetAtt(index)];
+                    gob.transform.renderer.materials[j].mainTextureOffset = Registry._attValue[Registry._cardinfo.GetAtt(index)];
 				}
 				else
 				{
-					((Transform)gob.transform).renderer.materials[j].mainTextureOffset = empty_Value;	
+                    gob.transform.renderer.materials[j].mainTextureOffset = empty_Value;	
 				}
 			}
 			//cost shader value 세팅
-			else if(((Transform)gob.transform).renderer.materials[j].name == "ManaValue_Label_mat (Instance)")
+			else if(gob.transform.renderer.materials[j].name == "ManaValue_Label_mat (Instance)")
 			{
 				// Type 4 shows no cost; every other type indexes the mana offset table with its
 				// cost.
 				if(curType == 4)
 				{
-					((Transform)gob.transform).renderer.materials[j].mainTextureOffset = empty_Value;
+                    gob.transform.renderer.materials[j].mainTextureOffset = empty_Value;
 				}
 				else
 				{
-					((Transform)gob.transform).renderer.materials[j].mainTextureOffset = Registry._manaValue[Registry._cardinfo.GetCost(index)];	
+                    gob.transform.renderer.materials[j].mainTextureOffset = Registry._manaValue[Registry._cardinfo.GetCost(index)];	
 				}
 			}
 			//card type image 세팅
-			else if(((Transform)gob.transform).renderer.materials[j].name == "Creature_mat (Instance)")
+			else if(gob.transform.renderer.materials[j].name == "Creature_mat (Instance)")
 			{
 				string cardtype_name = string.Empty;
 				if(!Registry._assetBundleMode)
@@ -639,29 +639,29 @@ public class TutorialManager : MonoBehaviour
 				
 				if(card_type_Tex != null)
 				{
-					((Transform)gob.transform).renderer.materials[j].mainTexture = card_type_Tex;	
+                    gob.transform.renderer.materials[j].mainTexture = card_type_Tex;	
 				}
 			}			
 			//card image 세팅
-			else if(((Transform)gob.transform).renderer.materials[j].name == "Card_Illust_mat (Instance)")
+			else if(gob.transform.renderer.materials[j].name == "Card_Illust_mat (Instance)")
 			{
 				if(Registry._assetBundleMode)
 				{
 					string image_name = Registry._cardinfo.GetImage(index);
 					
 					Texture card_image_Tex = Registry._CardTexture.Load(image_name, typeof(Texture)) as Texture;
-					((Transform)gob.transform).renderer.materials[j].mainTexture = card_image_Tex;
+                    gob.transform.renderer.materials[j].mainTexture = card_image_Tex;
 				}
 				else
 				{
 					string image_name = "Textures/Card/" + Registry._cardinfo.GetImage(index);
 					
 					Texture card_image_Tex = Resources.Load(image_name) as Texture;
-					((Transform)gob.transform).renderer.materials[j].mainTexture = card_image_Tex;
+                    gob.transform.renderer.materials[j].mainTexture = card_image_Tex;
 				}
 			}
 			//grade 세팅
-			else if(((Transform)gob.transform).renderer.materials[j].name == "CardSmall_Border_mat (Instance)")
+			else if(gob.transform.renderer.materials[j].name == "CardSmall_Border_mat (Instance)")
 			{
 				string cardgrade_name = string.Empty;
 				if(!Registry._assetBundleMode)
@@ -754,12 +754,12 @@ public class TutorialManager : MonoBehaviour
 				if(Registry._assetBundleMode)
 				{
 					Texture card_grade_Tex = Registry._BattleRes.Load(cardgrade_name, typeof(Texture)) as Texture;
-					((Transform)gob.transform).renderer.materials[j].mainTexture = card_grade_Tex;
+                    gob.transform.renderer.materials[j].mainTexture = card_grade_Tex;
 				}
 				else
 				{
 					Texture card_grade_Tex = Resources.Load(cardgrade_name) as Texture;
-					((Transform)gob.transform).renderer.materials[j].mainTexture = card_grade_Tex;
+                    gob.transform.renderer.materials[j].mainTexture = card_grade_Tex;
 				}
 			}
 		}		

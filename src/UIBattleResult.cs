@@ -307,7 +307,7 @@ public class UIBattleResult : MonoBehaviour
             _gauge_ExpLabel.GetComponent<UILabel>().text = gaugeLabel;
             // Fraction of the current level's maximum, e.g. 150 / 600 gives 0.25. If GetMaxExp
             // returns 0, the float division gives Infinity or NaN rather than throwing.
-            float fill_gauge = (float)curheCheck / (float)hlCheck;
+            float fill_gauge = curheCheck / (float)hlCheck;
             _gauge_Exp.GetComponent<UISprite>().fillAmount = fill_gauge;
 
             if (curhlCheck != curhlCheckAfterCompair)

@@ -124,7 +124,7 @@ public class UIHeroView : MonoBehaviour
         _hero_guageExp_Label.GetComponent<UILabel>().text = strexp;
         // Fill from 0 to 1, e.g. 30 of 120 exp gives 0.25. A max exp of 0 gives infinity or NaN
         // with float division, not an exception.
-        float expdegree = (float)exp / (float)tot_exp;
+        float expdegree = exp / (float)tot_exp;
         _hero_guageExp.GetComponent<UISprite>().fillAmount = expdegree;
     }
 

@@ -96,8 +96,8 @@ public class UIManager : MonoBehaviour {
 		// Each factor is the device size divided by the reference layout size. With a reference
 		// width of 1280 on a 1920-pixel screen, _width_Scale is 1.5. Width and height are scaled
 		// separately, so the aspect ratio is not kept.
-		_width_Scale = (float)Screen.width / (float)Registry._screen_Width;
-		_height_Scale = (float)Screen.height / (float)Registry._screen_Height;
+		_width_Scale = Screen.width / (float)Registry._screen_Width;
+		_height_Scale = Screen.height / (float)Registry._screen_Height;
 
 		_disable = GameObject.Find("/UI/UIDisable");
 		_visible = GameObject.Find("/UI/UIVisible");

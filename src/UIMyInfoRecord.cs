@@ -123,7 +123,7 @@ public class UIMyInfoRecord : MonoBehaviour
         // Skipping the division when the total is zero avoids 0/0. The percentage is truncated,
         // not rounded: 2 wins of 3 games gives 66, not 67.
         if (rank_total != 0 && rank_win != 0)
-            rank_rate = (int)(((float)rank_win / (float)rank_total) * 100);
+            rank_rate = (int)((rank_win / (float)rank_total) * 100);
 
         //Plunder
         int plunder_win = Registry._playerInfo.GetPlayerPveWin();
@@ -134,7 +134,7 @@ public class UIMyInfoRecord : MonoBehaviour
         int plunder_total = plunder_win + plunder_lose + plunder_draw;
         int plunder_rate = 0;
         if (plunder_total != 0 && plunder_win != 0)
-            plunder_rate = (int)(((float)plunder_win / (float)plunder_total) * 100);
+            plunder_rate = (int)((plunder_win / (float)plunder_total) * 100);
 
         //Over
         int over_win = rank_win + plunder_win;
@@ -143,7 +143,7 @@ public class UIMyInfoRecord : MonoBehaviour
         int over_total = over_win + over_lose + over_draw;
         float over_rate = 0;
         if (over_total != 0 && over_win != 0)
-            over_rate = (int)(((float)over_win / (float)over_total) * 100);
+            over_rate = (int)((over_win / (float)over_total) * 100);
 
         _rank_win_Label.GetComponent<UILabel>().text = rank_win.ToString();
         _rank_lose_Label.GetComponent<UILabel>().text = rank_lose.ToString();

@@ -3,6 +3,6 @@
 /// </summary>
 public enum UITextKey
 {
-	UT_Stone = (int)UITextIndex.STONE,
-	UT_Grade = (int)UITextIndex.RESULT_GRADE,
+	UT_Stone = UITextIndex.STONE,
+	UT_Grade = UITextIndex.RESULT_GRADE,
 }

@@ -29,7 +29,7 @@ public class UITutorial : MonoBehaviour
         _max_tutoial        = 0;
         _cur_tutorial_page  = 0;
 
-        for (int i = 0; i < (int)5; ++i)
+        for (int i = 0; i < 5; ++i)
         {
             _spr_Page[i] = null;
             _spr_Tuto[i] = null;

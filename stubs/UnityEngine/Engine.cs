@@ -503,7 +503,7 @@ namespace UnityEngine
 			if (s_frame == 0) return;
 			foreach (Coroutine co in s_coroutines.ToArray())
 			{
-				if (co.m_done || co.m_wait != (object)done) continue;
+				if (co.m_done || co.m_wait != done) continue;
 				MonoBehaviour mb = co.m_owner;
 				if (mb.m_destroyed || !mb.m_gameObject.activeInHierarchy) continue;
 				if (Ready(co)) Advance(co);

@@ -71,8 +71,8 @@ public class AbilityTable : MonoBehaviour
                 // Splitting on '\r' as well as '\t' strips the carriage return that CRLF line
                 // endings leave on each line. RemoveEmptyEntries also drops empty cells, so a
                 // blank cell moves every later column one place left.
-                string pPhonemiddleString = "\r\t";
-                string[] tokens = line.Split( pPhonemiddleString.ToCharArray(), StringSplitOptions.RemoveEmptyEntries );
+                string delimiters = "\r\t";
+                string[] tokens = line.Split( delimiters.ToCharArray(), StringSplitOptions.RemoveEmptyEntries );
                 
                 AbilityData sAbilityData = new AbilityData();
                 // A row needs at least 18 cells, or indexing the tokens throws. A cell that fails
@@ -135,8 +135,8 @@ public class AbilityTable : MonoBehaviour
             
             if( lineNum == 1 ) continue;
             
-            string pPhonemiddleString = "\r\t";
-            string[] tokens = line.Split( pPhonemiddleString.ToCharArray(), StringSplitOptions.RemoveEmptyEntries );
+            string delimiters = "\r\t";
+            string[] tokens = line.Split( delimiters.ToCharArray(), StringSplitOptions.RemoveEmptyEntries );
             
             AbilityData sAbilityData = new AbilityData();
             int.TryParse(tokens[0], out sAbilityData.index_); 
@@ -229,9 +229,9 @@ public class AbilityTable : MonoBehaviour
                 // The first line is the column header row.
                 if( lineNum == 1 ) continue;
                 
-                string pPhonemiddleString = "\r\t";
+                string delimiters = "\r\t";
                 // Each row needs at least two non-empty cells: an index and a name.
-                string[] tokens = line.Split( pPhonemiddleString.ToCharArray(), StringSplitOptions.RemoveEmptyEntries );
+                string[] tokens = line.Split( delimiters.ToCharArray(), StringSplitOptions.RemoveEmptyEntries );
                 
                 PassiveItem sPassiveItem = new PassiveItem();
                 int.TryParse(tokens[0], out sPassiveItem._index);
@@ -268,8 +268,8 @@ public class AbilityTable : MonoBehaviour
             
             if( lineNum == 1 ) continue;
             
-            string pPhonemiddleString = "\r\t";
-            string[] tokens = line.Split( pPhonemiddleString.ToCharArray(), StringSplitOptions.RemoveEmptyEntries );
+            string delimiters = "\r\t";
+            string[] tokens = line.Split( delimiters.ToCharArray(), StringSplitOptions.RemoveEmptyEntries );
             
             PassiveItem sPassiveItem = new PassiveItem();
             int.TryParse(tokens[0], out sPassiveItem._index);

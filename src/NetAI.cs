@@ -554,9 +554,8 @@ public class NetAI : MonoBehaviour
     }
     /// <summary>
     /// Flying attackers can only be met by flying or anti-air creatures. The lower the risk, the
-    /// stricter the stat check for blocking. Emergency blocks with no check at all. A defender is
-    /// not re-checked for IsBlock after SetBlock starts, so it can be assigned to more than one
-    /// flier within this frame.
+    /// stricter the stat check for blocking. Emergency blocks with no check at all. Each flier takes
+    /// the first defender that qualifies.
     /// </summary>
     IEnumerator CheckFlyingBlock(bool dead_block, bool group_block, bool sacrificed_block)
     {

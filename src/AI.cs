@@ -75,8 +75,6 @@ public class AI : MonoBehaviour {
     public ArrayList release_card_equip_;
     public ArrayList release_card_mana_;
 
-    private static Dictionary<string, int> lc;
-	
 	public void InitAI()
 	{
         release_card_creature_ = new ArrayList();

@@ -73,8 +73,8 @@ public class AddFlying_AtkUpEquip : MonoBehaviour {
                 // doLib. The parent must carry a CardLibrary, or GetComponent returns null and the
                 // call throws.
                 var lib = this.transform.parent.GetComponent<CardLibrary>();
-                var ti = transform.GetComponent<Card>().Unique;
-                transform.GetComponent<Card>().SetLoopEffect(lib.EffectPlayLoop(ti, "shieldup_loop"));
+                var selfUniq = transform.GetComponent<Card>().Unique;
+                transform.GetComponent<Card>().SetLoopEffect(lib.EffectPlayLoop(selfUniq, "shieldup_loop"));
 
             }
             else
@@ -130,8 +130,8 @@ public class AddFlying_AtkUpEquip : MonoBehaviour {
                 string effname = Registry._effectinfo.GetEffectLoopName(effectindex);
                 selectCard.GetComponent<Card>().SetLoopEffect(doLib.EffectPlayLoop(uniqindex, effname));
                 var lib = this.transform.parent.GetComponent<TutorialLib>();
-                var ti = transform.GetComponent<Card>().Unique;
-                transform.GetComponent<Card>().SetLoopEffect(lib.EffectPlayLoop(ti, "shieldup_loop"));
+                var selfUniq = transform.GetComponent<Card>().Unique;
+                transform.GetComponent<Card>().SetLoopEffect(lib.EffectPlayLoop(selfUniq, "shieldup_loop"));
 
             }
             else
@@ -183,8 +183,8 @@ public class AddFlying_AtkUpEquip : MonoBehaviour {
                 string effname = Registry._effectinfo.GetEffectLoopName(effectindex);
                 selectCard.GetComponent<Card>().SetLoopEffect(doLib.EffectPlayLoop(uniqindex, effname));
                 var lib = this.transform.parent.GetComponent<NetCardLibrary>();
-                var ti = transform.GetComponent<Card>().Unique;
-                transform.GetComponent<Card>().SetLoopEffect(lib.EffectPlayLoop(ti, "shieldup_loop"));
+                var selfUniq = transform.GetComponent<Card>().Unique;
+                transform.GetComponent<Card>().SetLoopEffect(lib.EffectPlayLoop(selfUniq, "shieldup_loop"));
 
             }
             else

@@ -49,14 +49,14 @@ public class BattleField : MonoBehaviour {
 		if(name == "icesunlight")
 			return;
 
-		AniPlay temptest;
-		temptest.index = _field_play_count;
-		temptest.name = name;
-		temptest._target = returnTarget;
+		AniPlay aniplay;
+		aniplay.index = _field_play_count;
+		aniplay.name = name;
+		aniplay._target = returnTarget;
 		
 		// Keys come from a counter that only grows, so two plays of the same clip get separate
 		// entries and each target hears back once.
-		_play_fieldani.Add(temptest.index, temptest);
+		_play_fieldani.Add(aniplay.index, aniplay);
 		_field_play_count++;
 	}
 
@@ -68,10 +68,10 @@ public class BattleField : MonoBehaviour {
 		{
 			foreach (KeyValuePair<int, AniPlay> temp in _play_fieldani)
 			{
-				string aaa = temp.Value.name;
+				string clipname = temp.Value.name;
 				// An entry counts as done once its clip stops playing; a clip replaced by a later
 				// Play call also stops, so its target is notified early.
-				if(!_animation.IsPlaying(aaa))
+				if(!_animation.IsPlaying(clipname))
 				{
 					if(temp.Value._target != null)
 					{

@@ -59,15 +59,15 @@ public class CashTable : MonoBehaviour
 			TextAsset txt = www.assetBundle.Load("CashTables", typeof(TextAsset)) as TextAsset;
 	
 			StringReader sr = new StringReader(txt.text);
-			int porint = 0;
+			int line_no = 0;
 			while(true)
 			{
 				string s = sr.ReadLine();
 				if(s==null) break;
-				porint++;
+				line_no++;
 				
 				// The first line is the column header row.
-				if(porint==1) continue; //타이틀 건너뜀	
+				if(line_no==1) continue; //타이틀 건너뜀	
 					
 				// Carriage returns are split out too, so CRLF files parse; empty fields are
 				// removed, so a blank cell shifts every later column left.
@@ -103,14 +103,14 @@ public class CashTable : MonoBehaviour
 		TextAsset excelData = Resources.Load("DataSheet/CashTables") as TextAsset;
 				
 		StringReader sr = new StringReader(excelData.text);
-		int pcnt = 0;
+		int line_no = 0;
 		while(true)
 		{
 			string s = sr.ReadLine();
 			if(s==null) break;
-			pcnt++;
+			line_no++;
 			
-			if(pcnt==1) continue; //타이틀 건너뜀
+			if(line_no==1) continue; //타이틀 건너뜀
 						
 			string[] words = s.Split("\r\t".ToCharArray(),System.StringSplitOptions.RemoveEmptyEntries);	
 			
@@ -228,14 +228,14 @@ public class CashTable : MonoBehaviour
 			TextAsset txt = www.assetBundle.Load("Enchant", typeof(TextAsset)) as TextAsset;
 	
 			StringReader sr = new StringReader(txt.text);
-			int porint = 0;
+			int line_no = 0;
 			while(true)
 			{
 				string s = sr.ReadLine();
 				if(s==null) break;
-				porint++;
+				line_no++;
 				
-				if(porint==1) continue; //타이틀 건너뜀	
+				if(line_no==1) continue; //타이틀 건너뜀	
 					
 				string[] words = s.Split("\r\t".ToCharArray(),System.StringSplitOptions.RemoveEmptyEntries);	
 				
@@ -264,14 +264,14 @@ public class CashTable : MonoBehaviour
 		TextAsset excelData = Resources.Load("DataSheet/Enchant") as TextAsset;
 				
 		StringReader sr = new StringReader(excelData.text);
-		int pcnt = 0;
+		int line_no = 0;
 		while(true)
 		{
 			string s = sr.ReadLine();
 			if(s==null) break;
-			pcnt++;
+			line_no++;
 			
-			if(pcnt==1) continue; //타이틀 건너뜀
+			if(line_no==1) continue; //타이틀 건너뜀
 						
 			string[] words = s.Split("\r\t".ToCharArray(),System.StringSplitOptions.RemoveEmptyEntries);	
 			

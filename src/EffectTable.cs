@@ -53,14 +53,14 @@ public class EffectTable : MonoBehaviour
 			TextAsset txt = www.assetBundle.Load("EffectTable", typeof(TextAsset)) as TextAsset;
 	
 			StringReader sr = new StringReader(txt.text);
-			int porint = 0;
+			int line_no = 0;
 			while(true)
 			{
 				string s = sr.ReadLine();
 				if(s==null) break;
-				porint++;
+				line_no++;
 				
-				if(porint==1) continue; //타이틀 건너뜀	
+				if(line_no==1) continue; //타이틀 건너뜀	
 					
 				// Blank cells are dropped, so later columns shift; a row with fewer than five
 				// fields throws at the index.

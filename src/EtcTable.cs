@@ -55,14 +55,14 @@ public class EtcTable : MonoBehaviour
 			TextAsset txt = www.assetBundle.Load("ResultValue", typeof(TextAsset)) as TextAsset;
 	
 			StringReader sr = new StringReader(txt.text);
-			int porint = 0;
+			int line_no = 0;
 			while(true)
 			{
 				string s = sr.ReadLine();
 				if(s==null) break;
-				porint++;
+				line_no++;
 				
-				if(porint==1) continue; //타이틀 건너뜀	
+				if(line_no==1) continue; //타이틀 건너뜀	
 					
 				// Eleven fields are read; a row with blank cells shifts values into the wrong
 				// fields or throws on a short row.

@@ -51,14 +51,14 @@ public class InsertCutDetailTable : MonoBehaviour
 			TextAsset txt = www.assetBundle.Load("InsertCutDetailTables", typeof(TextAsset)) as TextAsset;
 
 			StringReader sr = new StringReader(txt.text);
-			int porint = 0;
+			int line_no = 0;
 			while(true)
 			{
 				string s = sr.ReadLine();
 				if(s==null) break;
-				porint++;
+				line_no++;
 				
-				if(porint==1) continue; //타이틀 건너뜀	
+				if(line_no==1) continue; //타이틀 건너뜀	
 					
 				// Removing empty entries means an empty dialogue cell shifts later columns; rows
 				// use the text Null to mark an empty cell instead.

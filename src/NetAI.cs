@@ -36,8 +36,6 @@ public class NetAI : MonoBehaviour
     [HideInInspector]
     public AILevel level_ = AILevel.NORMAL;
 
-    private static Dictionary<string, int> ld;
-
     public BLOCKSTATUS block_status_ = BLOCKSTATUS.Peace;
     //AI Thinking == True 생각하고 있으면 True
     public bool IsThinking
@@ -1003,7 +1001,7 @@ public class NetAI : MonoBehaviour
     private GameObject GetMinDefCardObject(ArrayList arr)
     {
         GameObject mindef = null;
-        int definit = 0;
+        int min_defense = 0;
         foreach (GameObject v in arr)
         {
             Card card_info = v.GetComponent<Card>();
@@ -1012,19 +1010,19 @@ public class NetAI : MonoBehaviour
                 continue;
             }
             int defense = Registry._cardinfo.GetDef(card_info.Index) + card_info.Temp_Defense;
-            // definit == 0 also acts as "nothing picked yet". A card whose total defense is 0
+            // min_defense == 0 also acts as "nothing picked yet". A card whose total defense is 0
             // therefore never becomes the lowest, and the next card replaces it.
-            if (definit == 0)
+            if (min_defense == 0)
             {
                 mindef = v;
-                definit = defense;
+                min_defense = defense;
             }
             else
             {
-                if (definit > defense)
+                if (min_defense > defense)
                 {
                     mindef = v;
-                    definit = defense;
+                    min_defense = defense;
                 }
             }
 

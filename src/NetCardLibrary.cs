@@ -405,8 +405,8 @@ public class NetCardLibrary : MonoBehaviour {
             return;
         }
 
-        GameObject coll = null;
-        if (!_card_lib.TryGetValue(uniq, out coll)) {
+        GameObject card_obj = null;
+        if (!_card_lib.TryGetValue(uniq, out card_obj)) {
             print("library card not found   uniq : " + uniq);
             return;
         }
@@ -419,20 +419,20 @@ public class NetCardLibrary : MonoBehaviour {
         if (_lib_Type == LIBTYPE.LIBTYPE_MINE) {
             // The slot position is read before _hand_count is incremented, so it is the index of
             // the new card.
-            coll.GetComponent<Card>().SetNextPos(Registry._pos_Hand_Player[_hand_count], null);
-            coll.GetComponent<Card>().SetRotation(Registry._rot_Hand_Player[_hand_count]);
+            card_obj.GetComponent<Card>().SetNextPos(Registry._pos_Hand_Player[_hand_count], null);
+            card_obj.GetComponent<Card>().SetRotation(Registry._rot_Hand_Player[_hand_count]);
         }
         else if (_lib_Type == LIBTYPE.LIBTYPE_OPP) {
-            coll.GetComponent<Card>().SetNextPos(Registry._pos_Hand_Opp[_hand_count], null);
+            card_obj.GetComponent<Card>().SetNextPos(Registry._pos_Hand_Opp[_hand_count], null);
         }
 
 
         _hand_count++;
 
         // Passive and active abilities are attached every time a card is drawn.
-        SetPassiveAttach(coll);
+        SetPassiveAttach(card_obj);
 
-        SetActiveSkillAttach(coll);
+        SetActiveSkillAttach(card_obj);
 
     }
 
@@ -485,12 +485,12 @@ public class NetCardLibrary : MonoBehaviour {
     /// </summary>
     public GameObject GetCardObject(int uniq) {
 
-        GameObject coll = null;
-        if (!_card_lib.TryGetValue(uniq, out coll)) {
+        GameObject card_obj = null;
+        if (!_card_lib.TryGetValue(uniq, out card_obj)) {
             print("library card not found    " + uniq + " lib Type : " + _lib_Type);
         }
 
-        return coll;
+        return card_obj;
     }
 
     /// <summary>
@@ -499,12 +499,12 @@ public class NetCardLibrary : MonoBehaviour {
     /// </summary>
     public Card GetCard(int uniq) {
 
-        GameObject coll = null;
-        if (!_card_lib.TryGetValue(uniq, out coll)) {
+        GameObject card_obj = null;
+        if (!_card_lib.TryGetValue(uniq, out card_obj)) {
             print("library card component not found    " + uniq + " lib Type : " + _lib_Type);
         }
 
-        return coll.GetComponent<Card>();
+        return card_obj.GetComponent<Card>();
     }
 
     #endregion
@@ -636,16 +636,16 @@ public class NetCardLibrary : MonoBehaviour {
         
         _die_card.Add(uniq);
 
-        GameObject coll = GetCardObject(uniq);
+        GameObject card_obj = GetCardObject(uniq);
 
-        if (coll != null) {
-            if (coll.GetComponent<Card>().IsBuff) {
-                coll.GetComponent<Card>().DestroyBuffCard();
-                coll.GetComponent<Card>().MemoryBuffCard(0, 0);
+        if (card_obj != null) {
+            if (card_obj.GetComponent<Card>().IsBuff) {
+                card_obj.GetComponent<Card>().DestroyBuffCard();
+                card_obj.GetComponent<Card>().MemoryBuffCard(0, 0);
             }
-            else if (coll.GetComponent<Card>().IsDeBuff) {
-                coll.GetComponent<Card>().DestroyDeBuffCard();
-                coll.GetComponent<Card>().MemoryDeBuffCard(0, 0);
+            else if (card_obj.GetComponent<Card>().IsDeBuff) {
+                card_obj.GetComponent<Card>().DestroyDeBuffCard();
+                card_obj.GetComponent<Card>().MemoryDeBuffCard(0, 0);
             }
         }
     }

@@ -54,11 +54,11 @@ public class NetRecvQueue
                 case 3058:
                     UseGoldResponseLC usegoldres = (UseGoldResponseLC)pack;
 
-                    int uuresult = usegoldres.use_result;
-                    int uurgold = usegoldres.result_gold;
+                    int use_result = usegoldres.use_result;
+                    int result_gold = usegoldres.result_gold;
 
-                    StageNetBattle stage_battle_rusegolde = (StageNetBattle)NetGame._stage.GetCurComponent();
-                    stage_battle_rusegolde.Recv_UseRedrawGold(uuresult, uurgold);
+                    StageNetBattle stage_usegold = (StageNetBattle)NetGame._stage.GetCurComponent();
+                    stage_usegold.Recv_UseRedrawGold(use_result, result_gold);
 
                     break;
                 case 4031:

@@ -183,10 +183,4 @@ public class SoundManager : MonoBehaviour
 			return;
 		audio_sources_[index].Play();
 	}
-	
-	static Dictionary<string, int> lg = new Dictionary<string, int>
-    {
-        {"BGM",     -1}
-        
-    };
 }

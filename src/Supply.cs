@@ -31,15 +31,15 @@ public class Supply : MonoBehaviour {
 			// mana is granted either way.
 			if(doLib.GetHandCount() < 6 && doLib.GetShuffleCount() > 0)
 			{
-				int sc = doLib.Draw(null);
+				int drawn_uniq = doLib.Draw(null);
 				
 				// Outside PvE the drawn card is sent on, looked up by its returned id in the
 				// player library.
 				if(!Registry._enemyInfo._is_PvE)
 				{
-					int index = InGame._gm._dm._lib_Player.GetCardObject(sc).GetComponent<Card>().Index;
+					int index = InGame._gm._dm._lib_Player.GetCardObject(drawn_uniq).GetComponent<Card>().Index;
 					
-					theCurStage.SendNetwork_Draw(index, sc);
+					theCurStage.SendNetwork_Draw(index, drawn_uniq);
 				}
 			}
 			
@@ -80,13 +80,13 @@ public class Supply : MonoBehaviour {
 			if(doLib.GetHandCount() < 6 && doLib.GetShuffleCount() > 0)
 			{
 				// The CardLibrary draw takes (0, true) where the tutorial draw takes null.
-				int sc = doLib.Draw(0, true);
+				int drawn_uniq = doLib.Draw(0, true);
 				
 				if(!Registry._enemyInfo._is_PvE)
 				{
-					int index = InGame._gm._dm._lib_Player.GetCardObject(sc).GetComponent<Card>().Index;
+					int index = InGame._gm._dm._lib_Player.GetCardObject(drawn_uniq).GetComponent<Card>().Index;
 					
-					theCurStage.SendNetwork_Draw(index, sc);
+					theCurStage.SendNetwork_Draw(index, drawn_uniq);
 				}
 			}
 			

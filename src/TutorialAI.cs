@@ -55,8 +55,6 @@ public class TutorialAI : MonoBehaviour
 
     public BLOCKSTATUS block_status_ = BLOCKSTATUS.Peace;
 	
-	private static Dictionary<string, int> le;
-
     void Awake()
     {
     }

@@ -110,7 +110,7 @@ public class TutorialLib : MonoBehaviour {
     /// </summary>
     public int SearchLowCost()
     {
-        int umi = 0;
+        int cheapest_uniq = 0;
         // Size 6 matches the hand array, so every hand card fits.
         int[] temp = new int[6];
         int tcount = 0;
@@ -141,8 +141,8 @@ public class TutorialLib : MonoBehaviour {
             }
         }
         //0번째가 제일 코스트가 싼 카드
-        umi = temp[0];
-        return umi;
+        cheapest_uniq = temp[0];
+        return cheapest_uniq;
     }
     public bool SearchHand(int uniq)
     {
@@ -1018,7 +1018,7 @@ public class TutorialLib : MonoBehaviour {
     {
         bool rtn = false;
         bool attacked = false;
-        bool umi = false;
+        bool highlighted = false;
         int count = 0;
         for (int i = 0; i < _field_count; i++)
         {
@@ -1048,10 +1048,10 @@ public class TutorialLib : MonoBehaviour {
 
         if (count > 0)
         {
-            umi = true;
+            highlighted = true;
         }
 
-        return umi;
+        return highlighted;
     }
 
     public void Defense_Glow_Off()
@@ -1492,20 +1492,20 @@ public class TutorialLib : MonoBehaviour {
         this.RemoveHand(uniq);
         this.AddDie(uniq);
 
-        string a = string.Empty;
+        string side_name = string.Empty;
 
         if (_lib_Type == LIBTYPE.LIBTYPE_PLAYER)
         {
-            a = "Player";
+            side_name = "Player";
         }
         else if (_lib_Type == LIBTYPE.LIBTYPE_OPP)
         {
-            a = "Enemy";
+            side_name = "Enemy";
         }
 
-        string uti = Registry._cardinfo.GetName(GetCardObject(uniq).GetComponent<Card>().Index);
+        string card_name = Registry._cardinfo.GetName(GetCardObject(uniq).GetComponent<Card>().Index);
 
-        this.transform.parent.GetComponent<TutorialDual>().BattleLog(BATTLELOG.BATTLELOG_BEENDESTROY, a, uti, 0);
+        this.transform.parent.GetComponent<TutorialDual>().BattleLog(BATTLELOG.BATTLELOG_BEENDESTROY, side_name, card_name, 0);
 
         EFFECT_CARD mode;
         mode._mode = (int)EM._EFFECT_CARD_MODE.EFFECTCARD_DROP;
@@ -1569,20 +1569,20 @@ public class TutorialLib : MonoBehaviour {
         this.AddDie(uniq);
 
 
-        string a = string.Empty;
+        string side_name = string.Empty;
 
         if (_lib_Type == LIBTYPE.LIBTYPE_PLAYER)
         {
-            a = "Player";
+            side_name = "Player";
         }
         else if (_lib_Type == LIBTYPE.LIBTYPE_OPP)
         {
-            a = "Enemy";
+            side_name = "Enemy";
         }
 
-        string uti = Registry._cardinfo.GetName(GetCardObject(uniq).GetComponent<Card>().Index);
+        string card_name = Registry._cardinfo.GetName(GetCardObject(uniq).GetComponent<Card>().Index);
 
-        this.transform.parent.GetComponent<TutorialDual>().BattleLog(BATTLELOG.BATTLELOG_BEENDESTROY, a, uti, 0);
+        this.transform.parent.GetComponent<TutorialDual>().BattleLog(BATTLELOG.BATTLELOG_BEENDESTROY, side_name, card_name, 0);
 
         EFFECT_CARD mode;
         mode._mode = (int)EM._EFFECT_CARD_MODE.EFFECTCARD_DIE_BATTLE;
@@ -1617,19 +1617,19 @@ public class TutorialLib : MonoBehaviour {
         this.AddDie(uniq);
 
 
-        string a = string.Empty;
+        string side_name = string.Empty;
         if (_lib_Type == LIBTYPE.LIBTYPE_PLAYER)
         {
-            a = "Player";
+            side_name = "Player";
         }
         else if (_lib_Type == LIBTYPE.LIBTYPE_OPP)
         {
-            a = "Enemy";
+            side_name = "Enemy";
         }
 
-        string uti = Registry._cardinfo.GetName(GetCardObject(uniq).GetComponent<Card>().Index);
+        string card_name = Registry._cardinfo.GetName(GetCardObject(uniq).GetComponent<Card>().Index);
 
-        this.transform.parent.GetComponent<TutorialDual>().BattleLog(BATTLELOG.BATTLELOG_BEENDESTROY, a, uti, 0);
+        this.transform.parent.GetComponent<TutorialDual>().BattleLog(BATTLELOG.BATTLELOG_BEENDESTROY, side_name, card_name, 0);
 
         EFFECT_CARD mode;
         mode._mode = (int)EM._EFFECT_CARD_MODE.EFFECTCARD_DIE;
@@ -1854,7 +1854,7 @@ public class TutorialLib : MonoBehaviour {
     //
     public bool BuffFieldCount(bool mine = true)
     {
-        bool umi = false;
+        bool has_target = false;
         if (mine == true) //내 필드가 있는지 확인
         {
             // With exactly one card, which is taken to be the source itself, no buff target
@@ -1862,7 +1862,7 @@ public class TutorialLib : MonoBehaviour {
             int count1 = _field_count - 1;
             if (count1 == 0)
             {
-                umi = false; //버프 없고, 준비도 아니기 때문에 폐기 처리 해준다.(return 차일드의 버프 우아아 버튼을 꺼줄거야 return true 하면 필드가나자나 
+                has_target = false; //버프 없고, 준비도 아니기 때문에 폐기 처리 해준다.(return 차일드의 버프 우아아 버튼을 꺼줄거야 return true 하면 필드가나자나 
                              //false하면 버프카드 없으니까 꺼줘아
             }
             else
@@ -1878,11 +1878,11 @@ public class TutorialLib : MonoBehaviour {
                 }
                 if (count == 0)
                 {
-                    umi = false;
+                    has_target = false;
                 }
                 else
                 {
-                    umi = true;
+                    has_target = true;
                 }
             }
 
@@ -1891,7 +1891,7 @@ public class TutorialLib : MonoBehaviour {
         {
             if (_field_count == 0)
             {
-                umi = false; //필드에 아무것도 없다면 false
+                has_target = false; //필드에 아무것도 없다면 false
             }
             else
             {
@@ -1908,16 +1908,16 @@ public class TutorialLib : MonoBehaviour {
                 }
                 if (count == 0)
                 {
-                    umi = false; //다 면역이라면 false
+                    has_target = false; //다 면역이라면 false
                 }
                 else
                 {
-                    umi = true; //아니라면 true
+                    has_target = true; //아니라면 true
                 }
             }
         }
 
-        return umi;
+        return has_target;
     }
 
     public void SelectBuffGlow(int uniq, bool mine = true)

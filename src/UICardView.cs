@@ -299,61 +299,61 @@ public class UICardView : MonoBehaviour {
         int grade = Registry._cardinfo.GetGrade(index);
         int type = Registry._cardinfo.GetType(index);
         //Tex Num..
-        string ttest = string.Empty;
+        string frame_path = string.Empty;
         // The frame name gets the "BattleField/card/" folder prefix only when loading from
         // Resources, not from the bundle.
         if(Registry._assetBundleMode)
-            ttest = string.Empty;
+            frame_path = string.Empty;
         else
-            ttest = "BattleField/card/";
+            frame_path = "BattleField/card/";
 
         switch (grade)                  
         {
             // Grades 0 to 3 choose the frame by rarity and type, with every non-1/2/3 type using
-            // the mana frame. Grade 4 always uses the hero frame, and any other grade leaves ttest
+            // the mana frame. Grade 4 always uses the hero frame, and any other grade leaves frame_path
             // as the bare prefix, so the load finds nothing and the old frame stays.
             case 0:
                 if(type == 1)
-                    ttest += "CardBig_Normal_Creature";
+                    frame_path += "CardBig_Normal_Creature";
                 else if(type == 2)
-                    ttest += "CardBig_Normal_Enchantment";
+                    frame_path += "CardBig_Normal_Enchantment";
                 else if(type == 3)
-                    ttest += "CardBig_Normal_Equipment";
+                    frame_path += "CardBig_Normal_Equipment";
                 else
-                    ttest += "CardBig_Mana";
+                    frame_path += "CardBig_Mana";
                 break;
             case 1:
                 if(type == 1)
-                    ttest += "CardBig_Rare_Creature";
+                    frame_path += "CardBig_Rare_Creature";
                 else if(type == 2)
-                    ttest += "CardBig_Rare_Enchantment";
+                    frame_path += "CardBig_Rare_Enchantment";
                 else if(type == 3)
-                    ttest += "CardBig_Rare_Equipment";
+                    frame_path += "CardBig_Rare_Equipment";
                 else
-                    ttest += "CardBig_Mana";
+                    frame_path += "CardBig_Mana";
                 break;
             case 2:
                 if(type == 1)
-                    ttest += "CardBig_Unique_Creature";
+                    frame_path += "CardBig_Unique_Creature";
                 else if(type == 2)
-                    ttest += "CardBig_Unique_Enchantment";
+                    frame_path += "CardBig_Unique_Enchantment";
                 else if(type == 3)
-                    ttest += "CardBig_Unique_Equipment";
+                    frame_path += "CardBig_Unique_Equipment";
                 else
-                    ttest += "CardBig_Mana";
+                    frame_path += "CardBig_Mana";
                 break;
             case 3:
                 if(type == 1)
-                    ttest += "CardBig_Legend_Creature";
+                    frame_path += "CardBig_Legend_Creature";
                 else if(type == 2)
-                    ttest += "CardBig_Legend_Enchantment";
+                    frame_path += "CardBig_Legend_Enchantment";
                 else if(type == 3)
-                    ttest += "CardBig_Legend_Equipment";
+                    frame_path += "CardBig_Legend_Equipment";
                 else
-                    ttest += "CardBig_Mana";
+                    frame_path += "CardBig_Mana";
                 break;
             case 4:
-                ttest += "CardBig_Hero";
+                frame_path += "CardBig_Hero";
                 break;
             default : 
                 break;
@@ -362,9 +362,9 @@ public class UICardView : MonoBehaviour {
         Texture img_card = null;
 
         if(Registry._assetBundleMode)
-            img_card= Registry._BattleRes.Load (ttest, typeof(Texture)) as Texture;
+            img_card= Registry._BattleRes.Load (frame_path, typeof(Texture)) as Texture;
         else
-            img_card = Resources.Load(ttest) as Texture;
+            img_card = Resources.Load(frame_path) as Texture;
 
         if(img_card != null)
             _card_Back.GetComponent<UITexture>().mainTexture = img_card;

@@ -215,31 +215,31 @@ public class UIEnchantItem : MonoBehaviour {
 
         // Badge slot from grade and the Special flag: Normal 0, Rare 1 or 2, Unique 3 or 4, Legend
         // 5 or 6. Any other grade falls back to slot 0.
-        int imageBc = 0;
+        int badgeIndex = 0;
         if (cardGrad.ToString() == "Normal")
         {
-            imageBc = 0;
+            badgeIndex = 0;
         }
         else if (cardGrad.ToString() == "Rare")
         {
             if (special == "Special")
             {
-                imageBc = 2;
+                badgeIndex = 2;
             }
             else
             {
-                imageBc = 1;
+                badgeIndex = 1;
             }
         }
 		else if(cardGrad.ToString() == "Unique")
 		{
             if (special == "Special")
             {
-                imageBc = 4;
+                badgeIndex = 4;
             }
             else
             {
-                imageBc = 3;
+                badgeIndex = 3;
             }
 			
 		}
@@ -247,17 +247,17 @@ public class UIEnchantItem : MonoBehaviour {
 		{
             if (special == "Special")
             {
-                imageBc = 6;
+                badgeIndex = 6;
             }
             else
             {
-                imageBc = 5;
+                badgeIndex = 5;
             }
 		}
 
-        if (_obj_class[imageBc] != null)
+        if (_obj_class[badgeIndex] != null)
         {
-            _obj_class[imageBc].SetActive(true);
+            _obj_class[badgeIndex].SetActive(true);
         }
 
         string[] abilityName = Registry._cardinfo.GetAbilityName(index);

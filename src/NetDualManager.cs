@@ -248,45 +248,45 @@ public class NetDualManager : MonoBehaviour
         // when needed, because the setup runs after this line.
         stg.WarnningText(UITextIndex.HAND_DECK_FULL, true);
 
-        int unique = 0;
+        int labelindex = 0;
         switch (GetPhase())
         {
             case TURNPHASE.TP_CHANGE:
                 InitPhase_Change_First();
-                unique = 0;
+                labelindex = 0;
                 break;
             case TURNPHASE.TP_START:
                 InitPhase_Start_First();
-                unique = 0;
+                labelindex = 0;
                 break;
             case TURNPHASE.TP_DROP:
                 InitPhase_Drop_First();
-                unique = 1;
+                labelindex = 1;
                 break;
             case TURNPHASE.TP_DRAW:
                 InitPhase_Draw_First();
-                unique = 2;
+                labelindex = 2;
                 break;
             case TURNPHASE.TP_RELEASE:
                 InitPhase_Release_First();
-                unique = 3;
+                labelindex = 3;
                 break;
             case TURNPHASE.TP_ATTCK:
                 InitPhase_Attack_First();
-                unique = 4;
+                labelindex = 4;
                 break;
             case TURNPHASE.TP_DEFENSE:
                 InitPhase_Defense_First();
-                unique = 5;
+                labelindex = 5;
                 break;
             case TURNPHASE.TP_BATTLE:
                 BattleLog(BATTLELOG.BATTLELOG_BATTLESTART, string.Empty, string.Empty);
                 InitBattleTurn();
-                unique = 6;
+                labelindex = 6;
                 break;
             case TURNPHASE.TP_END:
                 InitPhase_End_First();
-                unique = 7;
+                labelindex = 7;
                 break;
         }
         int who = 0;
@@ -301,7 +301,7 @@ public class NetDualManager : MonoBehaviour
         }
         // The banner shows turn _turn_Count + 1. The first turn after the first change (count 1)
         // is shown as 2.
-        stg.TurnPhaseView(who, unique, _turn_Count + 1);
+        stg.TurnPhaseView(who, labelindex, _turn_Count + 1);
 
         // Clears the once-per-phase guards of release, attack and defense. The new phase's Process
         // method can then act again.

@@ -2014,8 +2014,8 @@ public class TutorialDual : MonoBehaviour {
 		
 		bool exist = false;
 		// A card is added to the attack list at most once, even if dragged again.
-		foreach(int list in _attack_list) {
-		    if(list == _attack_Field_Card.GetComponent<Card>().Unique) {exist = true; break; }    }
+		foreach(int listed_uniq in _attack_list) {
+		    if(listed_uniq == _attack_Field_Card.GetComponent<Card>().Unique) {exist = true; break; }    }
 		    
 		    if(exist == false) { _attack_list.Add(_attack_Field_Card.GetComponent<Card>().Unique);}
 		
@@ -2071,8 +2071,8 @@ public class TutorialDual : MonoBehaviour {
             }       
 
             bool exist = false;
-			foreach(int list in _attack_list) { 
-			    if(uniq == list) { exist = true; } } 		
+			foreach(int listed_uniq in _attack_list) { 
+			    if(uniq == listed_uniq) { exist = true; } } 		
             if(exist) {
 			      // A cancelled card gets its glow back, so it can be chosen again this phase.
 			      _attack_list.Remove(uniq);    _lib_Player.ClearAttackLine(uniq);  _attack_Field_Card.GetComponent<Card>().CardGlow(true) ;
@@ -2090,8 +2090,8 @@ public class TutorialDual : MonoBehaviour {
 	public void FieldAttack_Cancel_Opp(int uniq) {
 		if(GetOffense() == OFF_DEF.OPPONENT) {
 		bool exist = false;
-		foreach(int list in _attack_list) { 
-		      if(list == uniq) {  exist = true; } }
+		foreach(int listed_uniq in _attack_list) { 
+		      if(listed_uniq == uniq) {  exist = true; } }
 		if(exist) {  _lib_Opp.ClearAttackLine(uniq); _attack_list.Remove(uniq); }		}
 	}
 	
@@ -2306,8 +2306,8 @@ public class TutorialDual : MonoBehaviour {
 
                         // The first queued attacker is taken. DelAttackListUniq moves it to the
                         // sleep list, so it sleeps at the next turn change.
-                        foreach(int list in _attack_list)
-                        {    _cur_attack_uniq = list; break;    }
+                        foreach(int listed_uniq in _attack_list)
+                        {    _cur_attack_uniq = listed_uniq; break;    }
                         
                        
                         _origin_attackCount -= 1;
@@ -2330,8 +2330,8 @@ public class TutorialDual : MonoBehaviour {
                         //유효하지 않은 카드 처리를 해주자.
                         if(_attack_card_obj == null)          { InitBattle_Phase();  }
                         else                                  {   if(_attack_card_obj.GetComponent<Card>().IsBlock )
-                                                                  {   foreach( int list in _attack_card_obj.GetComponent<Card>().blockingList)
-                                                                     {    _defense_card_obj = defense_manager.GetCardObject(list);  _cur_defense_uniq = list; 
+                                                                  {   foreach( int listed_uniq in _attack_card_obj.GetComponent<Card>().blockingList)
+                                                                     {    _defense_card_obj = defense_manager.GetCardObject(listed_uniq);  _cur_defense_uniq = listed_uniq; 
                                                                           defense_manager.DefenseLine_Clear(_cur_defense_uniq);
                                                                           attack_manager.DefenseAttackLineRemove(_cur_attack_uniq);
                                                                           break;     }
@@ -2526,8 +2526,8 @@ public class TutorialDual : MonoBehaviour {
 
 		        // When the attacker dies, the defense lines of all its remaining blockers are
 		        // cleared before the next attacker.
-		        foreach( int list in _attack_card_obj.GetComponent<Card>().blockingList)
-            { defenselib.DefenseLine_Clear(list); }
+		        foreach( int listed_uniq in _attack_card_obj.GetComponent<Card>().blockingList)
+            { defenselib.DefenseLine_Clear(listed_uniq); }
 		        
 		        
 		        InitBattle_Phase();  }
@@ -2744,27 +2744,27 @@ public class TutorialDual : MonoBehaviour {
 	public void SlideDefense() {
 		
 			if(GetDefense() == (int)OFF_DEF.PLAYER){
-                int def_uniq = _defense_slide_other.GetComponent<Card>().Unique;
-                int bost_uniq = _defense_Field_Card.GetComponent<Card>().Unique;
+                int attack_uniq = _defense_slide_other.GetComponent<Card>().Unique;
+                int block_uniq = _defense_Field_Card.GetComponent<Card>().Unique;
 
                 bool exist = false;
-				foreach( int list in _attack_list) {   if(list == def_uniq) {   exist = true; break;  } }
+				foreach( int listed_uniq in _attack_list) {   if(listed_uniq == attack_uniq) {   exist = true; break;  } }
 
                 if(exist == true)
-                {           _defense_list.Add(bost_uniq);
+                {           _defense_list.Add(block_uniq);
                             
-                            _lib_Opp.DefenseAttackLineRemove(def_uniq);
+                            _lib_Opp.DefenseAttackLineRemove(attack_uniq);
 
                             Vector3 pos = _defense_slide_other.position; pos.x += 2.3f;   pos.z += -3f;
                             
-                            _lib_Player.Defense_Select_GlowOff(bost_uniq);
-                            _lib_Player.DefenseLine_View(bost_uniq , pos , def_uniq);
+                            _lib_Player.Defense_Select_GlowOff(block_uniq);
+                            _lib_Player.DefenseLine_View(block_uniq , pos , attack_uniq);
 
                             // A block is recorded only when the target is in the attack list. The
                             // blocker is added to the defense list and to the attacker's block
                             // list. The line is drawn offset from the attacker, 2.3 on x and -3 on
                             // z.
-                            _lib_Opp.AddBlockOthers(def_uniq , bost_uniq);
+                            _lib_Opp.AddBlockOthers(attack_uniq , block_uniq);
 
                             if(_defenseCallBackFun != null)
                             {
@@ -2784,7 +2784,7 @@ public class TutorialDual : MonoBehaviour {
 	public void DefenseSelect_Opp(int sourceuniq , int targetuniq) {
 
 		if(GetDefense() == OFF_DEF.OPPONENT) {
-            bool exist = false;foreach( int list in _attack_list) {   if(list == targetuniq) {   exist = true; break;  } }
+            bool exist = false;foreach( int listed_uniq in _attack_list) {   if(listed_uniq == targetuniq) {   exist = true; break;  } }
 
             if(exist == true)
             {
@@ -3431,10 +3431,10 @@ public class TutorialDual : MonoBehaviour {
 	    // other than the released card itself. _buff_Opp applies to the opponent (libType 1) and
 	    // _buff_Player to the player (libType 0).
 	    if(_buff_SelectObject == null || _offer_hand_card == null) return;
-	  int offer_index =_offer_hand_card.GetComponent<Card>().Unique;
-	  int hit_index = _buff_SelectObject.GetComponent<Card>().Unique;
+	  int offer_uniq =_offer_hand_card.GetComponent<Card>().Unique;
+	  int hit_uniq = _buff_SelectObject.GetComponent<Card>().Unique;
 	  
-	  if(offer_index == hit_index) return;
+	  if(offer_uniq == hit_uniq) return;
 	  
 	    if(_buff_SelectObject != null && _buff_UX_ == true){ 
 			if(_buff_Opp == true)	{

@@ -1817,13 +1817,13 @@ public class Card : MonoBehaviour
 					}
 					else if (Registry._scene == GameScene._Scene_NetGame)
 					{
-						StageNetBattle type = (StageNetBattle)NetGame._stage.GetCurComponent();
-						type.CardViewOfferInit();
+						StageNetBattle stage = (StageNetBattle)NetGame._stage.GetCurComponent();
+						stage.CardViewOfferInit();
 					}
 					else
 					{
-						StageBattle type = (StageBattle)InGame._stage.GetCurComponent();
-						type.CardViewOfferInit();
+						StageBattle stage = (StageBattle)InGame._stage.GetCurComponent();
+						stage.CardViewOfferInit();
 					}
 				
 					

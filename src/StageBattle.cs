@@ -451,23 +451,23 @@ public class StageBattle : MonoBehaviour
 		if (Registry._playerInfo._isplay_Campaign)
 		{
 			int goldtype = 0;
-			int golddisc = 0;
-			InGame._net.SendUseRedrawRequest(goldtype, golddisc);
+			int redrawcost = 0;
+			InGame._net.SendUseRedrawRequest(goldtype, redrawcost);
 			this.senduseRedrawRecv = true;
 		}
 		else
 		{
 			int goldtype2 = 0;
-			int golddisc2 = Registry._redraw_Stone;
+			int redrawcost2 = Registry._redraw_Stone;
 			// The request is refused when gold would fall to zero or below, so a player with
 			// exactly the redraw cost cannot pay. Example: 100 gold with cost 100 is refused.
-			if (Registry._playerInfo.GetPlayerGold() - golddisc2 <= 0)
+			if (Registry._playerInfo.GetPlayerGold() - redrawcost2 <= 0)
 			{
 				// Re-enables input on the redraw screen, since no reply will come back to do it.
 				InGame._ui.GetBattleReDraw().GetComponent<UIRedraw>()._inputRedrawPossible = true;
 				return false;
 			}
-			InGame._net.SendUseRedrawRequest(goldtype2, golddisc2);
+			InGame._net.SendUseRedrawRequest(goldtype2, redrawcost2);
 			this.senduseRedrawRecv = true;
 		}
 		return true;

@@ -798,24 +798,24 @@ public class StageLobby : MonoBehaviour {
 		
 		//  どのデッキにも入っていないカードを集める
 		foreach (KeyValuePair<int, UserCard> info in Registry._playerInfo._all_Card) {
-			// Despite the names, a true value here means the card is in that deck.
-			bool notexist1 = false;
-			bool notexist2 = false;
-			bool notexist3 = false;
+			// A true value here means the card is in that deck.
+			bool in_deck1 = false;
+			bool in_deck2 = false;
+			bool in_deck3 = false;
 			UserCard data = info.Value;
 			UserCard tmp;
 			if (Registry._playerInfo._deck_1.TryGetValue(data.card_unique, out tmp)) {
-				notexist1 = true;		//  デッキに入っている
+				in_deck1 = true;		//  デッキに入っている
 			}
 			if (Registry._playerInfo._deck_2.TryGetValue(data.card_unique, out tmp)) {
-				notexist2 = true;
+				in_deck2 = true;
 			}
 			if (Registry._playerInfo._deck_3.TryGetValue(data.card_unique, out tmp)) {
-				notexist3 = true;
+				in_deck3 = true;
 			}
 			
 			//  どのデッキにも入っていない
-			if (!notexist1 && !notexist2 && !notexist3) {
+			if (!in_deck1 && !in_deck2 && !in_deck3) {
 				//  新カードではありません。
 				if (!Registry._playerInfo._new_Card.TryGetValue(data.card_unique, out tmp)) {
 					_all_deck.Add(data);

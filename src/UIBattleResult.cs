@@ -225,9 +225,9 @@ public class UIBattleResult : MonoBehaviour
 
 
         int curhlCheck = 0;
-        int hlCheck = 0;
+        int maxExp = 0;
         // Fixed zeros, so the fill is set directly to 0 rather than divided, which avoids 0/0.
-        string gaugeLabel = string.Format("{0} / {1}", curhlCheck, hlCheck);
+        string gaugeLabel = string.Format("{0} / {1}", curhlCheck, maxExp);
         _gauge_ExpLabel.GetComponent<UILabel>().text = gaugeLabel;
         float fill_gauge = 0.0f;
         _gauge_Exp.GetComponent<UISprite>().fillAmount = fill_gauge;
@@ -281,8 +281,8 @@ public class UIBattleResult : MonoBehaviour
 
 
             int curhlCheck = 0;
-            int hlCheck = 0;
-            string gaugeLabel = string.Format("{0} / {1}", curhlCheck, hlCheck);
+            int maxExp = 0;
+            string gaugeLabel = string.Format("{0} / {1}", curhlCheck, maxExp);
             _gauge_ExpLabel.GetComponent<UILabel>().text = gaugeLabel;
             float fill_gauge = 0.0f;
             _gauge_Exp.GetComponent<UISprite>().fillAmount = fill_gauge;
@@ -297,20 +297,20 @@ public class UIBattleResult : MonoBehaviour
             _hero_Name.GetComponent<UILabel>().text = avatarName;
             //hero level
             _hero_Lv.GetComponent<UILabel>().text = herolv.ToString(); ;
-            int curhlCheck = Registry._playerInfo._avatar_level[Registry._playerInfo._select_avatar].hero_level;
-            int curheCheck = Registry._playerInfo._avatar_level[Registry._playerInfo._select_avatar].hero_exp;
+            int curLevel = Registry._playerInfo._avatar_level[Registry._playerInfo._select_avatar].hero_level;
+            int curExp = Registry._playerInfo._avatar_level[Registry._playerInfo._select_avatar].hero_exp;
             // Level implied by the current experience. If it differs from the stored level, the
             // level-up effect is shown.
-            int curhlCheckAfterCompair = Registry._avatarinfo.CompairExpHero(curheCheck);
-            int hlCheck = Registry._avatarinfo.GetMaxExp(curhlCheck);
-            string gaugeLabel = string.Format("{0} / {1}", curheCheck, hlCheck);
+            int levelByExp = Registry._avatarinfo.CompairExpHero(curExp);
+            int maxExp = Registry._avatarinfo.GetMaxExp(curLevel);
+            string gaugeLabel = string.Format("{0} / {1}", curExp, maxExp);
             _gauge_ExpLabel.GetComponent<UILabel>().text = gaugeLabel;
             // Fraction of the current level's maximum, e.g. 150 / 600 gives 0.25. If GetMaxExp
             // returns 0, the float division gives Infinity or NaN rather than throwing.
-            float fill_gauge = curheCheck / (float)hlCheck;
+            float fill_gauge = curExp / (float)maxExp;
             _gauge_Exp.GetComponent<UISprite>().fillAmount = fill_gauge;
 
-            if (curhlCheck != curhlCheckAfterCompair)
+            if (curLevel != levelByExp)
             {
                 _effect_LvUp.SetActive(true);
             }

@@ -160,9 +160,9 @@ public class UIMatch_Ready : MonoBehaviour {
 		
 		// Resources.Load returns null when nothing is at the path, and the avatar texture is then
 		// cleared.
-		Texture eavatar = Resources.Load(resname) as Texture;
+		Texture mine_avatar = Resources.Load(resname) as Texture;
 		
-		_mine_Hero.GetComponent<UITexture>().mainTexture = eavatar;
+		_mine_Hero.GetComponent<UITexture>().mainTexture = mine_avatar;
 		_mine_Label_Nick.GetComponent<UILabel>().text = nick;
 		_mine_Label_Level.GetComponent<UILabel>().text = string.Format("等级 : {0}" , level);
 
@@ -170,9 +170,9 @@ public class UIMatch_Ready : MonoBehaviour {
 		
 		string resname2 = "Textures/PvPTextures/" +  Registry._avatarinfo.GetFileName(enemheroindex);
 		
-		Texture eavatar2 = Resources.Load(resname2) as Texture;
+		Texture enemy_avatar = Resources.Load(resname2) as Texture;
 		
-		_enemy_Hero.GetComponent<UITexture>().mainTexture = eavatar2;
+		_enemy_Hero.GetComponent<UITexture>().mainTexture = enemy_avatar;
 		_enemy_Label_Nick.GetComponent<UILabel>().text = enemnick;
 		_enemy_Label_Level.GetComponent<UILabel>().text = string.Format("等级 : {0}" , enemlevel);
 

@@ -47,8 +47,8 @@ public class Card : MonoBehaviour
 	private GameObject _loop_Effect = null;	// In Case of Loop Particle for Using_Ability
 
 	private Vector3 originPosition;
-	private float shake_decay;
-	private float shake_intensity;
+	private float shake_radius;
+	private float shake_time_left;
 	public bool _is_shake;
 	public bool _is_battle_shake;
 	private CARDMOVE _move_state;
@@ -809,9 +809,9 @@ public class Card : MonoBehaviour
             // The card jitters inside a sphere whose radius is the intensity. Time.deltaTime
             // counts the duration down, and the card is put back at the position recorded when the
             // shake started.
-            transform.position = originPosition + Random.insideUnitSphere * shake_decay;
-            shake_intensity -= Time.deltaTime;
-            if (shake_intensity <= 0f)
+            transform.position = originPosition + Random.insideUnitSphere * shake_radius;
+            shake_time_left -= Time.deltaTime;
+            if (shake_time_left <= 0f)
             {
                 _is_shake = false;
                 transform.position = originPosition;
@@ -828,8 +828,8 @@ public class Card : MonoBehaviour
 		// The start position is captured here. Moving the card during a shake is undone when the
 		// shake ends.
 		originPosition = transform.position;
-		shake_intensity = sec;
-		shake_decay = intensy;
+		shake_time_left = sec;
+		shake_radius = intensy;
 		_is_shake = true;
 	}
 

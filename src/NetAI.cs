@@ -232,101 +232,101 @@ public class NetAI : MonoBehaviour
         }
     }
     /// <summary>
-    /// Picks the card with the highest base attack. The list must not be empty, because minmax is
+    /// Picks the card with the highest base attack. The list must not be empty, because max_att_card is
     /// dereferenced afterward. The callers guarantee this through their Count checks.
     /// </summary>
     public void ReleaseCreatureCard()
     {
-        GameObject minmax = null;
+        GameObject max_att_card = null;
         foreach (GameObject rc_card in release_card_creature_)
         {
-            if (minmax == null)
+            if (max_att_card == null)
             {
-                minmax = rc_card;
+                max_att_card = rc_card;
             }
             else
             {
-                if (Registry._cardinfo.GetAtt(rc_card.GetComponent<Card>().Index) > Registry._cardinfo.GetAtt(minmax.GetComponent<Card>().Index))
+                if (Registry._cardinfo.GetAtt(rc_card.GetComponent<Card>().Index) > Registry._cardinfo.GetAtt(max_att_card.GetComponent<Card>().Index))
                 {
-                    minmax = rc_card;
+                    max_att_card = rc_card;
                 }
             }
         }
         StageNetBattle stg = (StageNetBattle)NetGame._stage.GetCurComponent();
-        int rel_index = minmax.GetComponent<Card>().Index;
-        int rel_unique = minmax.GetComponent<Card>().Unique;
+        int rel_index = max_att_card.GetComponent<Card>().Index;
+        int rel_unique = max_att_card.GetComponent<Card>().Unique;
         stg.SendNetwork_Release(rel_index, rel_unique);
 
         StartCoroutine(ReWhichCardRelease());
     }
     public void ReleaseEnchantCard()
     {
-        GameObject minmax = null;
+        GameObject max_att_card = null;
         foreach (GameObject rc_card in release_card_enchant_)
         {
-            if (minmax == null)
+            if (max_att_card == null)
             {
-                minmax = rc_card;
+                max_att_card = rc_card;
             }
             else
             {
-                if (Registry._cardinfo.GetAtt(rc_card.GetComponent<Card>().Index) > Registry._cardinfo.GetAtt(minmax.GetComponent<Card>().Index))
+                if (Registry._cardinfo.GetAtt(rc_card.GetComponent<Card>().Index) > Registry._cardinfo.GetAtt(max_att_card.GetComponent<Card>().Index))
                 {
-                    minmax = rc_card;
+                    max_att_card = rc_card;
                 }
             }
         }
         StageNetBattle stg = (StageNetBattle)NetGame._stage.GetCurComponent();
-        int rel_index = minmax.GetComponent<Card>().Index;
-        int rel_unique = minmax.GetComponent<Card>().Unique;
+        int rel_index = max_att_card.GetComponent<Card>().Index;
+        int rel_unique = max_att_card.GetComponent<Card>().Unique;
         stg.SendNetwork_Release(rel_index, rel_unique);
 
         StartCoroutine(ReWhichCardRelease());
     }
     public void ReleaseEquipCard()
     {
-        GameObject minmax = null;
+        GameObject max_att_card = null;
         foreach (GameObject rc_card in release_card_equip_)
         {
-            if (minmax == null)
+            if (max_att_card == null)
             {
-                minmax = rc_card;
+                max_att_card = rc_card;
             }
             else
             {
-                if (Registry._cardinfo.GetAtt(rc_card.GetComponent<Card>().Index) > Registry._cardinfo.GetAtt(minmax.GetComponent<Card>().Index))
+                if (Registry._cardinfo.GetAtt(rc_card.GetComponent<Card>().Index) > Registry._cardinfo.GetAtt(max_att_card.GetComponent<Card>().Index))
                 {
-                    minmax = rc_card;
+                    max_att_card = rc_card;
                 }
             }
         }
         StageNetBattle stg = (StageNetBattle)NetGame._stage.GetCurComponent();
-        int rel_index = minmax.GetComponent<Card>().Index;
-        int rel_unique = minmax.GetComponent<Card>().Unique;
+        int rel_index = max_att_card.GetComponent<Card>().Index;
+        int rel_unique = max_att_card.GetComponent<Card>().Unique;
         stg.SendNetwork_Release(rel_index, rel_unique);
 
         StartCoroutine(ReWhichCardRelease());
     }
     public void ReleaseManaCard()
     {
-        GameObject minmax = null;
+        GameObject max_att_card = null;
         foreach (GameObject rc_card in release_card_mana_)
         {
-            if (minmax == null)
+            if (max_att_card == null)
             {
-                minmax = rc_card;
+                max_att_card = rc_card;
             }
             else
             {
-                if (Registry._cardinfo.GetAtt(rc_card.GetComponent<Card>().Index) > Registry._cardinfo.GetAtt(minmax.GetComponent<Card>().Index))
+                if (Registry._cardinfo.GetAtt(rc_card.GetComponent<Card>().Index) > Registry._cardinfo.GetAtt(max_att_card.GetComponent<Card>().Index))
                 {
-                    minmax = rc_card;
+                    max_att_card = rc_card;
                 }
             }
         }
         StageNetBattle stg = (StageNetBattle)NetGame._stage.GetCurComponent();
-        int rel_index = minmax.GetComponent<Card>().Index;
-        int rel_unique = minmax.GetComponent<Card>().Unique;
+        int rel_index = max_att_card.GetComponent<Card>().Index;
+        int rel_unique = max_att_card.GetComponent<Card>().Unique;
         stg.SendNetwork_Release(rel_index, rel_unique);
 
         StartCoroutine(ReWhichCardRelease());
@@ -916,7 +916,7 @@ public class NetAI : MonoBehaviour
     /// </summary>
     public void AnalyzeStatus()
     {
-        float attack_list_def = 0;
+        float total_attack = 0;
         float npc_hp = 0;
         float player_hp = 0;
         float attack_list_npc_hp = 0;
@@ -926,22 +926,22 @@ public class NetAI : MonoBehaviour
         foreach (int card_unique in NetGame._gm._net_dm._attack_list)
         {
             GameObject card_obj = NetGame._gm._net_dm._lib_Player.GetCardObject(card_unique);
-            int attack_card = Registry._cardinfo.GetAtt(card_obj.GetComponent<Card>().Index) + card_obj.GetComponent<Card>().Temp_Attack;
+            int attack_value = Registry._cardinfo.GetAtt(card_obj.GetComponent<Card>().Index) + card_obj.GetComponent<Card>().Temp_Attack;
             // A negative attack total is clamped to 0 so that a weakened attacker never adds HP
             // back into the sum.
-            if (attack_card < 0)
+            if (attack_value < 0)
             {
-                attack_card = 0;
+                attack_value = 0;
             }
-            attack_list_def += attack_card;
+            total_attack += attack_value;
         }
         // This is the AI's HP after every listed attack lands unblocked. The next line gives its
         // lead over the player at that point, and a negative value means it is behind.
-        attack_list_npc_hp = npc_hp - attack_list_def;
+        attack_list_npc_hp = npc_hp - total_attack;
         float npc_player_hp = attack_list_npc_hp - player_hp;
         // The checks run from most to least severe and the first match wins, so a lethal attack is
         // always Emergency, whatever the HP gap.
-        if (attack_list_def >= npc_hp)
+        if (total_attack >= npc_hp)
         {
             block_status_ = BLOCKSTATUS.Emergency;
         }

@@ -272,7 +272,7 @@ public class UIEnemy_Battle : MonoBehaviour
     }
 
     /// <summary>
-    /// The names are crossed: sec is stored as the remaining time and intensy as the random radius.
+    /// sec is stored as the remaining time and intensy as the random radius.
     /// A call of (0.5, 10) shakes for half a second within 10 units.
     /// </summary>
     public void ShakeAvatar(float sec, float intensy)
@@ -288,8 +288,8 @@ public class UIEnemy_Battle : MonoBehaviour
             originPosition = _Sprite_Avatar.transform.localPosition;
             originPosition_hero = _Sprite_Hero.transform.localPosition;
         }
-        shake_intensity = sec;
-        shake_decay = intensy;
+        shake_time_left = sec;
+        shake_radius = intensy;
         _is_shake = true;
 
         _damage1.SetActive(true);
@@ -299,11 +299,11 @@ public class UIEnemy_Battle : MonoBehaviour
 
     Vector3 originPosition;
     Vector3 originPosition_hero;
-    float shake_decay;
-    float shake_intensity;
+    float shake_radius;
+    float shake_time_left;
     public bool _is_shake = false;
     /// <summary>
-    /// Runs every frame from Update. Both sprites jitter inside a sphere of radius shake_decay with
+    /// Runs every frame from Update. Both sprites jitter inside a sphere of radius shake_radius with
     /// z kept fixed so draw depth does not change; when the time runs out they snap back to rest
     /// and EndAvatarShake runs once.
     /// </summary>
@@ -316,8 +316,8 @@ public class UIEnemy_Battle : MonoBehaviour
                 SettingObject();
             }
 
-            Vector3 vShakePos = originPosition + Random.insideUnitSphere * shake_decay;
-            Vector3 vHeroShakePos = originPosition_hero + Random.insideUnitSphere * shake_decay;
+            Vector3 vShakePos = originPosition + Random.insideUnitSphere * shake_radius;
+            Vector3 vHeroShakePos = originPosition_hero + Random.insideUnitSphere * shake_radius;
 
             vShakePos.z = originPosition.z;
             vHeroShakePos.z = originPosition_hero.z;
@@ -325,8 +325,8 @@ public class UIEnemy_Battle : MonoBehaviour
             _Sprite_Avatar.transform.localPosition = vShakePos;
             _Sprite_Hero.transform.localPosition = vHeroShakePos;
 
-            shake_intensity -= Time.deltaTime;
-            if (shake_intensity <= 0f)
+            shake_time_left -= Time.deltaTime;
+            if (shake_time_left <= 0f)
             {
                 _is_shake = false;
                 _Sprite_Avatar.transform.localPosition = originPosition;

@@ -239,17 +239,17 @@ public class UIPlayer_Battle : MonoBehaviour
     }
 
     /// <summary>
-    /// Shake state. shake_intensity counts down the remaining seconds, and shake_decay is the
+    /// Shake state. shake_time_left counts down the remaining seconds, and shake_radius is the
     /// jitter radius.
     /// </summary>
-    float shake_decay;
-    float shake_intensity;
+    float shake_radius;
+    float shake_time_left;
     public bool _is_shake = false;
     Vector3 originPosition;
     Vector3 originPosition_hero;
 
     /// <summary>
-    /// The parameters are assigned crosswise: sec becomes the remaining time and intensy becomes
+    /// sec becomes the remaining time and intensy becomes
     /// the radius. The resting positions are saved here so the shake can put the sprites back.
     /// Calling again during a shake keeps the resting point saved by the first call.
     /// </summary>
@@ -265,8 +265,8 @@ public class UIPlayer_Battle : MonoBehaviour
             originPosition = _Sprite_Avatar.transform.localPosition;
             originPosition_hero = _Sprite_Hero.transform.localPosition;
         }
-        shake_intensity = sec;
-        shake_decay = intensy;
+        shake_time_left = sec;
+        shake_radius = intensy;
         _is_shake = true;
         _damage1.SetActive(true);
         _damage1.GetComponent<UISpriteAnimation>().Reset();
@@ -301,17 +301,17 @@ public class UIPlayer_Battle : MonoBehaviour
                 SettingObject();
             }
 
-            Vector3 pos = originPosition + UnityEngine.Random.insideUnitSphere * shake_decay;
-            Vector3 pos_hero = originPosition_hero + UnityEngine.Random.insideUnitSphere * shake_decay;
+            Vector3 pos = originPosition + UnityEngine.Random.insideUnitSphere * shake_radius;
+            Vector3 pos_hero = originPosition_hero + UnityEngine.Random.insideUnitSphere * shake_radius;
             pos.z = originPosition.z;
             pos_hero.z = originPosition_hero.z;
             _Sprite_Avatar.transform.localPosition = pos;
             _Sprite_Hero.transform.localPosition = pos_hero;
 
-            shake_intensity -= Time.deltaTime;
+            shake_time_left -= Time.deltaTime;
             // Once time runs out, the sprites return exactly to their saved positions before the
             // stage is told the effect has ended.
-            if (shake_intensity <= 0.0f)
+            if (shake_time_left <= 0.0f)
             {
                 _is_shake = false;
                 _Sprite_Avatar.transform.localPosition = originPosition;

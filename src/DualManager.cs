@@ -1859,20 +1859,20 @@ public class DualManager : MonoBehaviour {
 		int targetnum = ad.targetnum;
 		
 		int setcount=0;
-		int ablelibtype=0;
-		int themeindex=0;
+		int maxcount=0;
+		int libtype=0;
 		
 		
 		
 		GameObject[] selectcards = new GameObject[7];
 		if(place1 == 0 && place2 == 0)
 		{
-			themeindex = 0;
+			libtype = 0;
 			ApplyAbility(_offer_hand_card.gameObject, _lib_Player, _cur_Ability_Index);
 		}
 		else if(place1 == 1 && place2 == 0)
 		{
-			themeindex = 1;
+			libtype = 1;
 			ApplyAbility(_offer_hand_card.gameObject, _lib_Opp, _cur_Ability_Index);
 		}
 		
@@ -1910,7 +1910,7 @@ public class DualManager : MonoBehaviour {
 			}
 
 			StageBattle sb = (StageBattle)InGame._stage.GetCurComponent();
-			sb.SendNetwork_Abillity(_cur_Ability_Index, release_index, release_uniq, themeindex, setcount, ablecards);
+			sb.SendNetwork_Abillity(_cur_Ability_Index, release_index, release_uniq, libtype, setcount, ablecards);
 		}
 
 		_buff_After = true; //For Release After Call
@@ -2039,9 +2039,9 @@ public class DualManager : MonoBehaviour {
 		int targetnum = ad.targetnum;
 		
 		int setcount=0;
-		int ablelibtype=0;
+		int maxcount=0;
 		
-		int themeindex=0;
+		int libtype=0;
 		
 		
 		GameObject[] selectcards = new GameObject[7];
@@ -2050,52 +2050,52 @@ public class DualManager : MonoBehaviour {
 		if(place1 == 0 && place2 == 1)
 		{
 			int release_card_uniq = _offer_hand_card.GetComponent<Card>().Unique;
-			selectcards = _lib_Opp.GetAbilityTarget_Random_Field (targetnum, ref ablelibtype, ref setcount, release_card_uniq, 1);
+			selectcards = _lib_Opp.GetAbilityTarget_Random_Field (targetnum, ref maxcount, ref setcount, release_card_uniq, 1);
 
 			
-			themeindex = 1;
-			ApplyAbility(_offer_hand_card.gameObject, selectcards, _cur_Ability_Index, _lib_Opp, themeindex, place2, ablelibtype);
+			libtype = 1;
+			ApplyAbility(_offer_hand_card.gameObject, selectcards, _cur_Ability_Index, _lib_Opp, libtype, place2, maxcount);
 		}
 		else if(place1 == 1 && place2 == 1)
 		{
-			selectcards = _lib_Player.GetAbilityTarget_Random_Field (targetnum, ref ablelibtype, ref setcount, 1, 1);
+			selectcards = _lib_Player.GetAbilityTarget_Random_Field (targetnum, ref maxcount, ref setcount, 1, 1);
 
 			
-			themeindex = 0;
-			ApplyAbility(_offer_hand_card.gameObject, selectcards, _cur_Ability_Index, _lib_Player, themeindex, place2, ablelibtype);
+			libtype = 0;
+			ApplyAbility(_offer_hand_card.gameObject, selectcards, _cur_Ability_Index, _lib_Player, libtype, place2, maxcount);
 		}
 		else if(place1 == 0 && place2 == 2)
 		{
-			selectcards = _lib_Opp.GetAbilityTarget_Random_Grave (targetnum, ref ablelibtype, ref setcount);
+			selectcards = _lib_Opp.GetAbilityTarget_Random_Grave (targetnum, ref maxcount, ref setcount);
 			
-			themeindex = 1;
-			ApplyAbility(_offer_hand_card.gameObject, selectcards, _cur_Ability_Index, _lib_Opp, themeindex, place2, ablelibtype);
+			libtype = 1;
+			ApplyAbility(_offer_hand_card.gameObject, selectcards, _cur_Ability_Index, _lib_Opp, libtype, place2, maxcount);
 			
 		}
 		else if(place1 == 1 && place2 == 2)
 		{
-			selectcards = _lib_Player.GetAbilityTarget_Random_Grave (targetnum, ref ablelibtype, ref setcount);
+			selectcards = _lib_Player.GetAbilityTarget_Random_Grave (targetnum, ref maxcount, ref setcount);
 			
 			
-			themeindex = 0;
-			ApplyAbility(_offer_hand_card.gameObject, selectcards, _cur_Ability_Index, _lib_Player, themeindex, place2, ablelibtype);
+			libtype = 0;
+			ApplyAbility(_offer_hand_card.gameObject, selectcards, _cur_Ability_Index, _lib_Player, libtype, place2, maxcount);
 		}
 		else if(place1 == 0 && place2 == 3)
 		{
-			selectcards = _lib_Opp.GetAbilityTarget_Random_Hand (targetnum, ref ablelibtype, ref setcount);
+			selectcards = _lib_Opp.GetAbilityTarget_Random_Hand (targetnum, ref maxcount, ref setcount);
 			
 			
-			themeindex = 1;
-			ApplyAbility(_offer_hand_card.gameObject, selectcards, _cur_Ability_Index, _lib_Opp, themeindex, place2, ablelibtype);
+			libtype = 1;
+			ApplyAbility(_offer_hand_card.gameObject, selectcards, _cur_Ability_Index, _lib_Opp, libtype, place2, maxcount);
 			
 		}
 		else if(place1 == 1 && place2 == 3)
 		{
-			selectcards = _lib_Player.GetAbilityTarget_Random_Hand (targetnum, ref ablelibtype, ref setcount);
+			selectcards = _lib_Player.GetAbilityTarget_Random_Hand (targetnum, ref maxcount, ref setcount);
 			
 			
-			themeindex = 0;
-			ApplyAbility(_offer_hand_card.gameObject, selectcards, _cur_Ability_Index, _lib_Player, themeindex, place2, ablelibtype);
+			libtype = 0;
+			ApplyAbility(_offer_hand_card.gameObject, selectcards, _cur_Ability_Index, _lib_Player, libtype, place2, maxcount);
 		}
 		
 		
@@ -2123,41 +2123,41 @@ public class DualManager : MonoBehaviour {
 		int targetnum = ad.targetnum;
 		
 		int setcount=0;
-		int ablelibtype=0;
+		int maxcount=0;
 		
-		int themeindex=0;
+		int libtype=0;
 		
 		GameObject[] selectcards = new GameObject[7];
 		if(place1 == 0 && place2 == 1)
 		{
-			selectcards = _lib_Opp.GetAbilityTarget_All_Field (ref ablelibtype, ref setcount);
+			selectcards = _lib_Opp.GetAbilityTarget_All_Field (ref maxcount, ref setcount);
 			
 			
-			themeindex = 1;
-			ApplyAbility(_offer_hand_card.gameObject, selectcards, _cur_Ability_Index, _lib_Opp, themeindex, place2, ablelibtype);
+			libtype = 1;
+			ApplyAbility(_offer_hand_card.gameObject, selectcards, _cur_Ability_Index, _lib_Opp, libtype, place2, maxcount);
 		}
 		else if(place1 == 1 && place2 == 1)
 		{
-			selectcards = _lib_Player.GetAbilityTarget_All_Field (ref ablelibtype, ref setcount);
+			selectcards = _lib_Player.GetAbilityTarget_All_Field (ref maxcount, ref setcount);
 			
 			
-			themeindex = 0;
-			ApplyAbility(_offer_hand_card.gameObject, selectcards, _cur_Ability_Index, _lib_Player, themeindex, place2, ablelibtype);
+			libtype = 0;
+			ApplyAbility(_offer_hand_card.gameObject, selectcards, _cur_Ability_Index, _lib_Player, libtype, place2, maxcount);
 		}
 		else if(place1 == 0 && place2 == 3)
 		{
-			selectcards = _lib_Opp.GetAbilityTarget_All_Hand (ref ablelibtype, ref setcount);
+			selectcards = _lib_Opp.GetAbilityTarget_All_Hand (ref maxcount, ref setcount);
 			
-			themeindex = 1;
-			ApplyAbility(_offer_hand_card.gameObject, selectcards, _cur_Ability_Index, _lib_Opp, themeindex, place2, ablelibtype);
+			libtype = 1;
+			ApplyAbility(_offer_hand_card.gameObject, selectcards, _cur_Ability_Index, _lib_Opp, libtype, place2, maxcount);
 		}
 		else if(place1 == 1 && place2 == 3)
 		{
-			selectcards = _lib_Player.GetAbilityTarget_All_Hand (ref ablelibtype, ref setcount);
+			selectcards = _lib_Player.GetAbilityTarget_All_Hand (ref maxcount, ref setcount);
 			
 			
-			themeindex = 0;
-			ApplyAbility(_offer_hand_card.gameObject, selectcards, _cur_Ability_Index, _lib_Player, themeindex, place2, ablelibtype);
+			libtype = 0;
+			ApplyAbility(_offer_hand_card.gameObject, selectcards, _cur_Ability_Index, _lib_Player, libtype, place2, maxcount);
 		}
 		
 		

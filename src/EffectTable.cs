@@ -90,14 +90,14 @@ public class EffectTable : MonoBehaviour
 		TextAsset excelData = Resources.Load("DataSheet/EffectTable") as TextAsset;
 				
 		StringReader sr = new StringReader(excelData.text);
-		int pcnt = 0;
+		int line_no = 0;
 		while(true)
 		{
 			string s = sr.ReadLine();
 			if(s==null) break;
-			pcnt++;
+			line_no++;
 			
-			if(pcnt==1) continue; //타이틀 건너뜀
+			if(line_no==1) continue; //타이틀 건너뜀
 						
 			string[] words = s.Split("\r\t".ToCharArray(),System.StringSplitOptions.RemoveEmptyEntries);	
 			

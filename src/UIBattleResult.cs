@@ -224,10 +224,10 @@ public class UIBattleResult : MonoBehaviour
         _hero_Lv.GetComponent<UILabel>().text = modifyLabel;
 
 
-        int curhlCheck = 0;
+        int curExp = 0;
         int maxExp = 0;
         // Fixed zeros, so the fill is set directly to 0 rather than divided, which avoids 0/0.
-        string gaugeLabel = string.Format("{0} / {1}", curhlCheck, maxExp);
+        string gaugeLabel = string.Format("{0} / {1}", curExp, maxExp);
         _gauge_ExpLabel.GetComponent<UILabel>().text = gaugeLabel;
         float fill_gauge = 0.0f;
         _gauge_Exp.GetComponent<UISprite>().fillAmount = fill_gauge;
@@ -280,9 +280,9 @@ public class UIBattleResult : MonoBehaviour
             _hero_Lv.GetComponent<UILabel>().text = modifyLabel;
 
 
-            int curhlCheck = 0;
+            int curExp = 0;
             int maxExp = 0;
-            string gaugeLabel = string.Format("{0} / {1}", curhlCheck, maxExp);
+            string gaugeLabel = string.Format("{0} / {1}", curExp, maxExp);
             _gauge_ExpLabel.GetComponent<UILabel>().text = gaugeLabel;
             float fill_gauge = 0.0f;
             _gauge_Exp.GetComponent<UISprite>().fillAmount = fill_gauge;

@@ -71,8 +71,8 @@ public class AddPenetration_AtkUpEquip : MonoBehaviour {
                 // This card's shield loop is played by the library on its parent, not doLib. The
                 // parent must carry a CardLibrary, or this line throws.
                 var lib = this.transform.parent.GetComponent<CardLibrary>();
-                var ti = transform.GetComponent<Card>().Unique;
-                transform.GetComponent<Card>().SetLoopEffect(lib.EffectPlayLoop(ti, "shieldup_loop"));
+                var selfUniq = transform.GetComponent<Card>().Unique;
+                transform.GetComponent<Card>().SetLoopEffect(lib.EffectPlayLoop(selfUniq, "shieldup_loop"));
 
             }
             else
@@ -128,8 +128,8 @@ public class AddPenetration_AtkUpEquip : MonoBehaviour {
                 string effname = Registry._effectinfo.GetEffectLoopName(effectindex);
                 selectCard.GetComponent<Card>().SetLoopEffect(doLib.EffectPlayLoop(uniqindex, effname));
                 var lib = this.transform.parent.GetComponent<TutorialLib>();
-                var ti = transform.GetComponent<Card>().Unique;
-                transform.GetComponent<Card>().SetLoopEffect(lib.EffectPlayLoop(ti, "shieldup_loop"));
+                var selfUniq = transform.GetComponent<Card>().Unique;
+                transform.GetComponent<Card>().SetLoopEffect(lib.EffectPlayLoop(selfUniq, "shieldup_loop"));
 
             }
             else
@@ -181,8 +181,8 @@ public class AddPenetration_AtkUpEquip : MonoBehaviour {
                 string effname = Registry._effectinfo.GetEffectLoopName(effectindex);
                 selectCard.GetComponent<Card>().SetLoopEffect(doLib.EffectPlayLoop(uniqindex, effname));
                 var lib = this.transform.parent.GetComponent<NetCardLibrary>();
-                var ti = transform.GetComponent<Card>().Unique;
-                transform.GetComponent<Card>().SetLoopEffect(lib.EffectPlayLoop(ti, "shieldup_loop"));
+                var selfUniq = transform.GetComponent<Card>().Unique;
+                transform.GetComponent<Card>().SetLoopEffect(lib.EffectPlayLoop(selfUniq, "shieldup_loop"));
 
             }
             else

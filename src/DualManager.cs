@@ -100,7 +100,7 @@ public class DualManager : MonoBehaviour {
 	private bool _buff_After;
 	private int _cur_Ability_Index;
 
-	private bool _select_Temp_Count;
+	private bool _no_buff_target;
 
 	/* Ability buff change Var*/
 
@@ -125,7 +125,7 @@ public class DualManager : MonoBehaviour {
 	private int _cur_defense_uniq;
 	private GameObject _defense_card_obj;
 
-	private int _origin_attackCount;
+	private int _attack_pops_left;
 	/* Battle */
 	/* Defense */
 
@@ -471,11 +471,11 @@ public class DualManager : MonoBehaviour {
 
 			//// 마나 조각 수정.
 			// 마나 조각 딜레이 계산.
-			int mana_delay = (_turn_Count/2) + (_turn_Count%2); 
+			int turn_mana = (_turn_Count/2) + (_turn_Count%2); 
 
-			if(mana_delay >= 8 ){ mana_delay = 8; }
+			if(turn_mana >= 8 ){ turn_mana = 8; }
 
-			_lib_Player.SetOfferMana(mana_delay);
+			_lib_Player.SetOfferMana(turn_mana);
 		
 			sb.TurnTitleView (0);
 		}
@@ -486,9 +486,9 @@ public class DualManager : MonoBehaviour {
 				_lib_Opp.SetOriginMana(Registry._battle_Mana);
 				// The computer opponent's formula adds a flat 1 instead of the remainder. Example:
 				// _turn_Count 4 gives 3, 5 gives 3. The cap is also 8.
-				int mana_delay = (_turn_Count/2) + 1; 
-				if(mana_delay >= 8){ mana_delay = 8; }
-				_lib_Opp.SetOfferMana(mana_delay);
+				int turn_mana = (_turn_Count/2) + 1; 
+				if(turn_mana >= 8){ turn_mana = 8; }
+				_lib_Opp.SetOfferMana(turn_mana);
 			}
 
 			sb.TurnTitleView (1);
@@ -1484,7 +1484,7 @@ public class DualManager : MonoBehaviour {
 		_buff_Opp = false;
 		_buff_After = false;
 		_cur_Ability_Index = 0;
-		_select_Temp_Count = false;
+		_no_buff_target = false;
 	}
 
 	/// <summary>
@@ -1602,7 +1602,7 @@ public class DualManager : MonoBehaviour {
 							
 							// This flag tells BuffDoIt_After to discard the spell and send an
 							// empty ability result.
-							_select_Temp_Count = true;
+							_no_buff_target = true;
 						}
 					}
 					else if(_buff_Opp == true)
@@ -1623,7 +1623,7 @@ public class DualManager : MonoBehaviour {
 							_buff_Select = false;
 							_buff_After = true;
 							
-							_select_Temp_Count = true;
+							_no_buff_target = true;
 						}
 					}
 				}
@@ -2290,52 +2290,52 @@ public class DualManager : MonoBehaviour {
 	public void ApplyAbility(GameObject releasecard, CardLibrary doLib, int abilityIndex)
 	{
 		AbilityData ad = Registry._abilityinfo.GetAbilityData(abilityIndex);
-		int setbuff = 0;
+		int effect_side = 0;
 
-		// setbuff is 0 for a PC effect and 1 for an EN effect. Any other effect value leaves it at
+		// effect_side is 0 for a PC effect and 1 for an EN effect. Any other effect value leaves it at
 		// 0.
 		if(ad.effect == (int)ABILITYEFFECT.ABILTIYEFFECT_PC)
 		{
-			setbuff = 0;
+			effect_side = 0;
 		}
 		else if(ad.effect == (int)ABILITYEFFECT.ABILTIYEFFECT_EN)
 		{
-			setbuff = 1;
+			effect_side = 1;
 		}
 		
 		// Each check is an independent if and not an else-if, so an ability name that matches none
 		// of them does nothing.
 		if(releasecard.GetComponent<ActiveSkill>().GetActiveName() == "ManaPlus")
 		{
-			releasecard.GetComponent<ActiveSkill>()._comp_ManaPlus.ExecuteAbility (doLib, ad.value1, setbuff);
+			releasecard.GetComponent<ActiveSkill>()._comp_ManaPlus.ExecuteAbility (doLib, ad.value1, effect_side);
 		}
 		if(releasecard.GetComponent<ActiveSkill>().GetActiveName() == "ManaMinus")
 		{
-			releasecard.GetComponent<ActiveSkill>()._comp_ManaMinus.ExecuteAbility (doLib, ad.value1, setbuff);
+			releasecard.GetComponent<ActiveSkill>()._comp_ManaMinus.ExecuteAbility (doLib, ad.value1, effect_side);
 		}
 		if(releasecard.GetComponent<ActiveSkill>().GetActiveName() == "HPPlus")
 		{
-			releasecard.GetComponent<ActiveSkill>()._comp_HPPlus.ExecuteAbility (doLib, ad.value1, setbuff);
+			releasecard.GetComponent<ActiveSkill>()._comp_HPPlus.ExecuteAbility (doLib, ad.value1, effect_side);
 		}
 		if(releasecard.GetComponent<ActiveSkill>().GetActiveName() == "HPMinus")
 		{
-			releasecard.GetComponent<ActiveSkill>()._comp_HPMinus.ExecuteAbility (doLib, ad.value1, setbuff);
+			releasecard.GetComponent<ActiveSkill>()._comp_HPMinus.ExecuteAbility (doLib, ad.value1, effect_side);
 		}
 		if(releasecard.GetComponent<ActiveSkill>().GetActiveName() == "ShieldPlus")
 		{
-			releasecard.GetComponent<ActiveSkill>()._comp_ShieldPlus.ExecuteAbility (doLib, ad.value1, setbuff);
+			releasecard.GetComponent<ActiveSkill>()._comp_ShieldPlus.ExecuteAbility (doLib, ad.value1, effect_side);
 		}
 		if(releasecard.GetComponent<ActiveSkill>().GetActiveName() == "ShieldMinus")
 		{
-			releasecard.GetComponent<ActiveSkill>()._comp_ShieldMinus.ExecuteAbility (doLib, ad.value1, setbuff);
+			releasecard.GetComponent<ActiveSkill>()._comp_ShieldMinus.ExecuteAbility (doLib, ad.value1, effect_side);
 		}
 		if(releasecard.GetComponent<ActiveSkill>().GetActiveName() == "HPPlus_ShieldPlus")
 		{
-			releasecard.GetComponent<ActiveSkill>()._comp_HPPlus_ShieldPlus.ExecuteAbility (doLib, ad.value1, ad.value2, setbuff);
+			releasecard.GetComponent<ActiveSkill>()._comp_HPPlus_ShieldPlus.ExecuteAbility (doLib, ad.value1, ad.value2, effect_side);
 		}
 		if(releasecard.GetComponent<ActiveSkill>().GetActiveName() == "HPMinus_ShieldMinus") 
 		{
-			releasecard.GetComponent<ActiveSkill>()._comp_HPMinus_ShieldMinus.ExecuteAbility (doLib, ad.value1, ad.value2, setbuff);
+			releasecard.GetComponent<ActiveSkill>()._comp_HPMinus_ShieldMinus.ExecuteAbility (doLib, ad.value1, ad.value2, effect_side);
 		}
 
 		string release_card_name = Registry._cardinfo.GetName(releasecard.GetComponent<Card>().Index);
@@ -2362,14 +2362,14 @@ public class DualManager : MonoBehaviour {
 		
 		int effect = ad.effect;
 
-		int setbuff = 0;
+		int effect_side = 0;
 		
 		if(effect == (int)ABILITYEFFECT.ABILTIYEFFECT_PC)
 		{
-			setbuff = 0;
+			effect_side = 0;
 		}
 		else if(effect == (int)ABILITYEFFECT.ABILTIYEFFECT_EN){
-			setbuff = 1;
+			effect_side = 1;
 		}
 
 		string release_card_name = Registry._cardinfo.GetName(releasecard.GetComponent<Card>().Index);
@@ -2381,7 +2381,7 @@ public class DualManager : MonoBehaviour {
 		}
 		if(releasecard.GetComponent<ActiveSkill>().GetActiveName() == "Supply") 
 		{
-			releasecard.GetComponent<ActiveSkill>()._comp_Supply.ExecuteAbility (doLib, ad.targetnum, setbuff);
+			releasecard.GetComponent<ActiveSkill>()._comp_Supply.ExecuteAbility (doLib, ad.targetnum, effect_side);
 		}
 		if(releasecard.GetComponent<ActiveSkill>().GetActiveName() == "Drop") 
 		{
@@ -2520,14 +2520,14 @@ public class DualManager : MonoBehaviour {
 
 		int effect = ad.effect;
 
-		int setbuff = 0;
+		int effect_side = 0;
 		
 		if(effect == (int)ABILITYEFFECT.ABILTIYEFFECT_PC)
 		{
-			setbuff = 0;
+			effect_side = 0;
 		}
 		else if(effect == (int)ABILITYEFFECT.ABILTIYEFFECT_EN){
-			setbuff = 1;
+			effect_side = 1;
 		}
 		
 		string release_card_name = Registry._cardinfo.GetName(releasecard.GetComponent<Card>().Index);
@@ -2539,7 +2539,7 @@ public class DualManager : MonoBehaviour {
 		}
 		if(releasecard.GetComponent<ActiveSkill>().GetActiveName() == "Supply") 
 		{
-			releasecard.GetComponent<ActiveSkill>()._comp_Supply.ExecuteAbility (doLib, ad.targetnum, setbuff);
+			releasecard.GetComponent<ActiveSkill>()._comp_Supply.ExecuteAbility (doLib, ad.targetnum, effect_side);
 		}
 		if(releasecard.GetComponent<ActiveSkill>().GetActiveName() == "Drop") 
 		{
@@ -3087,7 +3087,7 @@ public class DualManager : MonoBehaviour {
 					SetBPState (BATTLEPHASE.BP_END);
 					return;
 				}
-				if(_origin_attackCount <= 0)
+				if(_attack_pops_left <= 0)
 				{
 					SetBPState (BATTLEPHASE.BP_END);
 
@@ -3105,7 +3105,7 @@ public class DualManager : MonoBehaviour {
 
 				// This budget stops the loop after as many pops as there were attackers when the
 				// battle started, even if the list is refilled.
-				_origin_attackCount--;
+				_attack_pops_left--;
 				// The popped attacker moves to the sleep list so that it is put to sleep when the
 				// turn changes.
 				DelAttackListUniq(_cur_attack_uniq);
@@ -3690,7 +3690,7 @@ public class DualManager : MonoBehaviour {
 
 		// The attack count is fixed at the start of the battle and bounds how many attackers
 		// BP_ATT_POP will resolve.
-		_origin_attackCount = _attack_list.Count;
+		_attack_pops_left = _attack_list.Count;
 
 		InitBattle_Phase();
 	}
@@ -4563,7 +4563,7 @@ public class DualManager : MonoBehaviour {
 		{
 			if(GetOffense() == OFF_DEF.PLAYER)
 			{
-				if(_select_Temp_Count == true)
+				if(_no_buff_target == true)
 				{
 					if(Registry._cardinfo.GetType(_offer_hand_card.GetComponent<Card>().Index) == 2 || Registry._cardinfo.GetType(_offer_hand_card.GetComponent<Card>().Index) == 3)
 					{

@@ -359,7 +359,7 @@ public class NetCardLibrary : MonoBehaviour {
     /// </summary>
     public int SearchLowCost() {
 
-        int returncost = 0;
+        int cheapest_uniq = 0;
 
         int[] para_card;
         // Holds up to 6 entries, matching the hand size.
@@ -388,9 +388,9 @@ public class NetCardLibrary : MonoBehaviour {
         }
 
         // If no card qualifies, this is 0, the empty-slot value.
-        returncost = para_card[0];
+        cheapest_uniq = para_card[0];
 
-        return returncost;
+        return cheapest_uniq;
     }
     #endregion
 
@@ -585,15 +585,15 @@ public class NetCardLibrary : MonoBehaviour {
     /// </summary>
     public int SearchFieldIndex(int uniq) {
 
-        int returncost = -1;
+        int slot = -1;
 
         for (int i = 0; i < _field_count; i++) {
             if (_field_card[i] == uniq) {
-                returncost = i;
+                slot = i;
             }
         }
 
-        return returncost;
+        return slot;
     }
 
     /// <summary>

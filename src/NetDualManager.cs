@@ -117,7 +117,7 @@ public class NetDualManager : MonoBehaviour
     bool _buff_Opp = false;
     bool _buff_After = false;
     int _cur_Ability_Index = 0;
-    bool _select_Temp_Count = false; // 쓰이지 않는 카드 room off 판별용.
+    bool _no_buff_target = false; // 쓰이지 않는 카드 room off 판별용.
     #endregion
 
     #region Attack Variable
@@ -150,7 +150,7 @@ public class NetDualManager : MonoBehaviour
     /// Caps how many pops Process_Battle makes. It is taken from the attack list size when battle
     /// starts, so items added to the list later are not fought.
     /// </summary>
-    int _origin_attackCount = 0;
+    int _attack_pops_left = 0;
     #endregion
 
     #region Defense Variable
@@ -1349,7 +1349,7 @@ public class NetDualManager : MonoBehaviour
 
         _cur_Ability_Index = 0;
 
-        _select_Temp_Count = false;
+        _no_buff_target = false;
 
     }
 
@@ -1425,7 +1425,7 @@ public class NetDualManager : MonoBehaviour
     }
 
     /// <summary>
-    /// With no valid target on the chosen side, the selection is abandoned and _select_Temp_Count
+    /// With no valid target on the chosen side, the selection is abandoned and _no_buff_target
     /// is set. BuffDoIt_After then discards a magic or doppel card instead of sleeping it.
     /// </summary>
     public void ActiveSkill_SelectProcess()
@@ -1455,7 +1455,7 @@ public class NetDualManager : MonoBehaviour
                             _buff_Opp = false;
                             _buff_Select = false;
                             _buff_After = true;
-                            _select_Temp_Count = true;
+                            _no_buff_target = true;
                         }
                     }
                     else if (_buff_Opp == true)
@@ -1475,7 +1475,7 @@ public class NetDualManager : MonoBehaviour
                             _buff_Opp = false;
                             _buff_Select = false;
                             _buff_After = true;
-                            _select_Temp_Count = true;
+                            _no_buff_target = true;
                         }
                     }
                 }
@@ -1528,10 +1528,10 @@ public class NetDualManager : MonoBehaviour
         GameObject[] card_array = new GameObject[7];
         if (place == 0 && place2 == 1)
         {
-            int up = _offer_hand_card.GetComponent<Card>().Unique;
+            int release_uniq = _offer_hand_card.GetComponent<Card>().Unique;
             // Passing the released card's Unique keeps that card out of its own random field
             // targets.
-            card_array = _lib_Player.GetAbilityTarget_Random_Field(num, ref single_count, ref temp_count, up, 1);
+            card_array = _lib_Player.GetAbilityTarget_Random_Field(num, ref single_count, ref temp_count, release_uniq, 1);
             player_lib = 0;
 
             ApplyAbility(_offer_hand_card.gameObject, card_array, _cur_Ability_Index, _lib_Player, player_lib, place2, single_count);
@@ -1906,9 +1906,9 @@ public class NetDualManager : MonoBehaviour
         GameObject[] card_array = new GameObject[7];
         if (place == 0 && place2 == 1)
         {
-            int up = _offer_hand_card.GetComponent<Card>().Unique;
+            int release_uniq = _offer_hand_card.GetComponent<Card>().Unique;
             // Keeps the released card out of the AI's own random field targets.
-            card_array = _lib_Opp.GetAbilityTarget_Random_Field(num, ref single_count, ref temp_count, up, 1);
+            card_array = _lib_Opp.GetAbilityTarget_Random_Field(num, ref single_count, ref temp_count, release_uniq, 1);
             player_lib = 0;
 
         }
@@ -3016,7 +3016,7 @@ public class NetDualManager : MonoBehaviour
                         SetBPState(BATTLEPHASE.BP_END);
                         return;
                     }
-                    else if (_origin_attackCount <= 0)
+                    else if (_attack_pops_left <= 0)
                     {
                         SetBPState(BATTLEPHASE.BP_END);
                         return;
@@ -3030,7 +3030,7 @@ public class NetDualManager : MonoBehaviour
                             _cur_attack_uniq = uniq;
                             break;
                         }
-                        _origin_attackCount -= 1;
+                        _attack_pops_left -= 1;
                         // Removing the attacker before resolving means an attacker that disappears
                         // (null object) cannot be popped again.
                         DelAttackListUniq(_cur_attack_uniq);
@@ -3525,7 +3525,7 @@ public class NetDualManager : MonoBehaviour
         stg.NextButtonViewImm(false);
         stg.SetPossibleAttack(false);
         NetGame._gm._net_bs.UnViewDefenseUx();
-        _origin_attackCount = _attack_list.Count;
+        _attack_pops_left = _attack_list.Count;
         InitBattle_Phase();
     }
 
@@ -4389,7 +4389,7 @@ public class NetDualManager : MonoBehaviour
             {
                 // No target was found, so a magic or doppel card goes to the grave instead of
                 // staying on the field.
-                if (_select_Temp_Count == true)
+                if (_no_buff_target == true)
                 {
                     // to type doppel remove to room bug.
                     if (Registry._cardinfo.GetType(_offer_hand_card.GetComponent<Card>().Index) == (int)CARDTYPE.CARDTYPE_DOPPEL

@@ -1070,7 +1070,7 @@ public class TutorialDual : MonoBehaviour {
 	    // each release is resolved, so the next card starts with no ability mode.
 	    _buff_Mode = false;     _buff_Select = false;    _buff_Player = false;    _buff_Opp = false;    _buff_After = false;
 	    _cur_Ability_Index = 0;
-	    _select_Temp_Count = false;
+	    _no_buff_target = false;
 	}
 	
 	private bool _buff_Mode = false;										    //버프, 디버프 상향 하향 카드인지 아닌지.. 	
@@ -1082,7 +1082,7 @@ public class TutorialDual : MonoBehaviour {
 	
 	
 	private int  _cur_Ability_Index = 0;
-	private bool _select_Temp_Count = false;
+	private bool _no_buff_target = false;
 	
 	/// <summary>
 	/// Fills the refs from offense. The opponent attacking makes the player the defender, and
@@ -1122,7 +1122,7 @@ public class TutorialDual : MonoBehaviour {
 			{
 			    // The player must pick a target only if the library reports a buffable field card.
 			    // With none, the selection is dropped and _buff_After is set, and
-			    // _select_Temp_Count marks that nothing was chosen. BuffDoIt_After then removes or
+			    // _no_buff_target marks that nothing was chosen. BuffDoIt_After then removes or
 			    // sleeps the released card.
 			    if(_lib_Player.BuffFieldCount(true)){
 				_lib_Player.SelectBuffGlow(_offer_hand_card.GetComponent<Card>().Unique , true );
@@ -1136,7 +1136,7 @@ public class TutorialDual : MonoBehaviour {
                 TutorialScene._t_manager.SetUXPos(_offer_hand_card.position);
 			
 				
-			    }else { _buff_Mode = false;  _buff_Player = false;  _buff_Opp = false;   _buff_Select = false; _buff_After  = true;  _select_Temp_Count = true; }
+			    }else { _buff_Mode = false;  _buff_Player = false;  _buff_Opp = false;   _buff_Select = false; _buff_After  = true;  _no_buff_target = true; }
 			}//player buff end
 			else if(_buff_Opp == true)											   //상대 디버프
 			{
@@ -1152,7 +1152,7 @@ public class TutorialDual : MonoBehaviour {
 			
 			    }
 			  
-			else { _buff_Mode = false;  _buff_Player = false;  _buff_Opp = false;   _buff_Select = false; _buff_After  = true;  _select_Temp_Count = true; }
+			else { _buff_Mode = false;  _buff_Player = false;  _buff_Opp = false;   _buff_Select = false; _buff_After  = true;  _no_buff_target = true; }
 			}
 			
 		} //skill select end
@@ -1184,7 +1184,7 @@ public class TutorialDual : MonoBehaviour {
 		int place1 		= abilitydata.place1;			int place2 		= abilitydata.place2;			int target 		= abilitydata.target;			int targetnum 	= abilitydata.targetnum;
 		
 		int maxcount = 0; //카드 갯수
-		int blockcount = 0; //카드 블록 갯수
+		int selectcount = 0; //카드 블록 갯수
 		int owner = 0;//대상 오너
 	    
         
@@ -1198,44 +1198,44 @@ public class TutorialDual : MonoBehaviour {
 	    {
 	        // For the player's own field the released card's unique is passed, so the card can be
 	        // kept out of its own targets.
-	        field_apply_cards = _lib_Player.GetAbilityTarget_Random_Field(targetnum, ref maxcount, ref blockcount ,  _offer_hand_card.GetComponent<Card>().Unique, 1); owner = 0;
+	        field_apply_cards = _lib_Player.GetAbilityTarget_Random_Field(targetnum, ref maxcount, ref selectcount ,  _offer_hand_card.GetComponent<Card>().Unique, 1); owner = 0;
 	        ApplyAbility(_offer_hand_card.gameObject , field_apply_cards , _cur_Ability_Index , _lib_Player , owner , place2 , maxcount);
 	    }
 	    else if(place1 == 1 && place2 == 1)
 	    {
-	        field_apply_cards = _lib_Opp.GetAbilityTarget_Random_Field(targetnum , ref maxcount , ref blockcount, 1, 1);     owner = 1;  
+	        field_apply_cards = _lib_Opp.GetAbilityTarget_Random_Field(targetnum , ref maxcount , ref selectcount, 1, 1);     owner = 1;  
 	        ApplyAbility(_offer_hand_card.gameObject , field_apply_cards , _cur_Ability_Index , _lib_Opp , owner , place2 , maxcount);
 	    }
 	    
 	    else if(place1 == 0 && place2 == 2)
 	    {
-	        field_apply_cards = _lib_Player.GetAbilityTarget_Random_Grave(targetnum , ref maxcount , ref blockcount);    owner = 0;
+	        field_apply_cards = _lib_Player.GetAbilityTarget_Random_Grave(targetnum , ref maxcount , ref selectcount);    owner = 0;
 	        ApplyAbility(_offer_hand_card.gameObject , field_apply_cards , _cur_Ability_Index , _lib_Player , owner , place2 , maxcount);
 	    }
 	    
 	    else if(place1 == 1 && place2 == 2)
 	    {
-	         field_apply_cards = _lib_Opp.GetAbilityTarget_Random_Grave(targetnum, ref maxcount , ref blockcount) ; owner = 1;
+	         field_apply_cards = _lib_Opp.GetAbilityTarget_Random_Grave(targetnum, ref maxcount , ref selectcount) ; owner = 1;
 	         ApplyAbility(_offer_hand_card.gameObject , field_apply_cards , _cur_Ability_Index , _lib_Opp , owner , place2 , maxcount);
 	    }
 	    
 	    else if(place1 == 0 && place2 == 3)
 	    {
-	        field_apply_cards = _lib_Player.GetAbilityTarget_Random_Hand(targetnum , ref maxcount , ref blockcount ); owner = 0;
+	        field_apply_cards = _lib_Player.GetAbilityTarget_Random_Hand(targetnum , ref maxcount , ref selectcount ); owner = 0;
 	        ApplyAbility(_offer_hand_card.gameObject , field_apply_cards , _cur_Ability_Index , _lib_Player , owner , place2 , maxcount);
 	    }
 	    
 	    else if(place1 == 1 && place2 == 3)
 	    {
-	        field_apply_cards = _lib_Opp.GetAbilityTarget_Random_Hand(targetnum , ref maxcount , ref blockcount); owner = 1;
+	        field_apply_cards = _lib_Opp.GetAbilityTarget_Random_Hand(targetnum , ref maxcount , ref selectcount); owner = 1;
 	        ApplyAbility(_offer_hand_card.gameObject , field_apply_cards , _cur_Ability_Index , _lib_Opp , owner , place2 , maxcount);
 	    }
 	    
 
 		// After the ability is applied, a type 2 card is always removed. A type 3 card is removed
-		// only when blockcount came back 0.
+		// only when selectcount came back 0.
 		if(Registry._cardinfo.GetType(_offer_hand_card.GetComponent<Card>().Index) == 2)	{	_lib_Player.SetCardDie(_offer_hand_card.GetComponent<Card>().Unique);}
-		else if(Registry._cardinfo.GetType(_offer_hand_card.GetComponent<Card>().Index) == 3)   { if(blockcount == 0) _lib_Player.SetCardDie(_offer_hand_card.GetComponent<Card>().Unique);}
+		else if(Registry._cardinfo.GetType(_offer_hand_card.GetComponent<Card>().Index) == 3)   { if(selectcount == 0) _lib_Player.SetCardDie(_offer_hand_card.GetComponent<Card>().Unique);}
 
         
 		// _buff_After makes BuffDoIt_After finish the release next frame: it sleeps or removes the
@@ -1248,7 +1248,7 @@ public class TutorialDual : MonoBehaviour {
 	    int place1 		= abilitydata.place1;			int place2 		= abilitydata.place2;			int target 		= abilitydata.target;			int targetnum 	= abilitydata.targetnum;
 	    
 	    int maxcount = 0; //카드 갯수
-	    int blockcount = 0; //카드 블록 갯수
+	    int selectcount = 0; //카드 블록 갯수
 	    int owner = 0;//대상 오너
 	    
         GameObject[] field_apply_cards = new GameObject[7];
@@ -1258,32 +1258,32 @@ public class TutorialDual : MonoBehaviour {
 	    {
 	        // All-target choices exist only for field and hand. A grave zone falls through,
 	        // applies nothing and still sets _buff_After.
-	        field_apply_cards = _lib_Player.GetAbilityTarget_All_Field(ref maxcount , ref blockcount);    owner = 0;
+	        field_apply_cards = _lib_Player.GetAbilityTarget_All_Field(ref maxcount , ref selectcount);    owner = 0;
 	        ApplyAbility(_offer_hand_card.gameObject , field_apply_cards , _cur_Ability_Index, _lib_Player , owner , place2 , maxcount);
 	    }
 	    //field other
 	    else if(place1 == 1 && place2 == 1)
  	    {
-	        field_apply_cards = _lib_Opp.GetAbilityTarget_All_Field(ref maxcount, ref blockcount);    owner = 1;
+	        field_apply_cards = _lib_Opp.GetAbilityTarget_All_Field(ref maxcount, ref selectcount);    owner = 1;
 	        ApplyAbility(_offer_hand_card.gameObject , field_apply_cards , _cur_Ability_Index ,_lib_Opp , owner , place2 , maxcount);
 	    }
  	    
 	    //hand my
 	    else if(place1 == 0 && place2 == 3) 
 	    {
-	        field_apply_cards = _lib_Player.GetAbilityTarget_All_Hand(ref maxcount,ref blockcount);    owner = 0;
+	        field_apply_cards = _lib_Player.GetAbilityTarget_All_Hand(ref maxcount,ref selectcount);    owner = 0;
 	        ApplyAbility(_offer_hand_card.gameObject , field_apply_cards , _cur_Ability_Index , _lib_Player , owner , place2 , maxcount);
 	    }
 	    // hand other
 	    else if(place1 == 1 && place2 == 3)
 	    {
-	        field_apply_cards = _lib_Opp.GetAbilityTarget_All_Hand(ref maxcount , ref blockcount);    owner = 1;
+	        field_apply_cards = _lib_Opp.GetAbilityTarget_All_Hand(ref maxcount , ref selectcount);    owner = 1;
 	        ApplyAbility(_offer_hand_card.gameObject , field_apply_cards , _cur_Ability_Index , _lib_Opp , owner , place2 , maxcount);
 	    }
 	    //grave 가능 x
 	    
 		if(Registry._cardinfo.GetType(_offer_hand_card.GetComponent<Card>().Index) == 2)	{	_lib_Player.SetCardDie(_offer_hand_card.GetComponent<Card>().Unique);}
-		else if(Registry._cardinfo.GetType(_offer_hand_card.GetComponent<Card>().Index) == 3)   { if(blockcount == 0) _lib_Player.SetCardDie(_offer_hand_card.GetComponent<Card>().Unique);}
+		else if(Registry._cardinfo.GetType(_offer_hand_card.GetComponent<Card>().Index) == 3)   { if(selectcount == 0) _lib_Player.SetCardDie(_offer_hand_card.GetComponent<Card>().Unique);}
 
 		_buff_After = true;
 	}
@@ -1419,7 +1419,7 @@ public class TutorialDual : MonoBehaviour {
         int place1 = abilitydata.place1; int place2 = abilitydata.place2; int target = abilitydata.target; int targetnum = abilitydata.targetnum;
 
         int maxcount = 0; //카드 갯수
-        int blockcount = 0; //카드 블록 갯수
+        int selectcount = 0; //카드 블록 갯수
         int owner = 0;//대상 오너
 
         
@@ -1429,43 +1429,43 @@ public class TutorialDual : MonoBehaviour {
             int releaseUniq = _offer_hand_card.GetComponent<Card>().Unique;
             // In the AI versions, place1 is seen from the opponent's side: 0 means the opponent's
             // own cards and 1 the player's. This is the mirror of the player versions.
-            GameObject[] doGameObjs = _lib_Opp.GetAbilityTarget_Random_Field(targetnum, ref maxcount, ref blockcount, releaseUniq, 1);  owner = 1;
+            GameObject[] doGameObjs = _lib_Opp.GetAbilityTarget_Random_Field(targetnum, ref maxcount, ref selectcount, releaseUniq, 1);  owner = 1;
             ApplyAbility(_offer_hand_card.gameObject, doGameObjs, _cur_Ability_Index, _lib_Opp , owner , place2 , maxcount);
         }
         else if (place1 == 1 && place2 == 1)
         {
-            GameObject[] doGameObjs = _lib_Player.GetAbilityTarget_Random_Field(targetnum, ref maxcount, ref blockcount, 1, 1); owner = 0;
+            GameObject[] doGameObjs = _lib_Player.GetAbilityTarget_Random_Field(targetnum, ref maxcount, ref selectcount, 1, 1); owner = 0;
             ApplyAbility(_offer_hand_card.gameObject, doGameObjs, _cur_Ability_Index, _lib_Player, owner, place2 , maxcount);
         }
 
         else if (place1 == 0 && place2 == 2)
         {
-            GameObject[] doGameObjs = _lib_Opp.GetAbilityTarget_Random_Grave(targetnum, ref maxcount, ref blockcount); owner = 1;
+            GameObject[] doGameObjs = _lib_Opp.GetAbilityTarget_Random_Grave(targetnum, ref maxcount, ref selectcount); owner = 1;
             ApplyAbility(_offer_hand_card.gameObject, doGameObjs, _cur_Ability_Index, _lib_Opp, owner, place2 , maxcount);
         }
 
         else if (place1 == 1 && place2 == 2)
         {
-            GameObject[] doGameObjs = _lib_Player.GetAbilityTarget_Random_Grave(targetnum, ref maxcount, ref blockcount); owner = 0;
+            GameObject[] doGameObjs = _lib_Player.GetAbilityTarget_Random_Grave(targetnum, ref maxcount, ref selectcount); owner = 0;
             ApplyAbility(_offer_hand_card.gameObject, doGameObjs, _cur_Ability_Index, _lib_Player, owner, place2 , maxcount);
         }
 
         else if (place1 == 0 && place2 == 3)
         {
-            GameObject[] doGameObjs = _lib_Opp.GetAbilityTarget_Random_Hand(targetnum, ref maxcount, ref blockcount); owner = 1;
+            GameObject[] doGameObjs = _lib_Opp.GetAbilityTarget_Random_Hand(targetnum, ref maxcount, ref selectcount); owner = 1;
             ApplyAbility(_offer_hand_card.gameObject, doGameObjs, _cur_Ability_Index, _lib_Opp, owner, place2 , maxcount);
         }
 
         else if (place1 == 1 && place2 == 3)
         {
-            GameObject[] doGameObjs = _lib_Player.GetAbilityTarget_Random_Hand(targetnum, ref maxcount, ref blockcount); owner = 0;
+            GameObject[] doGameObjs = _lib_Player.GetAbilityTarget_Random_Hand(targetnum, ref maxcount, ref selectcount); owner = 0;
             ApplyAbility(_offer_hand_card.gameObject, doGameObjs, _cur_Ability_Index, _lib_Player, owner, place2 , maxcount);
         }
 
 
         // In the AI version, the released card is removed from the opponent's library.
         if (Registry._cardinfo.GetType(_offer_hand_card.GetComponent<Card>().Index) == 2) { _lib_Opp.SetCardDie(_offer_hand_card.GetComponent<Card>().Unique); }
-        else if (Registry._cardinfo.GetType(_offer_hand_card.GetComponent<Card>().Index) == 3) { if (blockcount == 0) _lib_Opp.SetCardDie(_offer_hand_card.GetComponent<Card>().Unique); }
+        else if (Registry._cardinfo.GetType(_offer_hand_card.GetComponent<Card>().Index) == 3) { if (selectcount == 0) _lib_Opp.SetCardDie(_offer_hand_card.GetComponent<Card>().Unique); }
 
         _buff_After = true;
 
@@ -1478,39 +1478,39 @@ public class TutorialDual : MonoBehaviour {
         int place1 = abilitydata.place1; int place2 = abilitydata.place2; int target = abilitydata.target; int targetnum = abilitydata.targetnum;
 
         int maxcount = 0; //카드 갯수
-        int blockcount = 0; //카드 블록 갯수
+        int selectcount = 0; //카드 블록 갯수
         int owner = 0;//대상 오너
 
         //field my
         if (place1 == 0 && place2 == 1)
         {
-            GameObject[] doGameObjs = _lib_Opp.GetAbilityTarget_All_Field(ref maxcount, ref blockcount);      owner = 1;//내어비리뷰 -> 내 필드
+            GameObject[] doGameObjs = _lib_Opp.GetAbilityTarget_All_Field(ref maxcount, ref selectcount);      owner = 1;//내어비리뷰 -> 내 필드
             ApplyAbility(_offer_hand_card.gameObject, doGameObjs, _cur_Ability_Index, _lib_Opp, owner, place2, maxcount);
         }
         //field other
         else if (place1 == 1 && place2 == 1)
         {
-            GameObject[] doGameObjs = _lib_Player.GetAbilityTarget_All_Field(ref maxcount, ref blockcount);     owner = 0;
+            GameObject[] doGameObjs = _lib_Player.GetAbilityTarget_All_Field(ref maxcount, ref selectcount);     owner = 0;
             ApplyAbility(_offer_hand_card.gameObject, doGameObjs, _cur_Ability_Index, _lib_Player, owner, place2, maxcount);
         }
 
         //hand my
         else if (place1 == 0 && place2 == 3)
         {
-            GameObject[] doGameObjs = _lib_Opp.GetAbilityTarget_All_Hand(ref maxcount, ref blockcount);     owner = 1;
+            GameObject[] doGameObjs = _lib_Opp.GetAbilityTarget_All_Hand(ref maxcount, ref selectcount);     owner = 1;
             ApplyAbility(_offer_hand_card.gameObject, doGameObjs, _cur_Ability_Index, _lib_Opp, owner, place2, maxcount);
         }
         // hand other
         else if (place1 == 1 && place2 == 3)
         {
-            GameObject[] doGameObjs = _lib_Player.GetAbilityTarget_All_Hand(ref maxcount, ref blockcount);     owner = 0;
+            GameObject[] doGameObjs = _lib_Player.GetAbilityTarget_All_Hand(ref maxcount, ref selectcount);     owner = 0;
             ApplyAbility(_offer_hand_card.gameObject, doGameObjs, _cur_Ability_Index, _lib_Player, owner, place2, maxcount);
         }
         //grave 가능 x
 
         if (Registry._cardinfo.GetType(_offer_hand_card.GetComponent<Card>().Index) == 2) { _lib_Opp.SetCardDie(_offer_hand_card.GetComponent<Card>().Unique); }
         else if (Registry._cardinfo.GetType(_offer_hand_card.GetComponent<Card>().Index) == 3)
-        { if (blockcount == 0) _lib_Opp.SetCardDie(_offer_hand_card.GetComponent<Card>().Unique); }
+        { if (selectcount == 0) _lib_Opp.SetCardDie(_offer_hand_card.GetComponent<Card>().Unique); }
 
         _buff_After = true;
     }
@@ -2299,10 +2299,10 @@ public class TutorialDual : MonoBehaviour {
                 case BATTLEPHASE.BP_ATT_POP:         {
 
                         // The battle ends when the attack list is empty or once
-                        // _origin_attackCount attacks have been taken. The count was taken when
+                        // _attack_pops_left attacks have been taken. The count was taken when
                         // the battle started, so cards added later are not taken.
                         if(_attack_list.Count <= 0){ SetBPState(BATTLEPHASE.BP_END);   return; } 
-                        if(_origin_attackCount <= 0){SetBPState(BATTLEPHASE.BP_END);   return; }
+                        if(_attack_pops_left <= 0){SetBPState(BATTLEPHASE.BP_END);   return; }
 
                         // The first queued attacker is taken. DelAttackListUniq moves it to the
                         // sleep list, so it sleeps at the next turn change.
@@ -2310,7 +2310,7 @@ public class TutorialDual : MonoBehaviour {
                         {    _cur_attack_uniq = listed_uniq; break;    }
                         
                        
-                        _origin_attackCount -= 1;
+                        _attack_pops_left -= 1;
                         DelAttackListUniq(_cur_attack_uniq);
                         
                         _attack_card_obj = attack_manager.GetCardObject(_cur_attack_uniq);
@@ -2443,21 +2443,21 @@ public class TutorialDual : MonoBehaviour {
         // then ends the duel if the defending avatar reached 0.
         _attack_card_obj.GetComponent<Card>().blockingList.Clear();   //모든 리스트를 처리한다..
         
-        bool temp        = false;
-        int check_count  = 0;
+        bool hero_dead        = false;
+        int loser  = 0;
         
         // Only the defending side's HP is checked, since only it can lose HP in battle. If the
         // opponent is at 0 or below, the player wins (positive _uid). Otherwise the player loses
         // (negative _uid).
-        if(GetDefense() == (int)OFF_DEF.PLAYER)                {   if(_lib_Player.GetHp() <= 0) { temp = true; check_count = 0; }   }
-        else                                                        {   if(_lib_Opp.GetHp()    <= 0) { temp = true; check_count = 1; }   }
+        if(GetDefense() == (int)OFF_DEF.PLAYER)                {   if(_lib_Player.GetHp() <= 0) { hero_dead = true; loser = 0; }   }
+        else                                                        {   if(_lib_Opp.GetHp()    <= 0) { hero_dead = true; loser = 1; }   }
         
-        if(temp) {   SetPhase(TURNPHASE.TP_NONE); TutorialStage stage =  TutorialStage.getInstance();
+        if(hero_dead) {   SetPhase(TURNPHASE.TP_NONE); TutorialStage stage =  TutorialStage.getInstance();
             
             //자신의 아바타 체력이 0 이하: 졌을 때
             //상대의 아바타 체력이 0 이하: 이겼을 때
 
-            if (check_count == 1)
+            if (loser == 1)
             {
                 BattleLog(BATTLELOG.BATTLELOG_VICTORY, string.Empty);
                 stage.SendNetwork_BattleEnd(Registry._uid, _lib_Player.GetDieCount());
@@ -2543,15 +2543,15 @@ public class TutorialDual : MonoBehaviour {
 		    // defender's current defense value.
 		    int attack = GetAttackValue(_attack_card_obj);
 		    int defense = GetDefenseValue(_defense_card_obj);
-		    int faceindex = 6;
+		    int attack_fx_index = 6;
 		    int attackIndex = _attack_card_obj.GetComponent<Card>().Index;
-		    faceindex = Registry._cardinfo.GetCardData(attackIndex)._attack_fx;
+		    attack_fx_index = Registry._cardinfo.GetCardData(attackIndex)._attack_fx;
 
 		    if(_defense_card_obj != null) {
 			    if(_attack_card_obj.GetComponent<Passive>().IsRuin() || _attack_card_obj.GetComponent<Passive>().IsRuin_EX()) {	
-			       _defense_card_obj.GetComponent<Card>().Damage(defense , faceindex);
+			       _defense_card_obj.GetComponent<Card>().Damage(defense , attack_fx_index);
 			    }
-			    else	{ _defense_card_obj.GetComponent<Card>().Damage(attack , faceindex);}
+			    else	{ _defense_card_obj.GetComponent<Card>().Damage(attack , attack_fx_index);}
             }
 			// The striker's attack is reduced by the defender's defense, with a floor of 0. For
 			// example, attack 5 against defense 3 leaves 2, and attack 2 against defense 4 leaves
@@ -2565,15 +2565,15 @@ public class TutorialDual : MonoBehaviour {
 	    else if(GetBPState() == BATTLEPHASE.BP_DEF_2) {
             int attack = GetAttackValue(_defense_card_obj);
 		    int defense = GetDefenseValue(_attack_card_obj);
-		    int faceindex = 0;
+		    int attack_fx_index = 0;
 		    int defenseIndex = _defense_card_obj.GetComponent<Card>().Index;
-		    faceindex = Registry._cardinfo.GetCardData(defenseIndex)._attack_fx;
+		    attack_fx_index = Registry._cardinfo.GetCardData(defenseIndex)._attack_fx;
 
 		    if(_attack_card_obj != null) {
 			    if(_defense_card_obj.GetComponent<Passive>().IsRuin() || _defense_card_obj.GetComponent<Passive>().IsRuin_EX()) {	
-			       _attack_card_obj.GetComponent<Card>().Damage(defense , faceindex);
+			       _attack_card_obj.GetComponent<Card>().Damage(defense , attack_fx_index);
 			    }
-			    else	{ _attack_card_obj.GetComponent<Card>().Damage(attack , faceindex);}
+			    else	{ _attack_card_obj.GetComponent<Card>().Damage(attack , attack_fx_index);}
 		    }
 			int hp = attack - defense;
 			if(hp <= 0) {  hp = 0; }	    
@@ -2669,14 +2669,14 @@ public class TutorialDual : MonoBehaviour {
     public int GetDefenseValue(GameObject cobj)     {   if(cobj == null) return 0;                 int defval = cobj.GetComponent<Card>().Origin_Defense + cobj.GetComponent<Card>().Temp_Defense;  return defval;       }
     public int GetAttackValue(GameObject cobj)      {   if(cobj == null) return 0;                 int attackval = cobj.GetComponent<Card>().GetAttack();                                           return attackval ;   }
 
-	private int _origin_attackCount= 0;//공격리스트의 공격 횟수 - 공격의 반복을 확인한다. 
+	private int _attack_pops_left= 0;//공격리스트의 공격 횟수 - 공격의 반복을 확인한다. 
 
     public void InitBattleTurn()
     {
         battle_processing_ = false;
         TutorialStage.getInstance().WarnningText(UITextIndex.STEP_BATTLESTART ,false);
         // The number of attacks is fixed from the list size at the start of the battle.
-        _origin_attackCount = _attack_list.Count;
+        _attack_pops_left = _attack_list.Count;
         InitBattle_Phase();
     }
 
@@ -3246,7 +3246,7 @@ public class TutorialDual : MonoBehaviour {
 		if(GetOffense() == (int)OFF_DEF.PLAYER) {
 		    // When no target could be chosen, type 2 and type 3 cards are removed. In every other
 		    // case the released card is put to sleep.
-		    if(_select_Temp_Count == true) {
+		    if(_no_buff_target == true) {
 		        
 		        if(Registry._cardinfo.GetType(_offer_hand_card.GetComponent<Card>().Index) == 2) { NoSelectCard();  _lib_Player.SetCardDie(_offer_hand_card.GetComponent<Card>().Unique);}
 		        else if(Registry._cardinfo.GetType(_offer_hand_card.GetComponent<Card>().Index) == 3)   { NoSelectCard(); _lib_Player.SetCardDie(_offer_hand_card.GetComponent<Card>().Unique);}
@@ -3298,19 +3298,19 @@ public class TutorialDual : MonoBehaviour {
 	
 	public void CheckHP()
 	{
-	    bool temp        = false;
-        int check_count  = 0;
+	    bool hero_dead        = false;
+        int loser  = 0;
         
         // HP is checked after every release, because abilities can reduce the defending avatar's
         // HP. A win or loss ends the duel with the same codes as battle.
-        if(GetDefense() == (int)OFF_DEF.PLAYER)                {   if(_lib_Player.GetHp() <= 0) { temp = true; check_count = 0; }   }
-        else                                                        {   if(_lib_Opp.GetHp()    <= 0) { temp = true; check_count = 1; }   }
+        if(GetDefense() == (int)OFF_DEF.PLAYER)                {   if(_lib_Player.GetHp() <= 0) { hero_dead = true; loser = 0; }   }
+        else                                                        {   if(_lib_Opp.GetHp()    <= 0) { hero_dead = true; loser = 1; }   }
         
-        if(temp) {   SetPhase(TURNPHASE.TP_NONE); TutorialStage stage =  TutorialStage.getInstance();
+        if(hero_dead) {   SetPhase(TURNPHASE.TP_NONE); TutorialStage stage =  TutorialStage.getInstance();
             
             //자신의 아바타 체력이 0 이하: 졌을 때
             //상대의 아바타 체력이 0 이하: 이겼을 때
-            if (check_count == 1)
+            if (loser == 1)
             {
                 BattleLog(BATTLELOG.BATTLELOG_VICTORY, string.Empty);
                 stage.SendNetwork_BattleEnd(Registry._uid, _lib_Player.GetDieCount());

@@ -1017,7 +1017,7 @@ public class TutorialLib : MonoBehaviour {
     public bool Defense_Glow_On()
     {
         bool rtn = false;
-        bool attacked = false;
+        bool already_blocking = false;
         bool highlighted = false;
         int count = 0;
         for (int i = 0; i < _field_count; i++)
@@ -1026,11 +1026,11 @@ public class TutorialLib : MonoBehaviour {
             {
                 if (_field_card[i] == index)
                 {
-                    attacked = true;
+                    already_blocking = true;
                 }
             }
             int index1 = GetCardObject(_field_card[i]).GetComponent<Card>().Index;
-            if (attacked == false && GetCardObject(_field_card[i]).GetComponent<Card>().IsSleep == false && GetCardObject(_field_card[i]).GetComponent<Passive>().IsOnlyAttack() == false && Registry._cardinfo.GetType(index1) == (int)KIND.KIND_HERO)
+            if (already_blocking == false && GetCardObject(_field_card[i]).GetComponent<Card>().IsSleep == false && GetCardObject(_field_card[i]).GetComponent<Passive>().IsOnlyAttack() == false && Registry._cardinfo.GetType(index1) == (int)KIND.KIND_HERO)
             {
 
                 GetCardObject(_field_card[i]).GetComponent<Card>().CardGlow(true);
@@ -1043,7 +1043,7 @@ public class TutorialLib : MonoBehaviour {
 
             }
             // Reset for every card; otherwise one blocker would hide all the cards after it.
-            attacked = false;
+            already_blocking = false;
         }
 
         if (count > 0)

@@ -148,10 +148,10 @@ public class NetRecvQueue
                     int release_card_unique = release_card.card_unique;
                     Debug.Log(" Release    uid : " + release_uid.ToString() + "    index : " + release_card_index.ToString() + "    card uniq : " + release_card_unique.ToString());
 
-                    StageNetBattle release_response = (StageNetBattle)NetGame._stage.GetCurComponent();
+                    StageNetBattle release_battle = (StageNetBattle)NetGame._stage.GetCurComponent();
                     // The release handler is called without the Recv_ prefix that the other
                     // handlers use.
-                    release_response.DoNetwork_Release(release_uid, release_card_index, release_card_unique);
+                    release_battle.DoNetwork_Release(release_uid, release_card_index, release_card_unique);
                     break;
                 case 4022:
                     SetAttackResponseBC attack = (SetAttackResponseBC)pack;
@@ -167,8 +167,8 @@ public class NetRecvQueue
                     Debug.Log(" ATTACK 1    uid : " + attack_uid.ToString() + "    index 1 : " + attack_index_1.ToString() + "    card uniq 1 : " + attack_unique_1.ToString());
                     Debug.Log(" ATTACK 2       index  2  : " + attack_index_2.ToString() + "    card uniq  2  : " + attack_unique_2.ToString());
 
-                    StageNetBattle attack_response = (StageNetBattle)NetGame._stage.GetCurComponent();
-                    attack_response.Recv_DoNetwork_Attack(attack_uid, attack_index_1, attack_unique_1, attack_index_2, attack_unique_2);
+                    StageNetBattle attack_battle = (StageNetBattle)NetGame._stage.GetCurComponent();
+                    attack_battle.Recv_DoNetwork_Attack(attack_uid, attack_index_1, attack_unique_1, attack_index_2, attack_unique_2);
                     break;
                 case 4029:
 
@@ -194,8 +194,8 @@ public class NetRecvQueue
                     Debug.Log(" DEFENSE 1    uid : " + defense_uid.ToString() + "    index 1 : " + defense_index_1.ToString() + "    card uniq 1 : " + defense_unique_1.ToString());
                     Debug.Log(" DEFENSE 2       index  2  : " + defense_index_2.ToString() + "    card uniq  2  : " + defense_unique_2.ToString());
 
-                    StageNetBattle defense_response = (StageNetBattle)NetGame._stage.GetCurComponent();
-                    defense_response.Recv_DoNetwork_Defense(defense_uid, defense_index_1, defense_unique_1, defense_index_2, defense_unique_2);
+                    StageNetBattle defense_battle = (StageNetBattle)NetGame._stage.GetCurComponent();
+                    defense_battle.Recv_DoNetwork_Defense(defense_uid, defense_index_1, defense_unique_1, defense_index_2, defense_unique_2);
                     break;
                 case 4006:
 

@@ -842,7 +842,7 @@ public class StageNetBattle : MonoBehaviour
 			int 		ability = abilityindex;
 			int 		actor = carduniq;
 			int 		acttype = libtype;
-			int 		target = targetcount;
+			int 		target_count = targetcount;
 			int[] 	targetuniq = new int[7];
 
 			// Target slots are copied by unique id only, and seven entries are always read from
@@ -852,7 +852,7 @@ public class StageNetBattle : MonoBehaviour
 				targetuniq[i] = targetcard[i].card_unique;
 			}
 
-			NetGame._gm._net_dm.ActiveSkill_Pvp(ability, actor, acttype, target, targetuniq);
+			NetGame._gm._net_dm.ActiveSkill_Pvp(ability, actor, acttype, target_count, targetuniq);
 		}
 
 		public void Recv_DoNetwork_BattleEnd (int uid, int point, int gold, int exp, int oneday)

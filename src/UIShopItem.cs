@@ -155,16 +155,16 @@ public class UIShopItem : MonoBehaviour {
 	}
 	
 	public int GetEventPrice(int index) {
-		int isprice = 0;
+		int event_price = 0;
 		for (int i = 0; i < Registry._event_list_count; i++)
 		{
 			if(Registry._event_info[i].type == 4 && Registry._event_info[i].index == index) {
 				// With several matching events the last one in the list sets the price; none gives
 				// 0.
-				isprice = Registry._event_info[i].apply_value;
+				event_price = Registry._event_info[i].apply_value;
 			}
 		}
 		
-		return isprice;
+		return event_price;
 	}
 }

@@ -144,15 +144,15 @@ public class UIShopItemPack : MonoBehaviour {
 	}
 	
 	public int GetEventPrice(int index) {
-		int isprice = 0;
+		int event_price = 0;
 		for (int i = 0; i < Registry._event_list_count; i++)
 		{
 			if(Registry._event_info[i].type == 3 && Registry._event_info[i].index == index) {
 				// Last matching event wins; no match returns 0.
-				isprice = Registry._event_info[i].apply_value;
+				event_price = Registry._event_info[i].apply_value;
 			}
 		}
 		
-		return isprice;
+		return event_price;
 	}
 }

@@ -2299,8 +2299,8 @@ public class TutorialDual : MonoBehaviour {
                 case BATTLEPHASE.BP_ATT_POP:         {
 
                         // The battle ends when the attack list is empty or once
-                        // _attack_pops_left attacks have been taken. The count was taken when
-                        // the battle started, so cards added later are not taken.
+                        // _attack_pops_left reaches 0. The count was taken when the battle
+                        // started, so cards added later are not taken.
                         if(_attack_list.Count <= 0){ SetBPState(BATTLEPHASE.BP_END);   return; } 
                         if(_attack_pops_left <= 0){SetBPState(BATTLEPHASE.BP_END);   return; }
 

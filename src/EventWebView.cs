@@ -26,21 +26,37 @@ public class EventWebView: MonoBehaviour
     {
         Debug.Log("InitEventWebView()");
         HttpWebRequest request = (HttpWebRequest)WebRequest.Create(_urlInfo);
-        using (HttpWebResponse rstr = (HttpWebResponse)request.GetResponse())
-        { 
-            using(StreamReader sr = new StreamReader(rstr.GetResponseStream()))
-            {
-                string s = sr.ReadToEnd();
-                EventUrl url = JsonConvert.DeserializeObject<EventUrl>(s);
-                _eventUrl = url.result.Url;
-                Debug.Log("eventUrl : " + _eventUrl);
+        request.Timeout = 5000;
+        try
+        {
+            using (HttpWebResponse rstr = (HttpWebResponse)request.GetResponse())
+            { 
+                using(StreamReader sr = new StreamReader(rstr.GetResponseStream()))
+                {
+                    string s = sr.ReadToEnd();
+                    EventUrl url = JsonConvert.DeserializeObject<EventUrl>(s);
+                    if (url != null && url.result != null)
+                    {
+                        _eventUrl = url.result.Url;
+                    }
+                    Debug.Log("eventUrl : " + _eventUrl);
+                }
             }
         }
+        catch (WebException e)
+        {
+            Debug.Log("event info error : " + e.Message);
+        }
 
-        if (_eventUrl.Length > 0)
+        if (!string.IsNullOrEmpty(_eventUrl))
         {
             CreateEventWebView();
         }        
+        else
+        {
+            // no page to load: reported as a failed load
+            OnDidLoad(null, false, "no event url");
+        }
     }
 
     //! 이벤트 웹뷰 생성하기
@@ -92,6 +108,13 @@ public class EventWebView: MonoBehaviour
             }
 		} else {
 			Debug.Log ("error : " + error);
+
+			// The lobby's home waits for this load: a failed one lets it go on without the page.
+			if (Registry._scene == GameScene._Scene_OutGame)
+			{
+				StageLobby stawgLobby = (StageLobby) OutGame._stage.GetCurComponent();
+				stawgLobby.WebLoadEnd();
+			}
 		}
     }
 

@@ -146,6 +146,19 @@ public class LobbyTests
 	}
 
 	[Fact]
+	public void TheHomeComesUpWhenTheEventInfoCannotBeHad()
+	{
+		var closed = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		closed.Start();
+		int closedPort = ((System.Net.IPEndPoint)closed.LocalEndpoint).Port;
+		closed.Stop();
+		GamePlayer player;
+		// the web server goes away after the sign-in: the lobby's event info request is refused
+		Lobby(out player, account => Registry._server_WebPort = closedPort);
+		Assert.Empty(Engine.Exceptions);
+	}
+
+	[Fact]
 	public void TheFirstLoginPlaysTheIntroAndTheHelpOverlaysShowOnce()
 	{
 		GamePlayer player = TestGame.Start();

@@ -152,9 +152,8 @@ public class LobbyTests
 		closed.Start();
 		int closedPort = ((System.Net.IPEndPoint)closed.LocalEndpoint).Port;
 		closed.Stop();
-		GamePlayer player;
 		// the web server goes away after the sign-in: the lobby's event info request is refused
-		Lobby(out player, account => Registry._server_WebPort = closedPort);
+		Lobby(out _, account => Registry._server_WebPort = closedPort);
 		Assert.Empty(Engine.Exceptions);
 	}
 
